@@ -1,0 +1,60 @@
+using System.Data.OleDb;
+using System.Collections.Generic;
+
+
+namespace peldarel.start.DAL
+{
+    /// <summary>
+    ///	友情链接表数据访问类
+    /// </summary>
+    public class SysLink
+    {
+        public const string TableName = "SysLink";
+        public const string TableKey = "LinkID";
+        public const string TableOrderBy = "LinkType ASC,LinkSort ASC,LinkID ASC";
+        public const string TableColumnsConst = "LinkAboutID,LinkLanguage,";
+        public const string TableColumnsAdd = "LinkTopID,LinkText,LinkShort,LinkType,LinkHref,LinkTarget,LinkImage,LinkRemark,LinkOpen";
+        public const string TableColumnsUpdate = "LinkTopID,LinkText,LinkShort,LinkType,LinkHref,LinkTarget,LinkImage,LinkRemark";
+        public const string TableColumns = "LinkID,LinkTopID,LinkText,LinkShort,LinkType,LinkHref,LinkTarget,LinkImage,LinkRemark,LinkOpen,LinkSort";
+
+        public static bool Pelriren(Model.SysLink model)
+        {
+            return DBAccess.Pelriren<Model.SysLink>(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
+        }
+
+        public static bool Copy(int id)
+        {
+            return DBAccess.Copy<Model.SysLink>(TableName, TableKey, TableColumnsConst + TableColumnsAdd, id, "LinkText");
+        }
+
+        public static bool UpdateOpen(string ids, bool val)
+        {
+            return DBAccess.UpdateOpen(TableName, TableKey, "LinkOpen", ids, val);
+        }
+
+        public static bool UpdateSort(string ids, string sorts)
+        {
+            return DBAccess.UpdateSort(TableName, TableKey, "LinkSort", ids, sorts);
+        }
+
+        public static bool Delete(string ids)
+        {
+            return DBAccess.Delete(TableName, TableKey, ids);
+        }
+
+        public static Model.SysLink Entity(int id)
+        {
+            return DBAccess.Entity<Model.SysLink>(TableName, TableKey, TableColumns, id);
+        }
+
+        public static IList<Model.SysLink> List(string sqlWhere, string limit)
+        {
+            return DBAccess.List<Model.SysLink>(TableName, TableColumns, sqlWhere, TableOrderBy, limit);
+        }
+
+        public static IList<Model.SysLink> ListTree(string sqlWhere)
+        {
+            return Utils.Data.ListTreeSort<Model.SysLink>(DBAccess.List<Model.SysLink>(TableName, TableColumns, sqlWhere, "LinkType ASC,LinkTopID ASC,LinkSort ASC,LinkID ASC", ""), TableKey, "LinkTopID");
+        }
+    }
+}
