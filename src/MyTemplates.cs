@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 using System.IO;
-using Model;
 using System.Security.AccessControl;
 
 namespace peldarel.start

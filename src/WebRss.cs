@@ -75,11 +75,11 @@ namespace peldarel.start
                 strRss.Append("    <channel>" + "\r\n");
                 strRss.AppendFormat("      <title>{0}:{1}</title>" + "\r\n", ConfigBase.Entity.Host,"RSS Feed");
                 strRss.AppendFormat("      <link>{0}</link>" + "\r\n", ConfigBase.Entity.Domain);
-                strRss.AppendFormat("      <language>{0}</language>" + "\r\n", MyLanguages.Value());
+                strRss.AppendFormat("      <language>{0}</language>" + "\r\n", MyLanguages.Value(string.Empty));
                 strRss.AppendFormat("      <copyright>RSS Feed By {0}</copyright>" + "\r\n", ConfigBase.Entity.Host);
-                strRss.AppendFormat("      <description><![CDATA[{0}]]></description>" + "\r\n", Config.EntityConfigSystem(MyLanguages.Value()).MetaDescription);
+                strRss.AppendFormat("      <description><![CDATA[{0}]]></description>" + "\r\n", Config.EntityConfigSystem(MyLanguages.Value(string.Empty)).MetaDescription);
                 IList<ModelModuleNews> listNews;
-                foreach (ModelModuleMenu entityMenu in DAL.ModuleMenu.List(DAL.Common.SqlWhereMenu()))
+                foreach (ModelModuleMenu entityMenu in DAL.ModuleMenu.List(DAL.Common.SqlWhereMenu(""), "", ""))
                 {
                     if (entityMenu.MenuIsRss == true)
                     {
@@ -87,13 +87,13 @@ namespace peldarel.start
                         switch (entityMenu.MenuModuleName)
                         {
                             case "新闻图片":
-                                listNews = DAL.ModuleNews.List(DAL.Common.SqlWhereNews(entityMenu.MenuID));
+                                listNews = DAL.ModuleNews.List(DAL.Common.SqlWhereNews("", "", entityMenu.MenuID, 0, 0, "", ""), "", "");
                                 break;
                             case "产品展示":
-                                listNews = DAL.ModuleProduct.List(DAL.Common.SqlWhereProduct(entityMenu.MenuID)) as IList<ModelModuleNews>;
+                                listNews = new List<ModelModuleNews>(DAL.ModuleProduct.List(DAL.Common.SqlWhereProduct("", "", entityMenu.MenuID, 0, 0, "", ""), "", ""));
                                 break;
                             case "文件下载":
-                                listNews = DAL.ModuleFile.List(DAL.Common.SqlWhereFile(entityMenu.MenuID)) as IList<ModelModuleNews>;
+                                listNews = new List<ModelModuleNews>(DAL.ModuleFile.List(DAL.Common.SqlWhereFile("", "", entityMenu.MenuID, 0, 0, "", ""), "", ""));
                                 break;
                         }
                         foreach (ModelModuleNews entityNews in listNews)

@@ -51,9 +51,9 @@ namespace peldarel.start.DAL
             return DBAccess.ExecuteNonQuery(string.Format("UPDATE AdminUser SET UserPwd=@NewPwd WHERE UserID=@UserID AND UserPwd=@OldPwd"), parameters);
         }
 
-        public static bool Pelriren(Model.AdminUser model)
+        public static bool Pelriren(ModelAdminUser model)
         {
-            return DBAccess.Pelriren<Model.AdminUser>(model, TableName, TableKey, TableColumnsAdd, TableColumnsUpdate);
+            return DBAccess.Pelriren<ModelAdminUser>(model, TableName, TableKey, TableColumnsAdd, TableColumnsUpdate);
         }
 
         public static bool UpdateOpen(string ids, bool val)
@@ -66,19 +66,19 @@ namespace peldarel.start.DAL
             return DBAccess.Delete(TableName, TableKey, ids);
         }
 
-        public static Model.AdminUser Entity()
+        public static ModelAdminUser Entity()
         {
-            return DBAccess.Entity<Model.AdminUser>(TableName, TableColumns, "AND UserVip=True", TableOrderBy);
+            return DBAccess.Entity<ModelAdminUser>(TableName, TableColumns, "AND UserVip=True", TableOrderBy);
         }
 
-        public static Model.AdminUser Entity(int id)
+        public static ModelAdminUser Entity(int id)
         {
-            return DBAccess.Entity<Model.AdminUser>(TableName, TableKey, TableColumns, id);
+            return DBAccess.Entity<ModelAdminUser>(TableName, TableKey, TableColumns, id);
         }
 
-        public static IList<Model.AdminUser> ListPager(Model.ConfigPager pager, string sqlWhere)
+        public static IList<ModelAdminUser> ListPager(ModelConfigPager pager, string sqlWhere)
         {
-            return DBAccess.ListPager<Model.AdminUser>(TableName, TableKey, TableColumns, sqlWhere, TableOrderBy, pager);
+            return DBAccess.ListPager<ModelAdminUser>(TableName, TableKey, TableColumns, sqlWhere, TableOrderBy, pager);
         }
 
         public static int Count(string sqlWhere)

@@ -46,9 +46,9 @@ namespace peldarel.start.DAL
 
         #region 新增, 修改
 
-        public static bool Pelriren(Model.ModelModuleMenu model)
+        public static bool Pelriren(ModelModuleMenu model)
         {
-            return DBAccess.Pelriren<Model.ModelModuleMenu>(model, TableName, TableKey, TableColumnsAdd, TableColumnsUpdate);
+            return DBAccess.Pelriren<ModelModuleMenu>(model, TableName, TableKey, TableColumnsAdd, TableColumnsUpdate);
         }
 
         #endregion
@@ -59,7 +59,7 @@ namespace peldarel.start.DAL
         {
             // Menus are copied with the update column list, which has no MenuSort or MenuOpen, so
             // those are not among the copied fields.
-            return DBAccess.Copy<Model.ModelModuleMenu>(TableName, TableKey, TableColumnsUpdate, id, "MenuName");
+            return DBAccess.Copy<ModelModuleMenu>(TableName, TableKey, TableColumnsUpdate, id, "MenuName");
         }
 
         #endregion
@@ -91,19 +91,19 @@ namespace peldarel.start.DAL
 
         #region 实体
 
-        public static Model.ModelModuleMenu Entity(int id)
+        public static ModelModuleMenu Entity(int id)
         {
-            return DBAccess.Entity<Model.ModelModuleMenu>(TableName, TableKey, TableColumnsInfo, id);
+            return DBAccess.Entity<ModelModuleMenu>(TableName, TableKey, TableColumnsInfo, id);
         }
 
         #endregion
 
         #region 列表, 排序
 
-        public static IList<Model.ModelModuleMenu> List(string sqlWhere, string sqlOrderBy, string limit)
+        public static IList<ModelModuleMenu> List(string sqlWhere, string sqlOrderBy, string limit)
         {
             // A caller order replaces TableOrderBy, which is used only when none is given.
-            return DBAccess.List<Model.ModelModuleMenu>(TableName, TableColumnsList, sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, TableOrderBy), limit);
+            return DBAccess.List<ModelModuleMenu>(TableName, TableColumnsList, sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, TableOrderBy), limit);
         }
 
         #endregion
@@ -141,7 +141,7 @@ namespace peldarel.start.DAL
         /// "category" and "hrbio" read the category field list, and every other type, including
         /// unknown ones, reads MenuModuleShow.
         /// </summary>
-        public static string GetModuleColumnsValue(string type, Model.ModelModuleMenu model_menu)
+        public static string GetModuleColumnsValue(string type, ModelModuleMenu model_menu)
         {
             switch (type)
             {
@@ -184,11 +184,11 @@ namespace peldarel.start.DAL
 
         #region 新增, 修改
 
-        public static bool Pelriren(Model.ModelModuleArticle model)
+        public static bool Pelriren(ModelModuleArticle model)
         {
             // A model with no key is inserted with the const and add columns. Otherwise only the
             // update columns are written.
-            return DBAccess.Pelriren<Model.ModelModuleArticle>(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
+            return DBAccess.Pelriren<ModelModuleArticle>(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
         }
 
         #endregion
@@ -199,7 +199,7 @@ namespace peldarel.start.DAL
         {
             // Articles copy the insert columns, including MenuID, UserID and the language fields,
             // so the copy stays in the same section and language.
-            return DBAccess.Copy<Model.ModelModuleArticle>(TableName, TableKey, TableColumnsConst + TableColumnsAdd, id, "Title");
+            return DBAccess.Copy<ModelModuleArticle>(TableName, TableKey, TableColumnsConst + TableColumnsAdd, id, "Title");
         }
 
         #endregion
@@ -227,46 +227,46 @@ namespace peldarel.start.DAL
 
         #region 实体
 
-        public static Model.ModelModuleArticle Entity(int id)
+        public static ModelModuleArticle Entity(int id)
         {
             // Joined through category to menu so one entity carries its section's meta fields for
             // page titles.
-            return DBAccess.Entity<Model.ModelModuleArticle>(ModuleCategory.SqlLeftJoin(TableName), TableKey, ModuleCategory.TableColumnsJson + TableColumns, id);
+            return DBAccess.Entity<ModelModuleArticle>(ModuleCategory.SqlLeftJoin(TableName), TableKey, ModuleCategory.TableColumnsJson + TableColumns, id);
         }
 
-        public static Model.ModelModuleArticle Entity(int menuid, string language)
+        public static ModelModuleArticle Entity(int menuid, string language)
         {
             // Picks the first article of the menu and language by ID, giving one page per section
             // and language.
-            return DBAccess.Entity<Model.ModelModuleArticle>(ModuleCategory.SqlLeftJoin(TableName), ModuleCategory.TableColumnsJson + TableColumns, Common.WhereMenuID(TableName, menuid) + Common.WhereLanguage("Language", language), TableOrderBy);
+            return DBAccess.Entity<ModelModuleArticle>(ModuleCategory.SqlLeftJoin(TableName), ModuleCategory.TableColumnsJson + TableColumns, Common.WhereMenuID(TableName, menuid) + Common.WhereLanguage("Language", language), TableOrderBy);
         }
 
         #endregion
 
         #region 列表, 分页列表, 排序
 
-        public static IList<Model.ModelModuleArticle> List(string sqlWhere, string sqlOrderBy, string limit)
+        public static IList<ModelModuleArticle> List(string sqlWhere, string sqlOrderBy, string limit)
         {
-            return DBAccess.List<Model.ModelModuleArticle>(ModuleCategory.SqlLeftJoin(TableName), ModuleCategory.TableColumnsJson + TableColumns, sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, TableOrderBy), limit);
+            return DBAccess.List<ModelModuleArticle>(ModuleCategory.SqlLeftJoin(TableName), ModuleCategory.TableColumnsJson + TableColumns, sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, TableOrderBy), limit);
         }
 
-        public static IList<Model.ModelModuleArticle> ListPager(Model.ModelConfigPager pager, string sqlWhere, string sqlOrderBy)
+        public static IList<ModelModuleArticle> ListPager(ModelConfigPager pager, string sqlWhere, string sqlOrderBy)
         {
-            return DBAccess.ListPager<Model.ModelModuleArticle>(ModuleCategory.SqlLeftJoin(TableName), TableName, TableKey, ModuleCategory.TableColumnsJson + TableColumns, sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, TableOrderBy), pager);
+            return DBAccess.ListPager<ModelModuleArticle>(ModuleCategory.SqlLeftJoin(TableName), TableName, TableKey, ModuleCategory.TableColumnsJson + TableColumns, sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, TableOrderBy), pager);
         }
 
-        public static IList<Model.ModelModuleArticle> ListHot(string sqlWhere, string sqlOrderBy, string limit, int hot)
+        public static IList<ModelModuleArticle> ListHot(string sqlWhere, string sqlOrderBy, string limit, int hot)
         {
             // The Sort column exists only through the featured join for the given hot slot, so the
             // default order ranks by featured position and then by ID.
-            return DBAccess.List<Model.ModelModuleArticle>(ModuleHot.SqlLeftJoin(TableName, TableKey, "article", hot), ModuleCategory.TableColumnsJson + "Sort," + TableColumns, sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, "Sort ASC,ID ASC"), limit);
+            return DBAccess.List<ModelModuleArticle>(ModuleHot.SqlLeftJoin(TableName, TableKey, "article", hot), ModuleCategory.TableColumnsJson + "Sort," + TableColumns, sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, "Sort ASC,ID ASC"), limit);
         }
 
-        public static IList<Model.ModelModuleArticle> ListPagerHot(Model.ModelConfigPager pager, string sqlWhere, string sqlOrderBy, int hot)
+        public static IList<ModelModuleArticle> ListPagerHot(ModelConfigPager pager, string sqlWhere, string sqlOrderBy, int hot)
         {
             // The same join and order as ListHot, paged. TableName and TableKey are passed
             // separately from the joined source for the pager's key handling.
-            return DBAccess.ListPager<Model.ModelModuleArticle>(ModuleHot.SqlLeftJoin(TableName, TableKey, "article", hot), TableName, TableKey, ModuleCategory.TableColumnsJson + "Sort," + TableColumns, sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, "Sort ASC,ID ASC"), pager);
+            return DBAccess.ListPager<ModelModuleArticle>(ModuleHot.SqlLeftJoin(TableName, TableKey, "article", hot), TableName, TableKey, ModuleCategory.TableColumnsJson + "Sort," + TableColumns, sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, "Sort ASC,ID ASC"), pager);
         }
 
         #endregion
@@ -321,11 +321,11 @@ namespace peldarel.start.DAL
 
         #region 新增, 修改
 
-        public static bool Pelriren(Model.ModelModuleCategory model)
+        public static bool Pelriren(ModelModuleCategory model)
         {
             // The same add and update split as articles: the language and about fields are set
             // only on insert.
-            return DBAccess.Pelriren<Model.ModelModuleCategory>(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
+            return DBAccess.Pelriren<ModelModuleCategory>(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
         }
 
         #endregion
@@ -336,7 +336,7 @@ namespace peldarel.start.DAL
         {
             // Category copies include MenuID, CategoryAboutID, CategoryLanguage and CategorySort
             // from the insert list.
-            return DBAccess.Copy<Model.ModelModuleCategory>(TableName, TableKey, TableColumnsConst + TableColumnsAdd, id, "CategoryName");
+            return DBAccess.Copy<ModelModuleCategory>(TableName, TableKey, TableColumnsConst + TableColumnsAdd, id, "CategoryName");
         }
 
         #endregion
@@ -371,7 +371,7 @@ namespace peldarel.start.DAL
         /// Otherwise, with a name and a positive menuid, it reuses a category of that name in the
         /// menu or creates one.
         /// </summary>
-        public static int CategoryID(Model.ModelModuleCategory model, int menuid)
+        public static int CategoryID(ModelModuleCategory model, int menuid)
         {
             // If the name is empty or menuid is 0 or less, model.CategoryID is returned unchanged,
             // which may be 0.
@@ -389,7 +389,7 @@ namespace peldarel.start.DAL
                 int catid = DAL.DBAccess.ScalarInt("select CategoryID from ModuleCategory WHERE MenuID=@MenuID and CategoryName=@CategoryName", objParams);
                 if (catid == 0)
                 {
-                    Model.ModelModuleCategory category = new Model.ModelModuleCategory();
+                    ModelModuleCategory category = new ModelModuleCategory();
                     category.MenuID = menuid;
                     category.CategoryTopID = model.CategoryTopID;
                     category.CategoryName = model.CategoryName;
@@ -398,7 +398,7 @@ namespace peldarel.start.DAL
                     category.CategoryLanguage = MyLanguages.AdminGet();
                     // TableColumnsAdd is used without TableColumnsConst, so CategoryAboutID and
                     // CategoryLanguage are not in the insert column list here.
-                    DBAccess.Add<Model.ModelModuleCategory>(category, TableName, TableColumnsAdd);
+                    DBAccess.Add<ModelModuleCategory>(category, TableName, TableColumnsAdd);
                     // This must run after the insert above so it reads back the row just added.
                     return DBAccess.Intity(TableName, TableKey, "");
                 }
@@ -411,37 +411,37 @@ namespace peldarel.start.DAL
 
         #region 实体
 
-        public static Model.ModelModuleCategory Entity(int id)
+        public static ModelModuleCategory Entity(int id)
         {
             // EntityPrev and EntityNext use the same join and columns, so neighbours load the same
             // fields as the current entity.
-            return DBAccess.Entity<Model.ModelModuleCategory>(ModuleMenu.SqlLeftJoin(TableName), TableKey, ModuleMenu.TableColumnsJson + TableColumnsInfo, id);
+            return DBAccess.Entity<ModelModuleCategory>(ModuleMenu.SqlLeftJoin(TableName), TableKey, ModuleMenu.TableColumnsJson + TableColumnsInfo, id);
         }
 
-        public static Model.ModelModuleCategory EntityPrev(int id, string sqlWhere)
+        public static ModelModuleCategory EntityPrev(int id, string sqlWhere)
         {
-            return DBAccess.EntityPrev<Model.ModelModuleCategory>(ModuleMenu.SqlLeftJoin(TableName), TableKey, ModuleMenu.TableColumnsJson + TableColumnsInfo, id, sqlWhere);
+            return DBAccess.EntityPrev<ModelModuleCategory>(ModuleMenu.SqlLeftJoin(TableName), TableKey, ModuleMenu.TableColumnsJson + TableColumnsInfo, id, sqlWhere);
         }
 
-        public static Model.ModelModuleCategory EntityNext(int id, string sqlWhere)
+        public static ModelModuleCategory EntityNext(int id, string sqlWhere)
         {
-            return DBAccess.EntityNext<Model.ModelModuleCategory>(ModuleMenu.SqlLeftJoin(TableName), TableKey, ModuleMenu.TableColumnsJson + TableColumnsInfo, id, sqlWhere);
+            return DBAccess.EntityNext<ModelModuleCategory>(ModuleMenu.SqlLeftJoin(TableName), TableKey, ModuleMenu.TableColumnsJson + TableColumnsInfo, id, sqlWhere);
         }
 
         #endregion
 
         #region 列表, 树列表, 排序
 
-        public static IList<Model.ModelModuleCategory> List(string sqlWhere, string sqlOrderBy, string limit)
+        public static IList<ModelModuleCategory> List(string sqlWhere, string sqlOrderBy, string limit)
         {
-            return DBAccess.List<Model.ModelModuleCategory>(ModuleMenu.SqlLeftJoin(TableName), ModuleMenu.TableColumnsJson + TableColumnsList, sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, TableOrderBy), limit);
+            return DBAccess.List<ModelModuleCategory>(ModuleMenu.SqlLeftJoin(TableName), ModuleMenu.TableColumnsJson + TableColumnsList, sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, TableOrderBy), limit);
         }
 
-        public static IList<Model.ModelModuleCategory> ListTree(string sqlWhere)
+        public static IList<ModelModuleCategory> ListTree(string sqlWhere)
         {
             // Rows are fetched grouped by parent, then by sort and ID, before the tree sort links
             // children to parents through CategoryTopID. The empty limit fetches all rows.
-            return UtilsData.ListTreeSort<Model.ModelModuleCategory>(DBAccess.List<Model.ModelModuleCategory>(ModuleMenu.SqlLeftJoin(TableName), ModuleMenu.TableColumnsJson + TableColumnsList, sqlWhere, "CategoryTopID ASC,CategorySort ASC,CategoryID ASC", ""), ModuleCategory.TableKey, "CategoryTopID");
+            return UtilsData.ListTreeSort<ModelModuleCategory>(DBAccess.List<ModelModuleCategory>(ModuleMenu.SqlLeftJoin(TableName), ModuleMenu.TableColumnsJson + TableColumnsList, sqlWhere, "CategoryTopID ASC,CategorySort ASC,CategoryID ASC", ""), ModuleCategory.TableKey, "CategoryTopID");
         }
 
         #endregion

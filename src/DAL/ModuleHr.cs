@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data.OleDb;
-using peldarel.start.Common;
 using peldarel.start.DAL;
 namespace peldarel.start.DAL
 {
@@ -80,19 +79,19 @@ namespace peldarel.start.DAL
         //返回实体
         public static ModelModuleHr Entity(int id)
         {
-            return DBAccess.Entity<ModelModuleHr>(ModuleMenu.SqlLeftJoin(TableName), TableKey, ModuleMenu.TableJson + "" + TableColumns + "", id);
+            return DBAccess.Entity<ModelModuleHr>(ModuleMenu.SqlLeftJoin(TableName), TableKey, ModuleMenu.TableColumnsJson + "" + TableColumns + "", id);
         }
 
         //上一篇实体
         public static ModelModuleHr EntityPrev(int id, string sqlWhere)
         {
-            return DBAccess.EntityPrev<ModelModuleHr>(ModuleMenu.SqlLeftJoin(TableName), TableKey, ModuleMenu.TableJson + "" + TableColumns + "", id, sqlWhere);
+            return DBAccess.EntityPrev<ModelModuleHr>(ModuleMenu.SqlLeftJoin(TableName), TableKey, ModuleMenu.TableColumnsJson + "" + TableColumns + "", id, sqlWhere);
         }
 
         //下一篇实体
         public static ModelModuleHr EntityNext(int id, string sqlWhere)
         {
-            return DBAccess.EntityNext<ModelModuleHr>(ModuleMenu.SqlLeftJoin(TableName), TableKey, ModuleMenu.TableJson + "" + TableColumns + "", id, sqlWhere);
+            return DBAccess.EntityNext<ModelModuleHr>(ModuleMenu.SqlLeftJoin(TableName), TableKey, ModuleMenu.TableColumnsJson + "" + TableColumns + "", id, sqlWhere);
         }
 
         #endregion
@@ -102,7 +101,7 @@ namespace peldarel.start.DAL
         //返回列表
         public static IList<ModelModuleHr> List(string sqlWhere, string sqlOrderBy, string limit)
         {
-            return DBAccess.List<ModelModuleHr>(ModuleMenu.SqlLeftJoin(TableName), ModuleMenu.TableJson + "" + TableColumns + "", sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, TableOrderBy), limit);
+            return DBAccess.List<ModelModuleHr>(ModuleMenu.SqlLeftJoin(TableName), ModuleMenu.TableColumnsJson + "" + TableColumns + "", sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, TableOrderBy), limit);
         }
 
         //返回列表-分页后
@@ -110,7 +109,7 @@ namespace peldarel.start.DAL
         {
             // Paging takes the bare table and key apart from the joined source, as the pager needs
             // both.
-            return DBAccess.ListPager<ModelModuleHr>(ModuleMenu.SqlLeftJoin(TableName), TableName, TableKey, ModuleMenu.TableJson + "" + TableColumns + "", sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, TableOrderBy), pager);
+            return DBAccess.ListPager<ModelModuleHr>(ModuleMenu.SqlLeftJoin(TableName), TableName, TableKey, ModuleMenu.TableColumnsJson + "" + TableColumns + "", sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, TableOrderBy), pager);
         }
 
         //返回统计行数

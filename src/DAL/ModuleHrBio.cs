@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data.OleDb;
-using peldarel.start.Common;
 using peldarel.start.DAL;
 namespace peldarel.start.DAL
 {

@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Data.OleDb;
-using peldarel.start.Common;
 using peldarel.start.DAL;
 namespace peldarel.start.DAL
 {
     /// <summary>
     /// Table access for visitor messages. Every read joins the menu table, with menu columns from
-    /// ModuleMenu.TableJson placed first.
+    /// ModuleMenu.TableColumnsJson placed first.
     /// </summary>
     public class ModuleMessage
     {
@@ -63,7 +62,7 @@ namespace peldarel.start.DAL
         public static ModelModuleMessage Entity(int id)
         {
             // Entity, List and Count all read through the same menu join.
-            return DBAccess.Entity<ModelModuleMessage>(ModuleMenu.SqlLeftJoin(TableName), TableKey, ModuleMenu.TableJson + "" + TableColumns + "", id);
+            return DBAccess.Entity<ModelModuleMessage>(ModuleMenu.SqlLeftJoin(TableName), TableKey, ModuleMenu.TableColumnsJson + "" + TableColumns + "", id);
         }
 
         #endregion
@@ -73,16 +72,13 @@ namespace peldarel.start.DAL
         //返回列表
         public static IList<ModelModuleMessage> List(string sqlWhere, string sqlOrderBy, string limit)
         {
-            return DBAccess.List<ModelModuleMessage>(ModuleMenu.SqlLeftJoin(TableName), ModuleMenu.TableJson + "" + TableColumns + "", sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, TableOrderBy), limit);
+            return DBAccess.List<ModelModuleMessage>(ModuleMenu.SqlLeftJoin(TableName), ModuleMenu.TableColumnsJson + "" + TableColumns + "", sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, TableOrderBy), limit);
         }
 
         //返回列表-分页后
         public static IList<ModelModuleMessage> ListPager(ModelConfigPager pager, string sqlWhere, string sqlOrderBy)
         {
-            // Unlike the other tables here, this passes the menu columns plus the key name where
-            // the other modules pass the bare table name, and passes TableColumns where they pass
-            // the key.
-            return DBAccess.ListPager<ModelModuleMessage>(ModuleMenu.SqlLeftJoin(TableName), ModuleMenu.TableJson + ""+TableKey+"", TableColumns, sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, TableOrderBy), pager);
+            return DBAccess.ListPager<ModelModuleMessage>(ModuleMenu.SqlLeftJoin(TableName), TableName, TableKey, ModuleMenu.TableColumnsJson + "" + TableColumns + "", sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, TableOrderBy), pager);
         }
 
         //返回统计行数

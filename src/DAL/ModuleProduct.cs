@@ -2,13 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Data.OleDb;
 using System.Text;
-using peldarel.start.Common;
 using peldarel.start.DAL;
 namespace peldarel.start.DAL
 {
     /// <summary>
     /// Table access for products. Every read joins the brand table through ModuleBrand.SqlLeftJoin,
-    /// so brand columns from ModuleBrand.TableJson come before this table's own columns in each
+    /// so brand columns from ModuleBrand.TableColumnsJson come before this table's own columns in each
     /// select list.
     /// </summary>
     public class ModuleProduct
@@ -118,19 +117,19 @@ namespace peldarel.start.DAL
         {
             // Detail, previous, next and plain list reads all select TableColumnsInfo behind the
             // brand columns.
-            return DBAccess.Entity<ModelModuleProduct>(ModuleBrand.SqlLeftJoin(TableName), TableKey, ModuleBrand.TableJson + "" + TableColumnsInfo + "", id);
+            return DBAccess.Entity<ModelModuleProduct>(ModuleBrand.SqlLeftJoin(TableName), TableKey, ModuleBrand.TableColumnsJson + "" + TableColumnsInfo + "", id);
         }
 
         //上一篇实体
         public static ModelModuleProduct EntityPrev(int id, string sqlWhere)
         {
-            return DBAccess.EntityPrev<ModelModuleProduct>(ModuleBrand.SqlLeftJoin(TableName), TableKey, ModuleBrand.TableJson + "" + TableColumnsInfo + "", id, sqlWhere);
+            return DBAccess.EntityPrev<ModelModuleProduct>(ModuleBrand.SqlLeftJoin(TableName), TableKey, ModuleBrand.TableColumnsJson + "" + TableColumnsInfo + "", id, sqlWhere);
         }
 
         //下一篇实体
         public static ModelModuleProduct EntityNext(int id, string sqlWhere)
         {
-            return DBAccess.EntityNext<ModelModuleProduct>(ModuleBrand.SqlLeftJoin(TableName), TableKey, ModuleBrand.TableJson + "" + TableColumnsInfo + "", id, sqlWhere);
+            return DBAccess.EntityNext<ModelModuleProduct>(ModuleBrand.SqlLeftJoin(TableName), TableKey, ModuleBrand.TableColumnsJson + "" + TableColumnsInfo + "", id, sqlWhere);
         }
 
         #endregion
@@ -140,7 +139,7 @@ namespace peldarel.start.DAL
         //返回列表
         public static IList<ModelModuleProduct> List(string sqlWhere, string sqlOrderBy, string limit)
         {
-            return DBAccess.List<ModelModuleProduct>(ModuleBrand.SqlLeftJoin(TableName), ModuleBrand.TableJson + "" + TableColumnsInfo + "", sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, TableOrderBy), limit);
+            return DBAccess.List<ModelModuleProduct>(ModuleBrand.SqlLeftJoin(TableName), ModuleBrand.TableColumnsJson + "" + TableColumnsInfo + "", sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, TableOrderBy), limit);
         }
 
         //返回列表-分页后
@@ -148,7 +147,7 @@ namespace peldarel.start.DAL
         {
             // Paging selects the shorter TableColumnsList but takes TableName and TableKey apart
             // from the joined source, since the pager needs the bare table and key as well.
-            return DBAccess.ListPager<ModelModuleProduct>(ModuleBrand.SqlLeftJoin(TableName), TableName, TableKey, ModuleBrand.TableJson + "" + TableColumnsList + "", sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, TableOrderBy), pager);
+            return DBAccess.ListPager<ModelModuleProduct>(ModuleBrand.SqlLeftJoin(TableName), TableName, TableKey, ModuleBrand.TableColumnsJson + "" + TableColumnsList + "", sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, TableOrderBy), pager);
         }
 
         //返回列表
@@ -157,13 +156,13 @@ namespace peldarel.start.DAL
             // The hot join exposes a Sort column, so Sort is added to the select list and becomes
             // the default order: ascending Sort, then newest ID. For example, Sort 1 comes before
             // Sort 2, and products with equal Sort are ordered by descending ID.
-            return DBAccess.List<ModelModuleProduct>(ModuleHot.SqlLeftJoinProduct(TableName, TableKey, "product", hot), ModuleBrand.TableJson + "Sort," + TableColumnsInfo + "", sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, "Sort ASC,ID DESC"), limit);
+            return DBAccess.List<ModelModuleProduct>(ModuleHot.SqlLeftJoinProduct(TableName, TableKey, "product", hot), ModuleBrand.TableColumnsJson + "Sort," + TableColumnsInfo + "", sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, "Sort ASC,ID DESC"), limit);
         }
 
         //返回列表-分页后
         public static IList<ModelModuleProduct> ListPagerHot(ModelConfigPager pager, string sqlWhere, string sqlOrderBy, int hot)
         {
-            return DBAccess.ListPager<ModelModuleProduct>(ModuleHot.SqlLeftJoinProduct(TableName, TableKey, "product", hot), TableName, TableKey, ModuleBrand.TableJson + "Sort," + TableColumnsList + "", sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, "Sort ASC,ID DESC"), pager);
+            return DBAccess.ListPager<ModelModuleProduct>(ModuleHot.SqlLeftJoinProduct(TableName, TableKey, "product", hot), TableName, TableKey, ModuleBrand.TableColumnsJson + "Sort," + TableColumnsList + "", sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, "Sort ASC,ID DESC"), pager);
         }
 
         //返回统计行数

@@ -208,6 +208,15 @@ namespace peldarel.start.DAL
         }
 
         /// <summary>
+        /// 删除 当前购物车中的一行
+        /// </summary>
+        /// <param name="id"></param>
+        public static bool Delete(int id)
+        {
+            return DBAccess.Delete(TableName, string.Format("AND CartID={0} {1}", id, Common.SqlWhereShopCart()));
+        }
+
+        /// <summary>
         /// 删除
         /// </summary>
         public static bool Delete()

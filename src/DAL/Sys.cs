@@ -60,7 +60,7 @@ namespace peldarel.start.DAL
             switch (type)
             {
                 case "init":
-                    tables = new string[] { "Member", "MemberCollection", "ModuleArticle", "ModuleBrand", "ModuleCategory", "ModuleFile", "ModuleHot", "ModuleHr", "ModuleHrBio", "ModuleLeave", "ModuleMenu", "ModuleMessage", "ModuleNews", "ModuleProduct", "ModuleReview", "ShopAddress", "ShopCart", "ShopCountry", "ShopCurrency", "ShopIndent", "ShopIndentProduct", "ShopLogistics", "ShopPayment", "SysAdv", "SysCategory", "SysLink", "SysVote", "ToolsGather", "ToolsGatherInfo" };
+                    tables = new string[] { "Member", "MemberCollection", "ModuleArticle", "ModuleBrand", "ModuleCategory", "ModuleFile", "ModuleHot", "ModuleHr", "ModuleHrBio", "ModuleLeave", "ModuleMenu", "ModuleMessage", "ModuleNews", "ModuleProduct", "ModuleReview", "ShopAddress", "ShopCart", "ShopCountry", "ShopCurrency", "ShopIndent", "ShopIndentProduct", "ShopLogistics", "ShopPayment", "SysAdv", "SysCategory", "SysLink", "SysVote", "SysGather", "SysGatherInfo" };
                     cols = new string[] { "UserID", "CID", "ID", "BrandID", "CategoryID", "ID", "HotKey", "HrID", "BioID", "ID", "MenuID", "MsgID", "ID", "ID", "ReviewID", "AID", "CartID", "CountryID", "CurrencyID", "IndentID", "CartID", "LogisticsID", "PaymentID", "AdvID", "CategoryID", "LinkID", "VoteID", "GatherID", "GatherInfoID" };
                     break;
                 case "initdata":

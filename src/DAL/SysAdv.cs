@@ -18,9 +18,9 @@ namespace peldarel.start.DAL
         public const string TableColumnsUpdate = "AdvName,AdvHref,AdvTarget,AdvImage,AdvDate,AdvMonth,AdvRemark";
         public const string TableColumns = "AdvID,AdvName,AdvHref,AdvTarget,AdvImage,AdvDate,AdvMonth,AdvRemark,AdvOpen,AdvSort";
 
-        public static bool Pelriren(Model.SysAdv model)
+        public static bool Pelriren(ModelSysAdv model)
         {
-            return DBAccess.Pelriren<Model.SysAdv>(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
+            return DBAccess.Pelriren<ModelSysAdv>(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
         }
 
         public static bool UpdateOpen(string ids, bool val)
@@ -38,19 +38,19 @@ namespace peldarel.start.DAL
             return DBAccess.Delete(TableName, TableKey, ids);
         }
 
-        public static Model.SysAdv Entity(int id)
+        public static ModelSysAdv Entity(int id)
         {
-            return DBAccess.Entity<Model.SysAdv>(TableName, TableKey, TableColumns, id);
+            return DBAccess.Entity<ModelSysAdv>(TableName, TableKey, TableColumns, id);
         }
 
-        public static IList<Model.SysAdv> List(string sqlWhere, string limit)
+        public static IList<ModelSysAdv> List(string sqlWhere, string limit)
         {
-            return DBAccess.List<Model.SysAdv>(TableName, TableColumns, sqlWhere, TableOrderBy, limit);
+            return DBAccess.List<ModelSysAdv>(TableName, TableColumns, sqlWhere, TableOrderBy, limit);
         }
 
-        public static IList<Model.SysAdv> ListPager(Model.ConfigPager pager, string sqlWhere, string sqlOrderBy)
+        public static IList<ModelSysAdv> ListPager(ModelConfigPager pager, string sqlWhere, string sqlOrderBy)
         {
-            return DBAccess.ListPager<Model.SysAdv>(TableName, TableKey, TableColumns, sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, TableOrderBy), pager);
+            return DBAccess.ListPager<ModelSysAdv>(TableName, TableKey, TableColumns, sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, TableOrderBy), pager);
         }
 
         public static int Count(string sqlWhere)

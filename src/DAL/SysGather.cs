@@ -21,7 +21,7 @@ namespace peldarel.start.DAL
         /// The trailing comma is required because this fragment is prefixed to other column lists,
         /// for example in ToolsGatherInfo.
         /// </summary>
-        public const string TableColumnsJson = "ToolsGather.GatherID,GatherName,";
+        public const string TableColumnsJson = "SysGather.GatherID,GatherName,";
         /// <summary>
         /// Both the insert and the update use this list. GatherSort and GatherOpen are left out, so
         /// they change only through UpdateSort and UpdateOpen.

@@ -17,14 +17,14 @@ namespace peldarel.start.DAL
         public const string TableColumnsUpdate = "LinkTopID,LinkText,LinkShort,LinkType,LinkHref,LinkTarget,LinkImage,LinkRemark";
         public const string TableColumns = "LinkID,LinkTopID,LinkText,LinkShort,LinkType,LinkHref,LinkTarget,LinkImage,LinkRemark,LinkOpen,LinkSort";
 
-        public static bool Pelriren(Model.SysLink model)
+        public static bool Pelriren(ModelSysLink model)
         {
-            return DBAccess.Pelriren<Model.SysLink>(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
+            return DBAccess.Pelriren<ModelSysLink>(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
         }
 
         public static bool Copy(int id)
         {
-            return DBAccess.Copy<Model.SysLink>(TableName, TableKey, TableColumnsConst + TableColumnsAdd, id, "LinkText");
+            return DBAccess.Copy<ModelSysLink>(TableName, TableKey, TableColumnsConst + TableColumnsAdd, id, "LinkText");
         }
 
         public static bool UpdateOpen(string ids, bool val)
@@ -42,19 +42,19 @@ namespace peldarel.start.DAL
             return DBAccess.Delete(TableName, TableKey, ids);
         }
 
-        public static Model.SysLink Entity(int id)
+        public static ModelSysLink Entity(int id)
         {
-            return DBAccess.Entity<Model.SysLink>(TableName, TableKey, TableColumns, id);
+            return DBAccess.Entity<ModelSysLink>(TableName, TableKey, TableColumns, id);
         }
 
-        public static IList<Model.SysLink> List(string sqlWhere, string limit)
+        public static IList<ModelSysLink> List(string sqlWhere, string limit)
         {
-            return DBAccess.List<Model.SysLink>(TableName, TableColumns, sqlWhere, TableOrderBy, limit);
+            return DBAccess.List<ModelSysLink>(TableName, TableColumns, sqlWhere, TableOrderBy, limit);
         }
 
-        public static IList<Model.SysLink> ListTree(string sqlWhere)
+        public static IList<ModelSysLink> ListTree(string sqlWhere)
         {
-            return Utils.Data.ListTreeSort<Model.SysLink>(DBAccess.List<Model.SysLink>(TableName, TableColumns, sqlWhere, "LinkType ASC,LinkTopID ASC,LinkSort ASC,LinkID ASC", ""), TableKey, "LinkTopID");
+            return UtilsData.ListTreeSort<ModelSysLink>(DBAccess.List<ModelSysLink>(TableName, TableColumns, sqlWhere, "LinkType ASC,LinkTopID ASC,LinkSort ASC,LinkID ASC", ""), TableKey, "LinkTopID");
         }
     }
 }

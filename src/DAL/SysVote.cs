@@ -16,9 +16,9 @@ namespace peldarel.start.DAL
         public const string TableColumnsUpdate = "VoteTopID,VoteName,VoteTotal,VoteSelected";
         public const string TableColumns = "VoteID,VoteTopID,VoteName,VoteTotal,VoteSelected,VoteSort,VoteOpen,(SELECT Sum(S1.VoteTotal) FROM SysVote as S1 Where S1.VoteTopID=SysVote.VoteID) AS VoteSum";
 
-        public static bool Pelriren(Model.SysVote model)
+        public static bool Pelriren(ModelSysVote model)
         {
-            return DBAccess.Pelriren<Model.SysVote>(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
+            return DBAccess.Pelriren<ModelSysVote>(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
         }
 
         public static bool UpdateOpen(string ids, bool val)
@@ -41,19 +41,19 @@ namespace peldarel.start.DAL
             return DBAccess.Delete(TableName, TableKey, ids);
         }
 
-        public static Model.SysVote Entity(int id)
+        public static ModelSysVote Entity(int id)
         {
-            return DBAccess.Entity<Model.SysVote>(TableName, TableKey, TableColumns, id);
+            return DBAccess.Entity<ModelSysVote>(TableName, TableKey, TableColumns, id);
         }
 
-        public static IList<Model.SysVote> List(string sqlWhere, string limit)
+        public static IList<ModelSysVote> List(string sqlWhere, string limit)
         {
-            return DBAccess.List<Model.SysVote>(TableName, TableColumns, sqlWhere, TableOrderBy, limit);
+            return DBAccess.List<ModelSysVote>(TableName, TableColumns, sqlWhere, TableOrderBy, limit);
         }
 
-        public static IList<Model.SysVote> ListTree(string sqlWhere)
+        public static IList<ModelSysVote> ListTree(string sqlWhere)
         {
-            return Utils.Data.ListTreeSort<Model.SysVote>(DBAccess.List<Model.SysVote>(TableName, TableColumns, sqlWhere, TableOrderBy, ""), TableKey, "VoteTopID");
+            return UtilsData.ListTreeSort<ModelSysVote>(DBAccess.List<ModelSysVote>(TableName, TableColumns, sqlWhere, TableOrderBy, ""), TableKey, "VoteTopID");
         }
     }
 }
