@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using Xunit;
+
+namespace peldarel.start.Tests
+{
+    /// <summary>
+    /// 在空闲的回环端口上启动站点(scripts/start: nginx + fastcgi-mono-server4), 站点与数据库为 site/ 的新副本
+    /// </summary>
+    public class SiteFixture : IDisposable
+    {
+        public static readonly string Root = FindRoot();
+        public readonly string SiteDir;
+        public readonly string RunDir;
+        public readonly int Port;
+        public string Url { get { return "http://127.0.0.1:" + Port + "/"; } }
+
+        public SiteFixture()
+        {
+            string temp = Path.Combine(Path.GetTempPath(), "peldarel-" + Guid.NewGuid().ToString("N"));
+            SiteDir = Path.Combine(temp, "site");
+            RunDir = Path.Combine(temp, "run");
+            CopyDir(Path.Combine(Root, "site"), SiteDir);
+            foreach (string db in Directory.GetFiles(Path.Combine(SiteDir, "App_Data"), "*.db")) File.Delete(db);
+            Port = FreePort();
+            string output = Script("start");
+            if (!output.Contains(Url)) throw new Exception("site did not start: " + output);
+        }
+
+        /// <summary>站点副本中的文件路径</summary>
+        public string Path_(string relative) { return Path.Combine(SiteDir, relative.Replace('/', Path.DirectorySeparatorChar)); }
+
+        /// <summary>新的浏览器会话(各自的Cookie)</summary>
+        public Browser NewBrowser() { return new Browser(Url); }
+
+        public void Dispose()
+        {
+            Script("stop");
+            try { Directory.Delete(Path.GetDirectoryName(SiteDir), true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+        }
+
+        private string Script(string name)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("bash", "\"" + Path.Combine(Root, "scripts", name) + "\"");
+            info.UseShellExecute = false;
+            info.RedirectStandardOutput = true;
+            info.RedirectStandardError = true;
+            info.EnvironmentVariables["PORT"] = Port.ToString();
+            info.EnvironmentVariables["SITE_DIR"] = SiteDir;
+            info.EnvironmentVariables["RUN_DIR"] = RunDir;
+            using (Process p = Process.Start(info))
+            {
+                string err = p.StandardError.ReadToEndAsync().Result;
+                string text = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return text + err;
+            }
+        }
+
+        private static int FreePort()
+        {
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        private static string FindRoot()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (dir != null && !File.Exists(Path.Combine(dir, "scripts", "start"))) dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+            if (dir == null) throw new Exception("repository root not found");
+            return dir;
+        }
+
+        public static void CopyDir(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string file in Directory.GetFiles(from)) File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
+            foreach (string dir in Directory.GetDirectories(from)) CopyDir(dir, Path.Combine(to, Path.GetFileName(dir)));
+        }
+    }
+
+    /// <summary>
+    /// 一个浏览器会话: Cookie 保持, 不自动跟随跳转
+    /// </summary>
+    public class Browser
+    {
+        private readonly string _url;
+        public readonly CookieContainer Cookies = new CookieContainer();
+        public HttpStatusCode Status;
+        public string Location;
+
+        public Browser(string url) { _url = url; }
+
+        public string Get(string path) { return Send("GET", path, null); }
+
+        public string Post(string path, params string[] pairs)
+        {
+            StringBuilder body = new StringBuilder();
+            for (int i = 0; i + 1 < pairs.Length; i += 2)
+                body.Append(i == 0 ? "" : "&").Append(Uri.EscapeDataString(pairs[i])).Append('=').Append(Uri.EscapeDataString(pairs[i + 1]));
+            return Send("POST", path, body.ToString());
+        }
+
+        /// <summary>以种子管理员登录后台(返回空表示成功)</summary>
+        public string AdminLogin(string account = "admin", string password = "admin888")
+        {
+            return Post("admins/login.aspx?type=login", "UserAccount", account, "UserPwd", password);
+        }
+
+        private string Send(string method, string path, string body)
+        {
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(path.StartsWith("http") ? path : _url + path.TrimStart('/'));
+            request.Method = method;
+            request.CookieContainer = Cookies;
+            request.AllowAutoRedirect = false;
+            request.Timeout = 120000;
+            if (body != null)
+            {
+                byte[] data = Encoding.UTF8.GetBytes(body);
+                request.ContentType = "application/x-www-form-urlencoded; charset=utf-8";
+                using (Stream s = request.GetRequestStream()) s.Write(data, 0, data.Length);
+            }
+            HttpWebResponse response;
+            try { response = (HttpWebResponse)request.GetResponse(); }
+            catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
+            using (response)
+            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+            {
+                Status = response.StatusCode;
+                Location = response.Headers["Location"];
+                return reader.ReadToEnd();
+            }
+        }
+    }
+
+    [CollectionDefinition("site")]
+    public class SiteCollection : ICollectionFixture<SiteFixture> { }
+}
