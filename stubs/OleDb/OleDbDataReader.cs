@@ -36,12 +36,12 @@ namespace System.Data.OleDb
         }
 
         /// <summary>
-        /// 列类型(Int64 报告为 Int32)
+        /// 列类型(Int64 报告为 Int32); 表达式列(如 Sum 子查询)为空值时也报告 Int32, 同 Jet 的 Long 合计
         /// </summary>
         public Type GetFieldType(int ordinal)
         {
             Type type = _reader.GetFieldType(ordinal);
-            return type == typeof(long) ? typeof(int) : type;
+            return type == typeof(long) || type == typeof(object) ? typeof(int) : type;
         }
 
         public object this[int ordinal]
