@@ -79,7 +79,7 @@ namespace peldarel.start
                 ConfigBase.CDKeyWebInfo();
 
                 ModelShopIndent entityIndent = DAL.ShopIndent.EntityUser(UtilsRequest.QueryInt("id"));
-                if (entityIndent.IndentID <= 0 || UtilsSafe.MD5(entityIndent.IndentID.ToString(), 2, 18) != UtilsRequest.FormString("key")) UtilsRequest.Write("id and key error...");
+                if (entityIndent.IndentID <= 0 || UtilsSafe.MD5(entityIndent.IndentID.ToString(), 2, 18) != UtilsRequest.QueryString("key")) { UtilsRequest.Write("id and key error..."); Response.End(); }
 
                 ModelShopPayment entityPayment = DAL.ShopPayment.Entity(entityIndent.PaymentID);
                 InterfaceLoad(entityIndent, entityPayment);
@@ -96,7 +96,7 @@ namespace peldarel.start
         #region 认证接口
         private void AliPay()
         {
-            onlinepayment = "https://mapi.alipay.com/gateway.do?";
+            onlinepayment = System.Configuration.ConfigurationManager.AppSettings["AlipayGateway"] ?? "https://mapi.alipay.com/gateway.do?";
 
             string qty = "1";
             string cburl = PaymentSuccess;

@@ -457,7 +457,7 @@ namespace peldarel.start.DAL
             }
             else if (sqlOrderBy == string.Empty && ids != string.Empty)
             {
-                sqlOrderBy = string.Format("instr('{0}',','&{1}&',')", SqlIds(ids), tableKey);
+                sqlOrderBy = string.Format("instr(',{0},',','&{1}&',')", SqlIds(ids), tableKey);
             }
             return sqlOrderBy;
         }
