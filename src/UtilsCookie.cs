@@ -25,6 +25,8 @@ namespace peldarel.start
 			if (keepMinutes>0)
 				cookie.Expires = DateTime.Now.AddMinutes(keepMinutes);
 			HttpContext.Current.Response.Cookies.Add(cookie);
+			// 同一请求中随后读取即可取到新值(Mono 的 Response.Cookies 不同步到 Request.Cookies)
+			HttpContext.Current.Request.Cookies.Set(cookie);
 		}
 
 		/// <summary>
