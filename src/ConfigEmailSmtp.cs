@@ -82,9 +82,8 @@ namespace peldarel.start
                 message.Subject = i.ToTitle;
                 message.Body = i.ToContent;
                 SmtpClient smtp = new SmtpClient(i.SmtpService);
-                // This is overridden by the Credentials set below, so the account and password are
-                // what the server sees.
-                smtp.UseDefaultCredentials = true;
+                // The Credentials set below are what the server sees (Mono's SmtpClient throws on true).
+                smtp.UseDefaultCredentials = false;
                 //是否加密
                 smtp.EnableSsl = i.SmtpSSL;
                 //端口

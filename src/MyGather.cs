@@ -47,6 +47,11 @@ namespace peldarel.start
                             switch (entity.MenuModuleType)
                             {
                                 case "file":
+                                    ModelModuleFile mFile = GatherEntity<ModelModuleFile>(list, url);
+                                    mFile.MenuID = entity.MenuID;
+                                    mFile.CategoryID = DAL.ModuleCategory.CategoryID(mFile, entity.MenuID);
+                                    mFile.Gather = url;
+                                    DAL.ModuleFile.Pelriren(mFile);
                                     break;
                                 case "news":
                                     ModelModuleNews mImage = GatherEntity<ModelModuleNews>(list, url);
@@ -252,7 +257,7 @@ namespace peldarel.start
         {
             if (str == string.Empty) return string.Empty;
             int num = 0;
-            string fileRoot = UtilsRequest.MapPath("~/" + ConfigBase.UpfilesDir());
+            string fileRoot = ConfigBase.UpfilesDir();
             string dic = "/" + EditorUploader.ImageDirRole() + "/";
             string fileDic = string.Empty;
             string[] arr = str.Split(',');
@@ -263,8 +268,8 @@ namespace peldarel.start
                     if (item != string.Empty)
                     {
                         num++;
-                        fileDic = fileDic + dic + UtilsString.DateYearMonthDayHourMinuteSecondFF() + "-" + num.ToString() + UtilsRequest.UrlDecode(str) + ",";
-                        if (isDown) UtilsFile.HttpWebFileDown(str, fileRoot, dic, fileDic);
+                        fileDic = fileDic + dic + UtilsString.DateYearMonthDayHourMinuteSecondFF() + "-" + num.ToString() + UtilsRequest.UrlType(item) + ",";
+                        if (isDown) UtilsFile.HttpWebFileDown(item, fileRoot, dic, UtilsString.LastCharClear(fileDic));
                     }
                 }
                 str = UtilsString.LastCharClear(fileDic);

@@ -1,0 +1,254 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Xunit;
+
+namespace peldarel.start.Tests
+{
+    /// <summary>
+    /// 连接其他服务器的后台工具: 采集、测试邮件、生成静态页面、编辑器远程图片下载。
+    /// 用自己的站点副本(会改 UrlType/Host 并执行"删除静态页面"), 外部服务器在回环端口上由各测试启动和停止。
+    /// </summary>
+    public class ToolsTests : IClassFixture<SiteFixture>
+    {
+        private static readonly string Data = Path.Combine(SiteFixture.Root, "tests", "peldarel.start.Tests", "data");
+        private readonly SiteFixture _site;
+        public ToolsTests(SiteFixture site) { _site = site; }
+
+        [Fact]
+        public void Gather_expands_pages_extracts_links_and_fields_and_saves_news_products_and_files()
+        {
+            using (FileServer server = new FileServer(Path.Combine(Data, "gather")))
+            {
+                Browser admin = Admin();
+                string web = "http://" + server.Host + "/";
+                // 新闻(2)、产品(1)、文件(4)栏目各建一个采集
+                foreach (KeyValuePair<int, string> menu in new Dictionary<int, string> { { 2, "ModuleNews" }, { 1, "ModuleProduct" }, { 4, "ModuleFile" } })
+                {
+                    Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=gather", "MenuID", menu.Key.ToString(), "GatherName", menu.Value,
+                        "GatherHost", "", "GatherUrl", web + "list_{页码}.html,1,2", "GatherHtmlStart", "<ul class=\"list\">", "GatherHtmlEnd", "</ul>",
+                        "GatherHtmlRegex", "<a href=\"{值}\"", "GatherConfig", "", "GatherID", "0"));
+                    string id = Scalar("select max(GatherID) from SysGather");
+                    AddField(admin, id, "Title", "<h1>{值}</h1>", "");
+                    AddField(admin, id, "CategoryName", "<span class=\"cat\">{值}</span>", "");
+                    AddField(admin, id, "Content", "<div id=\"body\">{值}</div>", "editor");
+
+                    string lists = admin.Post("admins/dataajax.aspx?type=gather&ctype=0", "id", id);
+                    Assert.Equal(web + "list_1.html," + web + "list_2.html", lists);
+                    Assert.Equal(web + "a1.html," + web + "a2.html,", admin.Post("admins/dataajax.aspx?type=gather&ctype=1", "id", id, "url", web + "list_1.html"));
+                    Assert.Equal(web + "a3.html," + web + "a1.html,", admin.Post("admins/dataajax.aspx?type=gather&ctype=1", "id", id, "url", web + "list_2.html"));
+                    string test = admin.Post("admins/dataajax.aspx?type=gather&ctype=2", "id", id, "url", web + "a1.html");
+                    Assert.Contains("<strong>标题&nbsp;&nbsp;Title</strong><br />采集新闻一<br />", test);
+                    Assert.Contains("行业动态<br />", test);
+
+                    foreach (string page in new[] { "a1", "a2", "a3" })
+                        admin.Post("admins/dataajax.aspx?type=gather&ctype=3", "id", id, "url", web + page + ".html");
+
+                    string where = " from " + menu.Value + " where Gather='" + web + "a3.html'";
+                    Assert.Equal("3", Scalar("select count(*) from " + menu.Value + " where MenuID=" + menu.Key + " and Gather like '" + web + "%'"));
+                    Assert.Equal("采集新闻三", Scalar("select Title" + where));
+                    // 分类按名称在该栏目下新建
+                    Assert.Equal("技术文章|" + menu.Key, Scalar("select CategoryName||'|'||MenuID from ModuleCategory where CategoryID=(select CategoryID" + where + ")"));
+                    // 编辑器字段的远程图片下载到 upfiles/ 并改为本地地址
+                    string content = Scalar("select Content" + where);
+                    Assert.DoesNotContain(server.Host, content);
+                    Assert.True(File.Exists(_site.Path_(Regex.Match(content, "src=\"/([^\"]+/pic3\\.png)\"").Groups[1].Value)), content);
+                }
+            }
+        }
+
+        [Fact]
+        public void Test_email_arrives_at_the_smtp_server_by_both_send_modes()
+        {
+            string box = Path.Combine(Path.GetTempPath(), "peldarel-mail-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(box);
+            int port = FreePort();
+            ProcessStartInfo info = new ProcessStartInfo("/usr/bin/python3", "-m aiosmtpd -n -l 127.0.0.1:" + port + " -c smtp_sink.Sink \"" + box + "\"");
+            info.WorkingDirectory = Path.Combine(Data, "mail");
+            info.UseShellExecute = false;
+            using (Process smtp = Process.Start(info))
+            {
+                try
+                {
+                    WaitForPort(port);
+                    Browser admin = Admin();
+                    string subject = "Subject: 这是来自 127.0.0.1:" + _site.Port + " 的测试邮件";
+                    // SendMode true: System.Net.Mail; false: JMail(服务器写成 host:port)
+                    string[][] modes = { new[] { "true", "127.0.0.1", port.ToString() }, new[] { "false", "127.0.0.1:" + port, "25" } };
+                    for (int i = 0; i < modes.Length; i++)
+                    {
+                        Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=configemailsmtp", "SendMode", modes[i][0], "SmtpSSL", "false",
+                            "SmtpService", modes[i][1], "SmtpPort", modes[i][2], "SmtpEmail", "site@example.com", "SmtpAccount", "", "SmtpPwd", "",
+                            "ToEmail", "", "ToTitle", "", "ToContent", "", "EmailAdmin", "", "SendConfig", ""));
+                        string to = "mode" + i + "@example.com";
+                        admin.Get("admins/dataajax.aspx?type=emailsmtp&address=" + to);
+                        string mail = WaitForFile(Path.Combine(box, (i + 1) + ".txt"));
+                        Assert.StartsWith("To: " + to + "\n" + subject + "\n\n", mail);
+                        Assert.EndsWith("这是测试邮件内容", mail);
+                    }
+                }
+                finally
+                {
+                    smtp.Kill();
+                    smtp.WaitForExit();
+                    Directory.Delete(box, true);
+                }
+            }
+        }
+
+        [Fact]
+        public void Static_html_is_listed_written_from_the_own_site_for_pc_and_mobile_and_deleted()
+        {
+            Browser admin = Admin();
+            // 静态页面从 ConfigBase.Domain(即 Host) 取本站页面
+            Assert.Contains("success", admin.Post("admins/install.aspx?type=sys", "Host", "127.0.0.1:" + _site.Port, "UrlType", "html", "IsMobile", "true"));
+            Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=news", "MenuID", "2", "CategoryID", "2", "Title", "静态新闻", "Content", "<p>静态正文</p>", "ID", "0"));
+            string id = Scalar("select max(ID) from ModuleNews where Title='静态新闻'");
+
+            string pages = admin.Get("admins/dataajax.aspx?type=htmlcreate&datatype=page&languages=cn,&menuid=0&limit=0")
+                + admin.Get("admins/dataajax.aspx?type=htmlcreate&datatype=page&languages=cn,&menuid=2&limit=0");
+            List<string> files = new List<string>();
+            foreach (string pair in pages.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                Assert.Equal("", admin.Post("admins/dataajax.aspx?type=htmlcreate&datatype=create", "url", pair));
+                string file = pair.Split(',')[1];
+                Assert.True(File.Exists(_site.Path_(file)), pair);
+                files.Add(file);
+            }
+            foreach (string file in new[] { "index.html", "news/index.html", "news/list0-1.html", "news/list2-1.html", "news/id" + id + ".html",
+                "m/news/index.html", "m/news/list2-1.html", "m/news/id" + id + ".html", "product/index.html", "m/product/index.html" })
+                Assert.Contains(file, files);
+            Assert.Contains("静态新闻", File.ReadAllText(_site.Path_("news/id" + id + ".html")));
+            Assert.Contains("静态新闻", File.ReadAllText(_site.Path_("m/news/id" + id + ".html")));
+
+            Assert.Equal("", admin.Get("admins/dataajax.aspx?type=htmlcreate&datatype=delete"));
+            foreach (string file in files) Assert.False(File.Exists(_site.Path_(file)), file);
+            Assert.True(File.Exists(_site.Path_("default.aspx")) && Directory.Exists(_site.Path_("admins")));
+        }
+
+        [Fact]
+        public void Editor_image_download_saves_remote_images_of_products_and_news_into_upfiles()
+        {
+            using (FileServer server = new FileServer(Path.Combine(Data, "gather")))
+            {
+                Browser admin = Admin();
+                string img = "http://" + server.Host + "/img/";
+                Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=product", "MenuID", "1", "CategoryID", "1", "Title", "下载图片产品", "Item", "EDITOR-1",
+                    "Content", "<p><img src=\"" + img + "editor1.png\" /></p>", "ContentEditorImageDown", "true", "ID", "0"));
+                Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=news", "MenuID", "2", "CategoryID", "2", "Title", "下载图片新闻",
+                    "Content", "<p><img src=\"" + img + "editor2.png\" /></p>", "ContentEditorImageDown", "true", "ID", "0"));
+                foreach (string[] row in new[] { new[] { "ModuleProduct", "下载图片产品", "editor1.png" }, new[] { "ModuleNews", "下载图片新闻", "editor2.png" } })
+                {
+                    string content = Scalar("select Content from " + row[0] + " where Title='" + row[1] + "'");
+                    Match local = Regex.Match(content, "src=\"/(upfiles/\\d{6}/" + row[2] + ")\"");
+                    Assert.True(local.Success, content);
+                    Assert.Equal(File.ReadAllBytes(Path.Combine(Data, "gather", "img", row[2])), File.ReadAllBytes(_site.Path_(local.Groups[1].Value)));
+                }
+            }
+        }
+
+        private Browser Admin()
+        {
+            Browser browser = _site.NewBrowser();
+            browser.Get(""); // 前台语言Cookie(后台按它筛选当前语言的数据)
+            Assert.Equal("", browser.AdminLogin());
+            return browser;
+        }
+
+        private static void AddField(Browser admin, string gatherId, string column, string regex, string config)
+        {
+            Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=gatherinfo", "GatherID", gatherId, "GatherInfoColumn", column,
+                "GatherInfoName", column == "Title" ? "标题" : column, "GatherInfoHtmlRegex", regex, "GatherInfoValue", "", "GatherInfoConfig", config, "GatherInfoID", "0"));
+        }
+
+        /// <summary>站点副本数据库中的单值查询(Mono.Data.Sqlite, 按名称加载)</summary>
+        private string Scalar(string sql)
+        {
+            Type type = Type.GetType("Mono.Data.Sqlite.SqliteConnection, Mono.Data.Sqlite", true);
+            using (DbConnection conn = (DbConnection)Activator.CreateInstance(type, "Data Source=" + _site.Path_("App_Data/peldarel.db")))
+            {
+                conn.Open();
+                using (DbCommand cmd = conn.CreateCommand())
+                {
+                    cmd.CommandText = sql;
+                    return Convert.ToString(cmd.ExecuteScalar());
+                }
+            }
+        }
+
+        private static int FreePort()
+        {
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        private static void WaitForPort(int port)
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                try { using (new TcpClient("127.0.0.1", port)) return; }
+                catch (SocketException) { Thread.Sleep(100); }
+            }
+            throw new Exception("nothing listens on port " + port);
+        }
+
+        private static string WaitForFile(string path)
+        {
+            for (int i = 0; i < 300 && !File.Exists(path); i++) Thread.Sleep(100);
+            return File.ReadAllText(path);
+        }
+
+        /// <summary>
+        /// 回环端口上的静态文件服务器, .html 文件中的 {host} 换成它自己的 "127.0.0.1:端口"
+        /// </summary>
+        private sealed class FileServer : IDisposable
+        {
+            private readonly HttpListener _listener = new HttpListener();
+            private readonly string _dir;
+            public readonly string Host;
+
+            public FileServer(string dir)
+            {
+                _dir = dir;
+                Host = "127.0.0.1:" + FreePort();
+                _listener.Prefixes.Add("http://" + Host + "/");
+                _listener.Start();
+                new Thread(Serve) { IsBackground = true }.Start();
+            }
+
+            private void Serve()
+            {
+                while (_listener.IsListening)
+                {
+                    HttpListenerContext context;
+                    try { context = _listener.GetContext(); }
+                    catch (Exception) { return; }
+                    using (HttpListenerResponse response = context.Response)
+                    {
+                        string file = Path.Combine(_dir, context.Request.Url.AbsolutePath.TrimStart('/'));
+                        if (!File.Exists(file)) { response.StatusCode = 404; continue; }
+                        byte[] data = File.ReadAllBytes(file);
+                        if (file.EndsWith(".html"))
+                        {
+                            data = Encoding.UTF8.GetBytes(Encoding.UTF8.GetString(data).Replace("{host}", Host));
+                            response.ContentType = "text/html; charset=utf-8";
+                        }
+                        response.OutputStream.Write(data, 0, data.Length);
+                    }
+                }
+            }
+
+            public void Dispose() { _listener.Close(); }
+        }
+    }
+}
