@@ -93,7 +93,7 @@ namespace peldarel.start
                     return DAL.ModuleHr.Count(where);
                 case "hrbio":
                     return DAL.ModuleHrBio.Count(where);
-                case "onlinemsg":
+                case "message":
                     return DAL.ModuleMessage.Count(where);
                 case "adminuser":
                     return DAL.AdminUser.Count(where);

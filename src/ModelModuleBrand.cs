@@ -37,11 +37,11 @@ namespace peldarel.start
         public bool BrandOpen { get { return _BrandOpen; } set { _BrandOpen = value; } }
         private string _BrandLanguage = string.Empty;
         /// <summary>
-        /// When no language is assigned, each read falls back to MyLanguages.Value(""), so the
+        /// When no language is assigned, each read falls back to MyLanguages.AdminGet(), so the
         /// result can change if that lookup's answer changes; assigning an empty string restores
         /// the fallback rather than storing an empty language.
         /// </summary>
-        public string BrandLanguage { get { return _BrandLanguage != string.Empty ? _BrandLanguage : MyLanguages.Value(""); } set { _BrandLanguage = value; } }
+        public string BrandLanguage { get { return _BrandLanguage != string.Empty ? _BrandLanguage : MyLanguages.AdminGet(); } set { _BrandLanguage = value; } }
         #endregion
 
         public ModelModuleBrand()
