@@ -27,7 +27,20 @@ namespace peldarel.start
 
                 //文件夹
                 var webFolder = new System.IO.DirectoryInfo(UtilsRequest.MapPath("~/upfiles/batch/"));
-                UtilsRequest.Write(@"批量导入成功");
+                //每张图片移入当月目录，生成一条产品
+                if (webFolder.Exists)
+                {
+                    foreach (System.IO.FileInfo file in webFolder.GetFiles())
+                    {
+                        if (!UtilsString.IndexOf("jpg,jpeg,gif,png,bmp", file.Extension.TrimStart('.'))) continue;
+                        string image = urlPath + UtilsString.DateYearMonthDayHourMinuteSecondFF() + Guid.NewGuid().ToString("N").Substring(0, 6) + file.Extension.ToLower();
+                        model.Title = System.IO.Path.GetFileNameWithoutExtension(file.Name);
+                        file.MoveTo(upfilesDir + image);
+                        model.Image = image;
+                        if (DAL.ModuleProduct.Pelriren(model)) list += "<br />" + model.Title;
+                    }
+                }
+                UtilsRequest.Write(@"批量导入成功" + list);
             }
         }
     }

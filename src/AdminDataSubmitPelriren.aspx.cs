@@ -105,6 +105,7 @@ namespace peldarel.start
                                 break;
                             case "adminuser":
                                 ModelAdminUser ausermodel = UtilsData.GetEntityForm<ModelAdminUser>("UserTime,UserVip,UserPwd,UserAccount,UserName,UserItem,UserPurview,UserID");
+                                if (ausermodel.UserID == 0) ausermodel.UserPwd = ConfigBase.CDKey(ausermodel.UserPwd); //新增时密码与登录一样加密
                                 submit = DAL.AdminUser.Pelriren(ausermodel);
                                 break;
                             case "adminuserpwd":
@@ -129,7 +130,9 @@ namespace peldarel.start
                                 submit = ConfigShopCost.SaveConfigShopCost();
                                 break;
                             case "member":
-                                submit = DAL.Member.Pelriren(UtilsData.GetEntityForm<ModelMember>("UserAccount,UserEmail,UserMobile,UserPwd,UserName,UserQQ,UserMSN,UserTime,UserIP,UserOpen,UserTotal,UserID"));
+                                ModelMember member = UtilsData.GetEntityForm<ModelMember>("UserAccount,UserEmail,UserMobile,UserPwd,UserName,UserQQ,UserMSN,UserTime,UserIP,UserOpen,UserTotal,UserID");
+                                if (member.UserID == 0) member.UserPwd = ConfigBase.CDKey(member.UserPwd); //新增时密码与登录一样加密
+                                submit = DAL.Member.Pelriren(member);
                                 break;
                             case "memberaddress":
                                 submit = DAL.ShopAddress.Update(UtilsData.GetEntityForm<ModelShopAddress>("IsDef,BillingName,BillingCountry,BillingProvince,BillingCity,BillingAddress,BillingZip,BillingTel,BillingMobile,ShippingName,ShippingCountry,ShippingProvince,ShippingCity,ShippingAddress,ShippingZip,ShippingTel,ShippingMobile,AID"));
