@@ -79,7 +79,7 @@ namespace peldarel.start
 
             sb.Append("<p><span>系统已安装使用中，勿重复安装初始化</span></p>\r\n");
             sb.Append("<p>如需重新安装初始化，请执行以下操作：</p>\r\n");
-            sb.Append("<p>1、请修改网站目录 App_Data/ConfigBase.config 文件的节点 IsInstall 值为 false</p>");
+            sb.Append("<p>1、请修改网站目录 App_Data/ConfigSetting.config 文件的节点 IsInstall 值为 false</p>");
             sb.Append("<p>2、使用系统初始管理员账户登录后台，再访问本页面</p>");
 
             sb.Append("<p><span>更多支持：</span><br />");
