@@ -1000,7 +1000,7 @@ public class Tag
       case "shopindent":
        ModelShopAddress shopindententity = ShopAddress.EntityUser(UserLogin.UserID);
        html = html.Replace("[form.copy]", "BillingToShopping()");
-       html = html.Replace("[form.remark]", "<textarea id=\"IndentRemark\" name=\"IndentRemark\"\"></textarea>");
+       html = html.Replace("[form.remark]", "<textarea id=\"IndentRemark\" name=\"IndentRemark\"></textarea>");
        html = html.Replace("[form.billingcountry]", MyControls.SelectCountry("BillingCountry", shopindententity.BillingCountry));
        html = html.Replace("[form.billingname]", MyControls.Text("BillingName", shopindententity.BillingName, string.Empty, 20, "{}"));
        html = html.Replace("[form.billingaddress]", MyControls.Text("BillingAddress", shopindententity.BillingAddress, string.Empty, 200, "{}"));
