@@ -96,6 +96,8 @@ namespace peldarel.start.Tests
         public readonly CookieContainer Cookies = new CookieContainer();
         public HttpStatusCode Status;
         public string Location;
+        /// <summary>请求的 User-Agent(为空时不发送)</summary>
+        public string UserAgent;
 
         public Browser(string url) { _url = url; }
 
@@ -122,6 +124,7 @@ namespace peldarel.start.Tests
             request.CookieContainer = Cookies;
             request.AllowAutoRedirect = false;
             request.Timeout = 120000;
+            if (UserAgent != null) request.UserAgent = UserAgent;
             if (body != null)
             {
                 byte[] data = Encoding.UTF8.GetBytes(body);
