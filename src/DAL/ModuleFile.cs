@@ -107,14 +107,14 @@ namespace peldarel.start.DAL
         {
             // Featured lists read Sort from the join and by default order by Sort before Date and
             // ID.
-            return DBAccess.List<ModelModuleFile>(ModuleHot.SqlLeftJoin(TableName, TableKey, "news", hot), "ModuleMenu.MenuID as MenuID,MenuName,MenuShort,MenuHtml,MenuModuleName,MenuImage,MenuImageAdv,MenuMetaTitle,MenuMetaTitleList,MenuMetaTitleInfo,MenuMetaTitleSearch,MenuMetaKeywords,MenuMetaKeywordsList,MenuMetaKeywordsInfo,MenuMetaKeywordsSearch,MenuMetaDescription,MenuMetaDescriptionList,MenuMetaDescriptionInfo,MenuMetaDescriptionSearch,ModuleCategory.CategoryID as CategoryID,CategoryName,Sort," + TableColumnsInfo, sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, "Sort ASC,Date DESC,ID DESC"), limit);
+            return DBAccess.List<ModelModuleFile>(ModuleHot.SqlLeftJoin(TableName, TableKey, "file", hot), "ModuleMenu.MenuID as MenuID,MenuName,MenuShort,MenuHtml,MenuModuleName,MenuImage,MenuImageAdv,MenuMetaTitle,MenuMetaTitleList,MenuMetaTitleInfo,MenuMetaTitleSearch,MenuMetaKeywords,MenuMetaKeywordsList,MenuMetaKeywordsInfo,MenuMetaKeywordsSearch,MenuMetaDescription,MenuMetaDescriptionList,MenuMetaDescriptionInfo,MenuMetaDescriptionSearch,ModuleCategory.CategoryID as CategoryID,CategoryName,Sort," + TableColumnsInfo, sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, "Sort ASC,Date DESC,ID DESC"), limit);
         }
 
         public static IList<ModelModuleFile> ListPagerHot(ModelConfigPager pager, string sqlWhere, string sqlOrderBy, int hot)
         {            
             // Paging gets both the joined source and the bare TableName plus key, so the table can
             // be addressed apart from the join.
-            return DBAccess.ListPager<ModelModuleFile>(ModuleHot.SqlLeftJoin(TableName, TableKey, "news", hot), TableName, TableKey, "ModuleMenu.MenuID as MenuID,MenuName,MenuShort,MenuHtml,MenuModuleName,MenuImage,MenuImageAdv,MenuMetaTitle,MenuMetaTitleList,MenuMetaTitleInfo,MenuMetaTitleSearch,MenuMetaKeywords,MenuMetaKeywordsList,MenuMetaKeywordsInfo,MenuMetaKeywordsSearch,MenuMetaDescription,MenuMetaDescriptionList,MenuMetaDescriptionInfo,MenuMetaDescriptionSearch,ModuleCategory.CategoryID as CategoryID,CategoryName,Sort," + TableColumnsList, sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, "Sort ASC,Date DESC,ID DESC"), pager);
+            return DBAccess.ListPager<ModelModuleFile>(ModuleHot.SqlLeftJoin(TableName, TableKey, "file", hot), TableName, TableKey, "ModuleMenu.MenuID as MenuID,MenuName,MenuShort,MenuHtml,MenuModuleName,MenuImage,MenuImageAdv,MenuMetaTitle,MenuMetaTitleList,MenuMetaTitleInfo,MenuMetaTitleSearch,MenuMetaKeywords,MenuMetaKeywordsList,MenuMetaKeywordsInfo,MenuMetaKeywordsSearch,MenuMetaDescription,MenuMetaDescriptionList,MenuMetaDescriptionInfo,MenuMetaDescriptionSearch,ModuleCategory.CategoryID as CategoryID,CategoryName,Sort," + TableColumnsList, sqlWhere, DBAccess.SqlOrderBy(sqlOrderBy, "Sort ASC,Date DESC,ID DESC"), pager);
         }
 
         public static int Count(string sqlWhere)

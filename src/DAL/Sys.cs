@@ -44,8 +44,8 @@ namespace peldarel.start.DAL
                         sb.Append("</tr>");
                     }
                     sb.Append("</table>");
-                    msg = sb.ToString();
                 }
+                msg = sb.ToString();
             }
             return msg;
         }

@@ -1,5 +1,5 @@
 /*
- * site.js - front-end script of the Default / DefaultM templates (plain DOM, no jQuery; same file in both items).
+ * site.js - front-end script of the Default / DefaultM templates (plain DOM, no jQuery; DefaultM loads this file too).
  * Field checks, form posts to action_*.aspx, ajax.aspx buttons and the DynamicHtml loader.
  * The server answers the posts with object literals in single quotes ({result:'',href:'',msg:''}),
  * so the replies are evaluated, not parsed as JSON.
