@@ -162,7 +162,7 @@ namespace peldarel.start.Tests
             Assert.Contains("result:'error'", Submit(b, "adminuserpwd", 0, new List<string[]> { new[] { "OldPwd", "wrong99" }, new[] { "NewPwd", "second123" } }));
             Success(Submit(b, "adminuserpwd", 0, new List<string[]> { new[] { "OldPwd", "first123" }, new[] { "NewPwd", "second123" } }));
             Assert.Equal("", _site.NewBrowser().AdminLogin(account, "second123"));
-            Assert.NotEqual("second123", Scalar("SELECT UserPwd FROM AdminUser WHERE UserAccount='" + account + "'"));
+            Assert.NotEqual("second123", _site.Scalar("SELECT UserPwd FROM AdminUser WHERE UserAccount='" + account + "'"));
             Success(Ajax(admin, "delete", "adminuser", Key(Row(List(admin, "adminuser", 0, ""), "<td>" + account + "</td>")), 0));
         }
 
@@ -300,7 +300,7 @@ namespace peldarel.start.Tests
                 "BillingName", "Ann", "BillingAddress", "1 Road", "ShippingName", "Ann", "ShippingAddress", "1 Road", "ShippingTel", "555");
             string id = Regex.Match(reply, @"shoppayment\.aspx\?id=(\d+)'").Groups[1].Value;
             Assert.NotEqual("", id);
-            string number = Scalar("SELECT IndentItem || IndentID FROM ShopIndent WHERE IndentID=" + id);
+            string number = _site.Scalar("SELECT IndentItem || IndentID FROM ShopIndent WHERE IndentID=" + id);
 
             // 按订单号、按状态(1 等待付款)搜索
             Assert.Equal("1", Sum(admin, "shopindent", 0, "key=" + number));
@@ -417,7 +417,7 @@ namespace peldarel.start.Tests
 
             string remark = "adm" + Guid.NewGuid().ToString("N").Substring(0, 8);
             Assert.Equal("SQL语句执行成功,共 2 条纪录被影响!", b.Post("admins/dataajax.aspx?type=tsql", "TSQL", "UPDATE SysLink SET LinkRemark='" + remark + "' WHERE LinkType=2 AND LinkSort<=2"));
-            Assert.Equal("2", Scalar("SELECT COUNT(*) FROM SysLink WHERE LinkRemark='" + remark.ToLower() + "'"));
+            Assert.Equal("2", _site.Scalar("SELECT COUNT(*) FROM SysLink WHERE LinkRemark='" + remark.ToLower() + "'"));
             b.Post("admins/dataajax.aspx?type=tsql", "TSQL", "UPDATE SysLink SET LinkRemark='' WHERE LinkRemark='" + remark + "'");
         }
 
@@ -652,20 +652,6 @@ namespace peldarel.start.Tests
             return field[1];
         }
 
-        /// <summary>站点副本数据库中的单值查询</summary>
-        private string Scalar(string sql)
-        {
-            Type type = Type.GetType("Mono.Data.Sqlite.SqliteConnection, Mono.Data.Sqlite", true);
-            using (DbConnection conn = (DbConnection)Activator.CreateInstance(type, "Data Source=" + _site.Path_("App_Data/peldarel.db") + ";Default Timeout=30"))
-            {
-                conn.Open();
-                using (DbCommand cmd = conn.CreateCommand())
-                {
-                    cmd.CommandText = sql;
-                    return Convert.ToString(cmd.ExecuteScalar(), System.Globalization.CultureInfo.InvariantCulture);
-                }
-            }
-        }
         #endregion
     }
 

@@ -120,10 +120,10 @@ namespace peldarel.start.Tests
         public void Initdata_deletes_content_resets_its_numbering_and_clears_upfiles_and_generated_files()
         {
             Step("install");
-            Exec("INSERT INTO [ModuleNews] ([Title],[Language]) VALUES ('x','cn')");
-            Exec("INSERT INTO [Member] ([UserAccount]) VALUES ('m1')");
-            Exec("INSERT INTO [ModuleMenu] ([MenuName]) VALUES ('kept')");
-            Exec("INSERT INTO [SysLink] ([LinkText]) VALUES ('kept')");
+            _site.Execute("INSERT INTO [ModuleNews] ([Title],[Language]) VALUES ('x','cn')");
+            _site.Execute("INSERT INTO [Member] ([UserAccount]) VALUES ('m1')");
+            _site.Execute("INSERT INTO [ModuleMenu] ([MenuName]) VALUES ('kept')");
+            _site.Execute("INSERT INTO [SysLink] ([LinkText]) VALUES ('kept')");
             long menus = Count("ModuleMenu");
             long links = Count("SysLink");
             string upload = SeedFiles();
@@ -143,9 +143,9 @@ namespace peldarel.start.Tests
         public void Init_resets_the_whole_system_but_keeps_the_open_admin()
         {
             Step("install");
-            Exec("INSERT INTO [AdminUser] ([UserAccount],[UserVip],[UserOpen]) VALUES ('closed',0,0)");
-            Exec("INSERT INTO [SysVote] ([VoteName]) VALUES ('v')");
-            Exec("INSERT INTO [ModuleMenu] ([MenuName]) VALUES ('m')");
+            _site.Execute("INSERT INTO [AdminUser] ([UserAccount],[UserVip],[UserOpen]) VALUES ('closed',0,0)");
+            _site.Execute("INSERT INTO [SysVote] ([VoteName]) VALUES ('v')");
+            _site.Execute("INSERT INTO [ModuleMenu] ([MenuName]) VALUES ('m')");
             string upload = SeedFiles();
 
             Assert.Contains("result:'success'", _browser.Post(Page + "?type=init"));
@@ -189,7 +189,7 @@ namespace peldarel.start.Tests
             string info = Step("install");
             Assert.Contains("系统已安装使用中", info);
             Assert.Contains("App_Data/ConfigSetting.config 文件的节点 IsInstall", info);
-            Exec("INSERT INTO [Member] ([UserAccount]) VALUES ('kept')");
+            _site.Execute("INSERT INTO [Member] ([UserAccount]) VALUES ('kept')");
             Assert.Contains("系统已安装使用中", _browser.Post(Page + "?type=init"));
             Assert.Equal(1L, Scalar("SELECT COUNT(*) FROM [Member] WHERE [UserAccount]='kept'"));
 
@@ -271,35 +271,9 @@ namespace peldarel.start.Tests
             return Scalar("SELECT COUNT(*) FROM [" + table + "]");
         }
 
-        private void Exec(string sql)
-        {
-            using (DbConnection conn = Open())
-            using (DbCommand cmd = conn.CreateCommand())
-            {
-                cmd.CommandText = sql;
-                cmd.ExecuteNonQuery();
-            }
-        }
-
         private long Scalar(string sql)
         {
-            using (DbConnection conn = Open())
-            using (DbCommand cmd = conn.CreateCommand())
-            {
-                cmd.CommandText = sql;
-                return Convert.ToInt64(cmd.ExecuteScalar());
-            }
-        }
-
-        /// <summary>
-        /// 副本的数据库(数据库替身建的 SQLite 文件)
-        /// </summary>
-        private DbConnection Open()
-        {
-            DbConnection conn = DbProviderFactories.GetFactory("Mono.Data.Sqlite").CreateConnection();
-            conn.ConnectionString = "Data Source=" + _site.Path_("App_Data/peldarel.db") + ";Version=3;FailIfMissing=True;Default Timeout=30";
-            conn.Open();
-            return conn;
+            return long.Parse(_site.Scalar(sql));
         }
         #endregion
     }

@@ -168,8 +168,8 @@ namespace peldarel.start.Tests
             Address(b, ids[1], true, "Carol");
             string list = b.Get("member/shopaddress.aspx");
             Assert.Contains("<td>Bobby</td>", list);
-            Assert.Equal("False", Scalar("SELECT IsDef FROM ShopAddress WHERE AID=" + ids[0]));
-            Assert.Equal("True", Scalar("SELECT IsDef FROM ShopAddress WHERE AID=" + ids[1]));
+            Assert.Equal("False", _site.Scalar("SELECT IsDef FROM ShopAddress WHERE AID=" + ids[0]));
+            Assert.Equal("True", _site.Scalar("SELECT IsDef FROM ShopAddress WHERE AID=" + ids[1]));
 
             // 别人删不掉; 自己删除
             Member(NewAccount(), "secret123", Mobile()).Get("ajax.aspx?type=shopaddressdelete&id=" + ids[0]);
@@ -206,7 +206,7 @@ namespace peldarel.start.Tests
             Browser b = Member(NewAccount(), "secret123", Mobile());
             AddToCart(b, product, 2, "L", "White");
             int id = PlaceOrder(b, payment, logistics);
-            string number = Scalar("SELECT IndentItem || IndentID FROM ShopIndent WHERE IndentID=" + id);
+            string number = _site.Scalar("SELECT IndentItem || IndentID FROM ShopIndent WHERE IndentID=" + id);
 
             string list = b.Get("member/shopindent.aspx");
             Assert.Contains("<td>" + number + "</td>", list);
@@ -312,15 +312,15 @@ namespace peldarel.start.Tests
 
                 int id = PlaceOrder(b, payment, logistics);
                 // (50 + 5) × 90% = 49.5; (49.5 + 物流 8) × 支付折扣 90% = 51.75
-                Assert.Equal("51.75|50|4|5|90|8|90|1", Scalar("SELECT Amount || '|' || AmountProduct || '|' || AmountNumber || '|' || CostWeb || '|' || DiscountWeb || '|' || CostLogistics || '|' || DiscountPayment || '|' || IndentState FROM ShopIndent WHERE IndentID=" + id));
-                Assert.Equal("Alipay test|Post test|Ann|ring twice", Scalar("SELECT PaymentName || '|' || LogisticsName || '|' || ShippingName || '|' || IndentRemark FROM ShopIndent WHERE IndentID=" + id));
-                Assert.Equal("1|4|M|Red|12.5", Scalar("SELECT COUNT(*) || '|' || CartNumber || '|' || CartSize || '|' || CartColor || '|' || Price FROM ShopIndentProduct WHERE IndentID=" + id + " AND ID=" + product));
+                Assert.Equal("51.75|50|4|5|90|8|90|1", _site.Scalar("SELECT Amount || '|' || AmountProduct || '|' || AmountNumber || '|' || CostWeb || '|' || DiscountWeb || '|' || CostLogistics || '|' || DiscountPayment || '|' || IndentState FROM ShopIndent WHERE IndentID=" + id));
+                Assert.Equal("Alipay test|Post test|Ann|ring twice", _site.Scalar("SELECT PaymentName || '|' || LogisticsName || '|' || ShippingName || '|' || IndentRemark FROM ShopIndent WHERE IndentID=" + id));
+                Assert.Equal("1|4|M|Red|12.5", _site.Scalar("SELECT COUNT(*) || '|' || CartNumber || '|' || CartSize || '|' || CartColor || '|' || Price FROM ShopIndentProduct WHERE IndentID=" + id + " AND ID=" + product));
                 Assert.Contains("您的购物车是空的", b.Get("shopcart.aspx"));
                 // 购物车已空, 再提交一次不会下单
                 Assert.Contains("error 0", b.Post("action_shopindent.aspx", "PaymentID", payment.ToString(), "LogisticsID", logistics.ToString()));
 
                 string page = b.Get("shoppayment.aspx?id=" + id);
-                Assert.Contains("<td>" + Scalar("SELECT IndentItem || IndentID FROM ShopIndent WHERE IndentID=" + id) + "</td>", page);
+                Assert.Contains("<td>" + _site.Scalar("SELECT IndentItem || IndentID FROM ShopIndent WHERE IndentID=" + id) + "</td>", page);
                 Assert.Contains("<b>51.75</b>", page);
                 Assert.Contains("checkout.aspx?id=" + id + "&key=", page);
             }
@@ -335,7 +335,7 @@ namespace peldarel.start.Tests
         {
             Browser b = Buyer(out int id);
             Dictionary<string, string> form = Checkout(b, id);
-            Assert.Equal(Scalar("SELECT IndentItem || IndentID FROM ShopIndent WHERE IndentID=" + id), form["out_trade_no"]);
+            Assert.Equal(_site.Scalar("SELECT IndentItem || IndentID FROM ShopIndent WHERE IndentID=" + id), form["out_trade_no"]);
             Assert.Equal(form["out_trade_no"], form["subject"]);
             Assert.Equal(_alipay.Partner, form["partner"]);
             Assert.Equal("seller@example.com", form["seller_email"]);
@@ -363,9 +363,9 @@ namespace peldarel.start.Tests
             Assert.Contains("trade_status=TRADE_SUCCESS", back);
 
             string page = b.Get(back);
-            Assert.Contains("订单号: " + Scalar("SELECT IndentItem || IndentID FROM ShopIndent WHERE IndentID=" + id) + "</p>", page);
+            Assert.Contains("订单号: " + _site.Scalar("SELECT IndentItem || IndentID FROM ShopIndent WHERE IndentID=" + id) + "</p>", page);
             Assert.Contains("<b>付款成功</b>", page);
-            Assert.Equal("2", Scalar("SELECT IndentState FROM ShopIndent WHERE IndentID=" + id));
+            Assert.Equal("2", _site.Scalar("SELECT IndentState FROM ShopIndent WHERE IndentID=" + id));
             Assert.Contains("付款成功", b.Get("member/shopindentinfo.aspx?id=" + id));
         }
         #endregion
@@ -381,10 +381,10 @@ namespace peldarel.start.Tests
             // 把未付款的返回改成付款成功, 签名不再相符
             string forged = back.Replace("trade_status=WAIT_BUYER_PAY", "trade_status=TRADE_SUCCESS");
             Assert.Contains("<b>付款失败</b>", b.Get(forged));
-            Assert.Equal("3", Scalar("SELECT IndentState FROM ShopIndent WHERE IndentID=" + id));
+            Assert.Equal("3", _site.Scalar("SELECT IndentState FROM ShopIndent WHERE IndentID=" + id));
             // 没有签名也一样
             Assert.Contains("<b>付款失败</b>", b.Get(Regex.Replace(forged, "&sign=[0-9a-f]+", "")));
-            Assert.Equal("3", Scalar("SELECT IndentState FROM ShopIndent WHERE IndentID=" + id));
+            Assert.Equal("3", _site.Scalar("SELECT IndentState FROM ShopIndent WHERE IndentID=" + id));
         }
 
         [Fact]
@@ -395,14 +395,14 @@ namespace peldarel.start.Tests
             _alipay.NextStatus("WAIT_BUYER_PAY");
             string unpaid = _alipay.Pay(b, form);
             Assert.Contains("<b>付款失败</b>", b.Get(unpaid));
-            Assert.Equal("3", Scalar("SELECT IndentState FROM ShopIndent WHERE IndentID=" + id));
+            Assert.Equal("3", _site.Scalar("SELECT IndentState FROM ShopIndent WHERE IndentID=" + id));
 
             // 失败后可再付, 付款成功后不再变
             _alipay.NextStatus("TRADE_FINISHED");
             Assert.Contains("<b>付款成功</b>", b.Get(_alipay.Pay(b, form)));
-            Assert.Equal("2", Scalar("SELECT IndentState FROM ShopIndent WHERE IndentID=" + id));
+            Assert.Equal("2", _site.Scalar("SELECT IndentState FROM ShopIndent WHERE IndentID=" + id));
             Assert.Contains("<b>付款成功</b>", b.Get(unpaid));
-            Assert.Equal("2", Scalar("SELECT IndentState FROM ShopIndent WHERE IndentID=" + id));
+            Assert.Equal("2", _site.Scalar("SELECT IndentState FROM ShopIndent WHERE IndentID=" + id));
         }
         #endregion
 
@@ -456,7 +456,7 @@ namespace peldarel.start.Tests
             Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=product", "MenuID", "1", "CategoryID", "1", "Title", title, "Item", item,
                 "Price", price.ToString(System.Globalization.CultureInfo.InvariantCulture), "Weight", "0.5", "Size", "S,M,L", "Color", "Red,Blue",
                 "Open", "true", "Date", "2026-01-01 10:00:00", "ID", "0"));
-            return int.Parse(Scalar("SELECT ID FROM ModuleProduct WHERE Item='" + item + "'"));
+            return int.Parse(_site.Scalar("SELECT ID FROM ModuleProduct WHERE Item='" + item + "'"));
         }
 
         /// <summary>后台添加支付宝支付方式(商户号与密钥为支付宝替身所认的), 返回编号</summary>
@@ -466,7 +466,7 @@ namespace peldarel.start.Tests
             Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=shoppayment", "PaymentName", "Alipay test", "PaymentInterface", "alipay",
                 "PaymentAccount", "seller@example.com", "PaymentUserName", _alipay.Partner, "PaymentPassword", _alipay.Key, "PaymentRemark", remark,
                 "PaymentDiscount", discount.ToString(), "PaymentOpen", "true", "PaymentID", "0"));
-            return int.Parse(Scalar("SELECT PaymentID FROM ShopPayment WHERE PaymentRemark='" + remark + "'"));
+            return int.Parse(_site.Scalar("SELECT PaymentID FROM ShopPayment WHERE PaymentRemark='" + remark + "'"));
         }
 
         private int Logistics(Browser admin, decimal cost)
@@ -474,7 +474,7 @@ namespace peldarel.start.Tests
             string remark = Guid.NewGuid().ToString("N");
             Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=shoplogistics", "LogisticsName", "Post test", "LogisticsCost",
                 cost.ToString(System.Globalization.CultureInfo.InvariantCulture), "LogisticsRemark", remark, "LogisticsOpen", "true", "LogisticsID", "0"));
-            return int.Parse(Scalar("SELECT LogisticsID FROM ShopLogistics WHERE LogisticsRemark='" + remark + "'"));
+            return int.Parse(_site.Scalar("SELECT LogisticsID FROM ShopLogistics WHERE LogisticsRemark='" + remark + "'"));
         }
 
         /// <summary>后台保存购物费用设置: 站点的初始值, 再按 名称,值 覆盖; 不带参数即恢复初始值</summary>
@@ -547,20 +547,6 @@ namespace peldarel.start.Tests
             return form;
         }
 
-        /// <summary>站点副本数据库中的单值查询</summary>
-        private string Scalar(string sql)
-        {
-            Type type = Type.GetType("Mono.Data.Sqlite.SqliteConnection, Mono.Data.Sqlite", true);
-            using (DbConnection conn = (DbConnection)Activator.CreateInstance(type, "Data Source=" + _site.Path_("App_Data/peldarel.db") + ";Default Timeout=30"))
-            {
-                conn.Open();
-                using (DbCommand cmd = conn.CreateCommand())
-                {
-                    cmd.CommandText = sql;
-                    return Convert.ToString(cmd.ExecuteScalar(), System.Globalization.CultureInfo.InvariantCulture);
-                }
-            }
-        }
         #endregion
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Common;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -35,6 +36,37 @@ namespace peldarel.start.Tests
         /// <summary>站点副本中的文件路径</summary>
         public string Path_(string relative) { return Path.Combine(SiteDir, relative.Replace('/', Path.DirectorySeparatorChar)); }
 
+        /// <summary>站点副本数据库中的单值查询(文本)</summary>
+        public string Scalar(string sql)
+        {
+            using (DbConnection conn = Open())
+            using (DbCommand cmd = conn.CreateCommand())
+            {
+                cmd.CommandText = sql;
+                return Convert.ToString(cmd.ExecuteScalar(), System.Globalization.CultureInfo.InvariantCulture);
+            }
+        }
+
+        /// <summary>在站点副本数据库中执行SQL</summary>
+        public void Execute(string sql)
+        {
+            using (DbConnection conn = Open())
+            using (DbCommand cmd = conn.CreateCommand())
+            {
+                cmd.CommandText = sql;
+                cmd.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>副本的数据库(数据库替身建的 SQLite 文件, Mono.Data.Sqlite 按名称加载: 测试项目里 OleDb 替身与 System.Data 的同名)</summary>
+        private DbConnection Open()
+        {
+            DbConnection conn = DbProviderFactories.GetFactory("Mono.Data.Sqlite").CreateConnection();
+            conn.ConnectionString = "Data Source=" + Path_("App_Data/peldarel.db") + ";Version=3;FailIfMissing=True;Default Timeout=30";
+            conn.Open();
+            return conn;
+        }
+
         /// <summary>新的浏览器会话(各自的Cookie)</summary>
         public Browser NewBrowser() { return new Browser(Url); }
 
@@ -62,7 +94,7 @@ namespace peldarel.start.Tests
             }
         }
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();

@@ -35,7 +35,7 @@ namespace peldarel.start.Tests
                     Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=gather", "MenuID", menu.Key.ToString(), "GatherName", menu.Value,
                         "GatherHost", "", "GatherUrl", web + "list_{页码}.html,1,2", "GatherHtmlStart", "<ul class=\"list\">", "GatherHtmlEnd", "</ul>",
                         "GatherHtmlRegex", "<a href=\"{值}\"", "GatherConfig", "", "GatherID", "0"));
-                    string id = Scalar("select max(GatherID) from SysGather");
+                    string id = _site.Scalar("select max(GatherID) from SysGather");
                     AddField(admin, id, "Title", "<h1>{值}</h1>", "");
                     AddField(admin, id, "CategoryName", "<span class=\"cat\">{值}</span>", "");
                     AddField(admin, id, "Content", "<div id=\"body\">{值}</div>", "editor");
@@ -52,12 +52,12 @@ namespace peldarel.start.Tests
                         admin.Post("admins/dataajax.aspx?type=gather&ctype=3", "id", id, "url", web + page + ".html");
 
                     string where = " from " + menu.Value + " where Gather='" + web + "a3.html'";
-                    Assert.Equal("3", Scalar("select count(*) from " + menu.Value + " where MenuID=" + menu.Key + " and Gather like '" + web + "%'"));
-                    Assert.Equal("采集新闻三", Scalar("select Title" + where));
+                    Assert.Equal("3", _site.Scalar("select count(*) from " + menu.Value + " where MenuID=" + menu.Key + " and Gather like '" + web + "%'"));
+                    Assert.Equal("采集新闻三", _site.Scalar("select Title" + where));
                     // 分类按名称在该栏目下新建
-                    Assert.Equal("技术文章|" + menu.Key, Scalar("select CategoryName||'|'||MenuID from ModuleCategory where CategoryID=(select CategoryID" + where + ")"));
+                    Assert.Equal("技术文章|" + menu.Key, _site.Scalar("select CategoryName||'|'||MenuID from ModuleCategory where CategoryID=(select CategoryID" + where + ")"));
                     // 编辑器字段的远程图片下载到 upfiles/ 并改为本地地址
-                    string content = Scalar("select Content" + where);
+                    string content = _site.Scalar("select Content" + where);
                     Assert.DoesNotContain(server.Host, content);
                     Assert.True(File.Exists(_site.Path_(Regex.Match(content, "src=\"/([^\"]+/pic3\\.png)\"").Groups[1].Value)), content);
                 }
@@ -69,7 +69,7 @@ namespace peldarel.start.Tests
         {
             string box = Path.Combine(Path.GetTempPath(), "peldarel-mail-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(box);
-            int port = FreePort();
+            int port = SiteFixture.FreePort();
             ProcessStartInfo info = new ProcessStartInfo("/usr/bin/python3", "-m aiosmtpd -n -l 127.0.0.1:" + port + " -c smtp_sink.Sink \"" + box + "\"");
             info.WorkingDirectory = Path.Combine(Data, "mail");
             info.UseShellExecute = false;
@@ -110,7 +110,7 @@ namespace peldarel.start.Tests
             // 静态页面从 ConfigBase.Domain(即 Host) 取本站页面
             Assert.Contains("success", admin.Post("admins/install.aspx?type=sys", "Host", "127.0.0.1:" + _site.Port, "UrlType", "html", "IsMobile", "true"));
             Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=news", "MenuID", "2", "CategoryID", "2", "Title", "静态新闻", "Content", "<p>静态正文</p>", "ID", "0"));
-            string id = Scalar("select max(ID) from ModuleNews where Title='静态新闻'");
+            string id = _site.Scalar("select max(ID) from ModuleNews where Title='静态新闻'");
 
             string pages = admin.Get("admins/dataajax.aspx?type=htmlcreate&datatype=page&languages=cn,&menuid=0&limit=0")
                 + admin.Get("admins/dataajax.aspx?type=htmlcreate&datatype=page&languages=cn,&menuid=2&limit=0");
@@ -146,7 +146,7 @@ namespace peldarel.start.Tests
                     "Content", "<p><img src=\"" + img + "editor2.png\" /></p>", "ContentEditorImageDown", "true", "ID", "0"));
                 foreach (string[] row in new[] { new[] { "ModuleProduct", "下载图片产品", "editor1.png" }, new[] { "ModuleNews", "下载图片新闻", "editor2.png" } })
                 {
-                    string content = Scalar("select Content from " + row[0] + " where Title='" + row[1] + "'");
+                    string content = _site.Scalar("select Content from " + row[0] + " where Title='" + row[1] + "'");
                     Match local = Regex.Match(content, "src=\"/(upfiles/\\d{6}/" + row[2] + ")\"");
                     Assert.True(local.Success, content);
                     Assert.Equal(File.ReadAllBytes(Path.Combine(Data, "gather", "img", row[2])), File.ReadAllBytes(_site.Path_(local.Groups[1].Value)));
@@ -168,29 +168,7 @@ namespace peldarel.start.Tests
                 "GatherInfoName", column == "Title" ? "标题" : column, "GatherInfoHtmlRegex", regex, "GatherInfoValue", "", "GatherInfoConfig", config, "GatherInfoID", "0"));
         }
 
-        /// <summary>站点副本数据库中的单值查询(Mono.Data.Sqlite, 按名称加载)</summary>
-        private string Scalar(string sql)
-        {
-            Type type = Type.GetType("Mono.Data.Sqlite.SqliteConnection, Mono.Data.Sqlite", true);
-            using (DbConnection conn = (DbConnection)Activator.CreateInstance(type, "Data Source=" + _site.Path_("App_Data/peldarel.db")))
-            {
-                conn.Open();
-                using (DbCommand cmd = conn.CreateCommand())
-                {
-                    cmd.CommandText = sql;
-                    return Convert.ToString(cmd.ExecuteScalar());
-                }
-            }
-        }
 
-        private static int FreePort()
-        {
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
 
         private static void WaitForPort(int port)
         {
@@ -220,7 +198,7 @@ namespace peldarel.start.Tests
             public FileServer(string dir)
             {
                 _dir = dir;
-                Host = "127.0.0.1:" + FreePort();
+                Host = "127.0.0.1:" + SiteFixture.FreePort();
                 _listener.Prefixes.Add("http://" + Host + "/");
                 _listener.Start();
                 new Thread(Serve) { IsBackground = true }.Start();

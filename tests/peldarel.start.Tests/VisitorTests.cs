@@ -95,7 +95,7 @@ namespace peldarel.start.Tests
             Browser admin = Admin();
             string name = Unique("分页分类");
             Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=category", "MenuID", "2", "CategoryTopID", "0", "CategoryName", name, "CategoryID", "0"));
-            string category = Scalar("SELECT CategoryID FROM ModuleCategory WHERE CategoryName='" + name + "'");
+            string category = _site.Scalar("SELECT CategoryID FROM ModuleCategory WHERE CategoryName='" + name + "'");
             string[] titles = { Unique("第一条"), Unique("第二条"), Unique("第三条") };
             foreach (string title in titles) News(admin, title, int.Parse(category));
             string list = "news-list2-" + category + "-";
@@ -125,7 +125,7 @@ namespace peldarel.start.Tests
             int newsId = News(admin, news);
             Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=product", "MenuID", "1", "CategoryID", "1", "Title", product,
                 "Item", product, "Price", "12.5", "Open", "true", "Content", "<p>产品说明</p>", "ID", "0"));
-            string productId = Scalar("SELECT ID FROM ModuleProduct WHERE Title='" + product + "'");
+            string productId = _site.Scalar("SELECT ID FROM ModuleProduct WHERE Title='" + product + "'");
 
             Browser b = _site.NewBrowser();
             for (int i = 0; i < 3; i++)
@@ -138,8 +138,8 @@ namespace peldarel.start.Tests
                 Assert.Contains("<h1>" + product + "</h1>", html);
                 Assert.Contains("浏览: " + i + "</p>", html);
             }
-            Assert.Equal("3", Scalar("SELECT Total FROM ModuleNews WHERE ID=" + newsId));
-            Assert.Equal("3", Scalar("SELECT Total FROM ModuleProduct WHERE ID=" + productId));
+            Assert.Equal("3", _site.Scalar("SELECT Total FROM ModuleNews WHERE ID=" + newsId));
+            Assert.Equal("3", _site.Scalar("SELECT Total FROM ModuleProduct WHERE ID=" + productId));
         }
 
         [Fact]
@@ -256,8 +256,8 @@ namespace peldarel.start.Tests
             Assert.StartsWith("<?xml version=\"1.0\" encoding=\"utf-8\" ?>\r\n<rss version=\"2.0\">", rss);
             Assert.Contains("<title>" + news + "</title>", rss);
             Assert.Contains("<link>" + _site.Url + "news-id" + newsId + ".aspx</link>", rss);
-            Assert.Contains("<link>" + _site.Url + "product-id" + Scalar("SELECT ID FROM ModuleProduct WHERE Title='" + product + "'") + ".aspx</link>", rss);
-            Assert.Contains("<link>" + _site.Url + "file-id" + Scalar("SELECT ID FROM ModuleFile WHERE Title='" + file + "'") + ".aspx</link>", rss);
+            Assert.Contains("<link>" + _site.Url + "product-id" + _site.Scalar("SELECT ID FROM ModuleProduct WHERE Title='" + product + "'") + ".aspx</link>", rss);
+            Assert.Contains("<link>" + _site.Url + "file-id" + _site.Scalar("SELECT ID FROM ModuleFile WHERE Title='" + file + "'") + ".aspx</link>", rss);
             Assert.Contains("<category>产品展示</category>", rss);
             Assert.DoesNotContain(article, rss);
         }
@@ -278,8 +278,8 @@ namespace peldarel.start.Tests
             Assert.Equal(HttpStatusCode.Found, b.Status);
             Assert.Equal("http://www.example.com/get.zip", b.Location);
             Assert.Equal("找不到文件下载路径", b.Get("action_file.aspx?id=" + none));
-            Assert.Equal("1", Scalar("SELECT TotalDownload FROM ModuleFile WHERE ID=" + local));
-            Assert.Equal("1", Scalar("SELECT TotalDownload FROM ModuleFile WHERE ID=" + remote));
+            Assert.Equal("1", _site.Scalar("SELECT TotalDownload FROM ModuleFile WHERE ID=" + local));
+            Assert.Equal("1", _site.Scalar("SELECT TotalDownload FROM ModuleFile WHERE ID=" + remote));
 
             Assert.Contains("<a href=\"" + _site.Url + "action_file.aspx?id=" + local + "\">下载文件 " + name + "</a>", b.Get("file-id" + local + ".aspx"));
         }
@@ -298,8 +298,8 @@ namespace peldarel.start.Tests
             Assert.Equal("", b.Post("action_onlineorder.aspx", "MenuID", "5", "MsgProduct", product, "MsgTitle", order, "MsgCompany", "ACME",
                 "MsgUserName", "李四", "MsgEmail", "l@example.com", "MsgTel", "456", "MsgMode", "电话", "MsgContent", "十件"));
 
-            Assert.Equal("5|张三|z@example.com|&lt;b&gt;你好&lt;/b&gt;|0", Scalar("SELECT MenuID||'|'||MsgUserName||'|'||MsgEmail||'|'||MsgContent||'|'||MsgOpen FROM ModuleMessage WHERE MsgTitle='" + message + "'"));
-            Assert.Equal(product + "|ACME|李四|十件|0", Scalar("SELECT MsgProduct||'|'||MsgCompany||'|'||MsgUserName||'|'||MsgContent||'|'||MsgOpen FROM ModuleMessage WHERE MsgTitle='" + order + "'"));
+            Assert.Equal("5|张三|z@example.com|&lt;b&gt;你好&lt;/b&gt;|0", _site.Scalar("SELECT MenuID||'|'||MsgUserName||'|'||MsgEmail||'|'||MsgContent||'|'||MsgOpen FROM ModuleMessage WHERE MsgTitle='" + message + "'"));
+            Assert.Equal(product + "|ACME|李四|十件|0", _site.Scalar("SELECT MsgProduct||'|'||MsgCompany||'|'||MsgUserName||'|'||MsgContent||'|'||MsgOpen FROM ModuleMessage WHERE MsgTitle='" + order + "'"));
             Assert.DoesNotContain(message, b.Get("message-list5.aspx"));
         }
 
@@ -308,7 +308,7 @@ namespace peldarel.start.Tests
         {
             string job = Unique("岗位");
             Assert.Contains("success", Admin().Post("admins/datasubmit.aspx?type=hr", "MenuID", "6", "HrTitle", job, "HrNumber", "2", "HrOpen", "true", "HrID", "0"));
-            string hr = Scalar("SELECT HrID FROM ModuleHr WHERE HrTitle='" + job + "'");
+            string hr = _site.Scalar("SELECT HrID FROM ModuleHr WHERE HrTitle='" + job + "'");
 
             Browser b = _site.NewBrowser();
             string page = b.Get("hr-id" + hr + ".aspx");
@@ -318,7 +318,7 @@ namespace peldarel.start.Tests
             string name = Unique("应聘者");
             Assert.Equal("", b.Post("action_hrbio.aspx", "HrID", hr, "MenuID", "0", "BioName", name, "BioSex", "女", "BioBirthday", "1990-01-01",
                 "BioTel", "555", "BioEmail", "a@example.com", "BioEducation", "本科", "BioProfessional", "计算机", "BioWorkYear", "5", "BioWorkRemark", "<i>五年</i>"));
-            Assert.Equal(hr + "|女|本科|&lt;i&gt;五年&lt;/i&gt;|0", Scalar("SELECT HrID||'|'||BioSex||'|'||BioEducation||'|'||BioWorkRemark||'|'||BioOpen FROM ModuleHrBio WHERE BioName='" + name + "'"));
+            Assert.Equal(hr + "|女|本科|&lt;i&gt;五年&lt;/i&gt;|0", _site.Scalar("SELECT HrID||'|'||BioSex||'|'||BioEducation||'|'||BioWorkRemark||'|'||BioOpen FROM ModuleHrBio WHERE BioName='" + name + "'"));
         }
 
         [Fact]
@@ -327,16 +327,16 @@ namespace peldarel.start.Tests
             Browser admin = Admin();
             string topic = Unique("投票"), option = Unique("选项");
             Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=sysvote", "VoteTopID", "0", "VoteName", topic, "VoteOpen", "true", "VoteID", "0"));
-            string top = Scalar("SELECT VoteID FROM SysVote WHERE VoteName='" + topic + "'");
+            string top = _site.Scalar("SELECT VoteID FROM SysVote WHERE VoteName='" + topic + "'");
             Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=sysvote", "VoteTopID", top, "VoteName", option, "VoteOpen", "true", "VoteID", "0"));
-            string id = Scalar("SELECT VoteID FROM SysVote WHERE VoteName='" + option + "'");
+            string id = _site.Scalar("SELECT VoteID FROM SysVote WHERE VoteName='" + option + "'");
 
             Browser b = _site.NewBrowser();
             Assert.Equal("", b.Post("action_vote.aspx", "VoteTopID", top, "VoteID", id));
             Assert.Equal("对不起,您已经投过票了,请勿重复投票", b.Post("action_vote.aspx", "VoteTopID", top, "VoteID", id));
-            Assert.Equal("1", Scalar("SELECT VoteTotal FROM SysVote WHERE VoteID=" + id));
+            Assert.Equal("1", _site.Scalar("SELECT VoteTotal FROM SysVote WHERE VoteID=" + id));
             Assert.Equal("", _site.NewBrowser().Post("action_vote.aspx", "VoteTopID", top, "VoteID", id));
-            Assert.Equal("2", Scalar("SELECT VoteTotal FROM SysVote WHERE VoteID=" + id));
+            Assert.Equal("2", _site.Scalar("SELECT VoteTotal FROM SysVote WHERE VoteID=" + id));
         }
 
         [Fact]
@@ -398,7 +398,7 @@ namespace peldarel.start.Tests
         {
             Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=news", "MenuID", "2", "CategoryID", categoryId.ToString(), "Title", title,
                 "Content", "<p>正文</p>", "ID", "0"));
-            return int.Parse(Scalar("SELECT ID FROM ModuleNews WHERE Title='" + title + "'"));
+            return int.Parse(_site.Scalar("SELECT ID FROM ModuleNews WHERE Title='" + title + "'"));
         }
 
         /// <summary>后台添加下载文件(文件栏目4), 返回编号</summary>
@@ -406,7 +406,7 @@ namespace peldarel.start.Tests
         {
             string title = Unique("文件");
             Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=file", "MenuID", "4", "CategoryID", "4", "Title", title, "Name", name, "Url", url, "ID", "0"));
-            return Scalar("SELECT ID FROM ModuleFile WHERE Title='" + title + "'");
+            return _site.Scalar("SELECT ID FROM ModuleFile WHERE Title='" + title + "'");
         }
 
         /// <summary>
@@ -441,20 +441,6 @@ namespace peldarel.start.Tests
             public void Dispose() { _action(); }
         }
 
-        /// <summary>站点副本数据库中的单值查询</summary>
-        private string Scalar(string sql)
-        {
-            Type type = Type.GetType("Mono.Data.Sqlite.SqliteConnection, Mono.Data.Sqlite", true);
-            using (DbConnection conn = (DbConnection)Activator.CreateInstance(type, "Data Source=" + _site.Path_("App_Data/peldarel.db") + ";Default Timeout=30"))
-            {
-                conn.Open();
-                using (DbCommand cmd = conn.CreateCommand())
-                {
-                    cmd.CommandText = sql;
-                    return Convert.ToString(cmd.ExecuteScalar(), System.Globalization.CultureInfo.InvariantCulture);
-                }
-            }
-        }
         #endregion
     }
 }
