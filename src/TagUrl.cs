@@ -486,7 +486,7 @@ namespace peldarel.start
         /// <returns></returns>
         public static string HtmlMobileIndex(string language)
         {
-            return "m/m/index.html";
+            return "m/index.html";
         }
         /// <summary>
         /// 系统栏目页Html

@@ -123,7 +123,7 @@ namespace peldarel.start.Tests
                 files.Add(file);
             }
             foreach (string file in new[] { "index.html", "news/index.html", "news/list0-1.html", "news/list2-1.html", "news/id" + id + ".html",
-                "m/news/index.html", "m/news/list2-1.html", "m/news/id" + id + ".html", "product/index.html", "m/product/index.html" })
+                "m/index.html", "m/news/index.html", "m/news/list2-1.html", "m/news/id" + id + ".html", "product/index.html", "m/product/index.html" })
                 Assert.Contains(file, files);
             Assert.Contains("静态新闻", File.ReadAllText(_site.Path_("news/id" + id + ".html")));
             Assert.Contains("静态新闻", File.ReadAllText(_site.Path_("m/news/id" + id + ".html")));
