@@ -88,7 +88,7 @@ namespace peldarel.start
                     {
                         if (menu.MenuHtml != string.Empty && ConfigBase.Entity.UrlType == "html")
                         {
-                            categorylist = DAL.ModuleCategory.List(DAL.Common.SqlWhereCategory("1", lang, menu.MenuID, 0, 0, "", ""), "", "");
+                            categorylist = DAL.ModuleCategory.List(DAL.Common.SqlWhereCategory("1", item, menu.MenuID, 0, 0, "", ""), "", "");
                             sb.Append(GetList(menu, 0, lang));
                             if (categorylist.Count > 0)
                             {
@@ -125,22 +125,23 @@ namespace peldarel.start
             if (modelMenu.MenuID > 0 && modelMenu.MenuHtml != string.Empty)
             {
                 IList<int> list = new List<int>();
+                string lang = language == string.Empty ? Config.EntityConfigSetting().LanguageDef : language, top = limit.ToString();
                 switch (modelMenu.MenuModuleName)
                 {
                     case "单篇文章":
-                        list = DAL.DBAccess.ListInt("ModuleArticle", "ID", DAL.Common.SqlWhereArticle(language, modelMenu.MenuID, 0, 0, "", ""), "");
+                        list = DAL.DBAccess.ListInt("ModuleArticle", "ID", DAL.Common.SqlWhereArticle(lang, modelMenu.MenuID, 0, 0, "", ""), top);
                         break;
                     case "新闻图片":
-                        list = DAL.DBAccess.ListInt("ModuleNews", "ID", DAL.Common.SqlWhereNews("", language, modelMenu.MenuID, 0, 0, "", ""), "");
+                        list = DAL.DBAccess.ListInt("ModuleNews", "ID", DAL.Common.SqlWhereNews("", lang, modelMenu.MenuID, 0, 0, "", ""), top);
                         break;
                     case "产品展示":
-                        list = DAL.DBAccess.ListInt("ModuleProduct", "ID", DAL.Common.SqlWhereProduct("", language, modelMenu.MenuID, 0, 0, "", ""), "");
+                        list = DAL.DBAccess.ListInt("ModuleProduct", "ID", DAL.Common.SqlWhereProduct("", lang, modelMenu.MenuID, 0, 0, "", ""), top);
                         break;
                     case "文件下载":
-                        list = DAL.DBAccess.ListInt("ModuleFile", "ID", DAL.Common.SqlWhereFile("", language, modelMenu.MenuID, 0, 0, "", ""), "");
+                        list = DAL.DBAccess.ListInt("ModuleFile", "ID", DAL.Common.SqlWhereFile("", lang, modelMenu.MenuID, 0, 0, "", ""), top);
                         break;
                     case "人才招聘":
-                        list = DAL.DBAccess.ListInt("ModuleHr", "HrID", DAL.Common.SqlWhereHr(language, modelMenu.MenuID, 0, "", ""), "");
+                        list = DAL.DBAccess.ListInt("ModuleHr", "HrID", DAL.Common.SqlWhereHr(lang, modelMenu.MenuID, 0, "", ""), top);
                         break;
                 }
                 if (list != null && list.Count > 0)
