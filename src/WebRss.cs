@@ -99,10 +99,10 @@ namespace peldarel.start
                         foreach (ModelModuleNews entityNews in listNews)
                         {
                             strRss.AppendFormat("        <item id=\"{0}\">" + "\r\n", entityNews.ID);
-                            strRss.AppendFormat("              <title>{0}</title>" + "\r\n", entityNews.Title);
+                            strRss.AppendFormat("              <title><![CDATA[{0}]]></title>" + "\r\n", entityNews.Title);
                             strRss.AppendFormat("              <link>{0}</link>" + "\r\n", TagUrl.UrlInfo(entityNews.MenuHtml, entityNews.ID));
                             strRss.AppendFormat("              <description><![CDATA[{0}]]></description>" + "\r\n", entityNews.MetaDescription);
-                            strRss.AppendFormat("              <author>{0}</author>" + "\r\n", entityNews.Author);
+                            strRss.AppendFormat("              <author><![CDATA[{0}]]></author>" + "\r\n", entityNews.Author);
                             strRss.AppendFormat("              <category>{0}</category>" + "\r\n", entityMenu.MenuName);
                             strRss.AppendFormat("              <pubDate>{0}</pubDate>" + "\r\n", entityNews.Date);
                             strRss.Append("        </item>" + "\r\n");
