@@ -13,13 +13,13 @@ namespace peldarel.start.DAL
     {
         public static string TSql()
         {
-            string tsql = UtilsRequest.FormString("TSQL").ToLower();
+            string tsql = UtilsRequest.FormString("TSQL"), sql = tsql.ToLower();
             string msg = string.Empty;
-            if (tsql.IndexOf("update ") > -1 || tsql.IndexOf("delete ") > -1 || tsql.IndexOf("insert into ") > -1)
+            if (sql.IndexOf("update ") > -1 || sql.IndexOf("delete ") > -1 || sql.IndexOf("insert into ") > -1)
             {
                 msg = string.Format("SQL语句执行成功,共 {0} 条纪录被影响!", DBAccess.ExecuteNonQueryInt(tsql));
             }
-            else if (tsql.IndexOf("select ") > -1)
+            else if (sql.IndexOf("select ") > -1)
             {
                 DataTable dt = DBAccess.ResultDataTable(tsql);
                 StringBuilder sb = new StringBuilder();
