@@ -415,9 +415,9 @@ namespace peldarel.start.Tests
             Assert.Contains("<table><tr><td>LinkText</td></tr><tr><td>网站首页</td></tr><tr><td>站点地图</td></tr><tr><td>会员中心</td></tr></table>", table);
             Assert.Contains("SQL语句执行成功:查询无结果!", b.Post("admins/dataajax.aspx?type=tsql", "TSQL", "SELECT LinkText FROM SysLink WHERE LinkType=99"));
 
-            string remark = "adm" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string remark = "Adm" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper(); // 按原样(大小写)保存
             Assert.Equal("SQL语句执行成功,共 2 条纪录被影响!", b.Post("admins/dataajax.aspx?type=tsql", "TSQL", "UPDATE SysLink SET LinkRemark='" + remark + "' WHERE LinkType=2 AND LinkSort<=2"));
-            Assert.Equal("2", _site.Scalar("SELECT COUNT(*) FROM SysLink WHERE LinkRemark='" + remark.ToLower() + "'"));
+            Assert.Equal("2", _site.Scalar("SELECT COUNT(*) FROM SysLink WHERE LinkRemark='" + remark + "'"));
             b.Post("admins/dataajax.aspx?type=tsql", "TSQL", "UPDATE SysLink SET LinkRemark='' WHERE LinkRemark='" + remark + "'");
         }
 

@@ -39,6 +39,8 @@ namespace peldarel.start.Tests
                     AddField(admin, id, "Title", "<h1>{值}</h1>", "");
                     AddField(admin, id, "CategoryName", "<span class=\"cat\">{值}</span>", "");
                     AddField(admin, id, "Content", "<div id=\"body\">{值}</div>", "editor");
+                    AddField(admin, id, "Image", "<p><img src=\"{值}\"", "downimage");
+                    AddField(admin, id, "Remark", "<div class=\"more\">{值}</div>", "domain");
 
                     string lists = admin.Post("admins/dataajax.aspx?type=gather&ctype=0", "id", id);
                     Assert.Equal(web + "list_1.html," + web + "list_2.html", lists);
@@ -47,6 +49,9 @@ namespace peldarel.start.Tests
                     string test = admin.Post("admins/dataajax.aspx?type=gather&ctype=2", "id", id, "url", web + "a1.html");
                     Assert.Contains("<strong>标题&nbsp;&nbsp;Title</strong><br />采集新闻一<br />", test);
                     Assert.Contains("行业动态<br />", test);
+                    // 测试采集不下载图片: 只显示将保存的本地地址
+                    string planned = Regex.Match(test, "<strong>Image&nbsp;&nbsp;Image</strong><br />(/[^<]+\\.png)<br />").Groups[1].Value;
+                    Assert.False(planned == "" || File.Exists(_site.Path_("upfiles" + planned)), test);
 
                     foreach (string page in new[] { "a1", "a2", "a3" })
                         admin.Post("admins/dataajax.aspx?type=gather&ctype=3", "id", id, "url", web + page + ".html");
@@ -60,6 +65,10 @@ namespace peldarel.start.Tests
                     string content = _site.Scalar("select Content" + where);
                     Assert.DoesNotContain(server.Host, content);
                     Assert.True(File.Exists(_site.Path_(Regex.Match(content, "src=\"/([^\"]+/pic3\\.png)\"").Groups[1].Value)), content);
+                    // 下载图片: 图片字段存为 upfiles/ 下的本地图片; 补全域名: 相对链接改为采集页所在网址
+                    string image = _site.Scalar("select Image" + where);
+                    Assert.True(File.Exists(_site.Path_("upfiles" + image)) && !image.Contains(server.Host), image);
+                    Assert.Contains("<a href=\"" + web + "rel/more3.html\">更多</a>", _site.Scalar("select Remark" + where));
                 }
             }
         }
@@ -106,11 +115,15 @@ namespace peldarel.start.Tests
         [Fact]
         public void Static_html_is_listed_written_from_the_own_site_for_pc_and_mobile_and_deleted()
         {
-            Browser admin = Admin();
+            Browser admin = _site.NewBrowser(); // 未访问前台(无前台语言Cookie)的管理员
+            Assert.Equal("", admin.AdminLogin());
             // 静态页面从 ConfigBase.Domain(即 Host) 取本站页面
             Assert.Contains("success", admin.Post("admins/install.aspx?type=sys", "Host", "127.0.0.1:" + _site.Port, "UrlType", "html", "IsMobile", "true"));
-            Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=news", "MenuID", "2", "CategoryID", "2", "Title", "静态新闻", "Content", "<p>静态正文</p>", "ID", "0"));
+            for (int i = 0; i < 2; i++)
+                Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=news", "MenuID", "2", "CategoryID", "2", "Title", "静态新闻", "Content", "<p>静态正文</p>", "ID", "0"));
             string id = _site.Scalar("select max(ID) from ModuleNews where Title='静态新闻'");
+            // 详细页数量 limit=1: 只列出一个详细页(PC 与手机各一)
+            Assert.Equal(2, Regex.Matches(admin.Get("admins/dataajax.aspx?type=htmlcreate&datatype=page&languages=cn,&menuid=2&limit=1"), @"/id\d+\.html").Count);
 
             string pages = admin.Get("admins/dataajax.aspx?type=htmlcreate&datatype=page&languages=cn,&menuid=0&limit=0")
                 + admin.Get("admins/dataajax.aspx?type=htmlcreate&datatype=page&languages=cn,&menuid=2&limit=0");

@@ -246,7 +246,7 @@ namespace peldarel.start.Tests
         public void Rss_lists_the_news_products_and_files_of_the_rss_menus()
         {
             Browser admin = Admin();
-            string news = Unique("订阅新闻"), product = Unique("订阅产品"), file = Unique("订阅文件"), article = Unique("订阅文章");
+            string news = Unique("订阅新闻 R&D <Lab>"), product = Unique("订阅产品"), file = Unique("订阅文件"), article = Unique("订阅文章");
             int newsId = News(admin, news);
             Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=product", "MenuID", "1", "CategoryID", "1", "Title", product, "Item", product, "Open", "true", "ID", "0"));
             Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=file", "MenuID", "4", "CategoryID", "4", "Title", file, "ID", "0"));
@@ -254,7 +254,8 @@ namespace peldarel.start.Tests
 
             string rss = _site.NewBrowser().Get("rss/");
             Assert.StartsWith("<?xml version=\"1.0\" encoding=\"utf-8\" ?>\r\n<rss version=\"2.0\">", rss);
-            Assert.Contains("<title>" + news + "</title>", rss);
+            Assert.Contains("<title><![CDATA[" + news + "]]></title>", rss);
+            new System.Xml.XmlDocument().LoadXml(rss); // 标题中的 & 和 < 不破坏 XML
             Assert.Contains("<link>" + _site.Url + "news-id" + newsId + ".aspx</link>", rss);
             Assert.Contains("<link>" + _site.Url + "product-id" + _site.Scalar("SELECT ID FROM ModuleProduct WHERE Title='" + product + "'") + ".aspx</link>", rss);
             Assert.Contains("<link>" + _site.Url + "file-id" + _site.Scalar("SELECT ID FROM ModuleFile WHERE Title='" + file + "'") + ".aspx</link>", rss);

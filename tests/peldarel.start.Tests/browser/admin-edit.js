@@ -1,7 +1,9 @@
 /*
  * Admin back end in a real browser (headless Chromium driven by playwright-core), through the pages' own scripts:
  * login.aspx (login.js) → default.aspx (shell menu, main frame) → news list of menu 2 (datapage.aspx + data.js)
- * → 添 加 → save → the list shows it → 编辑 → save → the list shows the new title → 删除.
+ * → 添 加 (an image and an image list uploaded and deleted again) → save → the list shows it → 编辑 → save
+ * → the list shows the new title → 删除; then the static html screen (htmlcreate) lists the pages of language 中文,
+ * and the front end's vote button has its look.
  * Usage: node admin-edit.js <site url>   (exit code 0 and "OK" on the last line = passed)
  */
 "use strict";
@@ -61,6 +63,19 @@ async function listShows(frame, text) {
         step("add");
         await main.click("#BtnAdd");
         await main.waitForSelector("#myformadu #Title");
+
+        step("upload an image and an image list, delete them: the files go");
+        const png = Buffer.from("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==", "base64");
+        for (const id of ["Image", "Images"]) {
+            const upload = await (await main.$("#iframe" + id)).contentFrame();
+            await upload.setInputFiles("input[type=file]", { name: "p.png", mimeType: "image/png", buffer: png });
+            await main.waitForFunction(i => document.getElementById(i).value !== "", id);
+            const file = site + "upfiles/" + (await main.inputValue("#" + id)).replace(/^\//, "");
+            if ((await fetch(file)).status !== 200) throw new Error("uploaded image not served: " + file);
+            await main.click("#divimage" + (id === "Images" ? "s" : "") + id + " a:text-is('删除')");
+            await main.waitForFunction(i => document.getElementById(i).value === "" && jQuery.active === 0, id);
+            if ((await fetch(file)).status !== 404) throw new Error("deleted image still there: " + file);
+        }
         await main.fill("#Title", title);
         await main.selectOption("#CategoryID", "2");
         await main.fill("#myEditorContent textarea", "<p>Written in the browser</p>");
@@ -83,6 +98,24 @@ async function listShows(frame, text) {
         step("delete");
         await main.locator("#DataList tr", { hasText: title2 }).locator("a", { hasText: "删除" }).click();
         await main.waitForFunction(t => document.getElementById("DataList").innerText.indexOf(t) < 0, title2);
+
+        step("static html screen: language 中文, all columns (UrlType html while it runs)");
+        const urlType = t => page.request.post(admin + "install.aspx?type=sys", { form: { UrlType: t } });
+        await urlType("html");
+        await main.goto(admin + "datapage.aspx?type=htmlcreate");
+        await main.check("input[name=Language][value=cn]");
+        const [pages] = await Promise.all([page.waitForResponse(r => /datatype=page/.test(r.url())), main.click("#BtnCreate")]);
+        const list = await pages.text();
+        if (list.indexOf("default.aspx?,index.html|") < 0 || list.indexOf(",news/index.html|") < 0) throw new Error("pages of 中文 not listed: " + list);
+        await main.waitForFunction(() => document.getElementById("ToolsResult").innerText.indexOf("生成完成") > -1);
+        await main.click("#BtnDelete");
+        await main.waitForFunction(() => document.getElementById("ToolsResult").innerText.indexOf("已删除静态文件") > -1);
+        await urlType("aspx");
+
+        step("front end: the vote button (blank value) has its look from the template css");
+        await page.goto(site);
+        const look = await page.$eval("#VoteSubmit", e => getComputedStyle(e).backgroundImage);
+        if (look.indexOf("svg") < 0) throw new Error("vote button has no look: " + look);
 
         if (errors.length > 0) throw new Error("page script errors: " + errors.join(" | "));
         console.log("OK");

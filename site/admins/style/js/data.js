@@ -314,6 +314,7 @@ var CmsData = {
         },
         // 单张: 上传成功后写入路径(相对 upfiles/)
         Set: function (id, path) {
+            if (path === "") CmsData.Tools.ImagesDelete($("#" + id).val());
             $("#" + id).val(path);
             this.Show(id);
         },
@@ -343,7 +344,7 @@ var CmsData = {
         },
         RemoveAt: function (id, i) {
             var list = CmsData.Split($("#" + id).val()), index = parseInt($("#" + id + "Index").val(), 10) || 1;
-            list.splice(i, 1);
+            CmsData.Tools.ImagesDelete(list.splice(i, 1)[0]);
             if (index > i + 1) index--;
             if (index > list.length) index = 1;
             $("#" + id).val(list.join(","));
@@ -363,7 +364,7 @@ var CmsData = {
             var langs = [];
             $("input[name=Language]:checked").each(function () { langs.push(this.value); });
             if (langs.length === 0) { CmsData.Msg(false, "请选择语言!"); return; }
-            var p = { type: "htmlcreate", datatype: "page", languages: langs.join(","), menuid: $("#MenuID").val() || 0, limit: $("#Limit").val() || 0 };
+            var p = { type: "htmlcreate", datatype: "page", languages: langs.join(",") + ",", menuid: $("#MenuID").val() || 0, limit: $("#Limit").val() || 0 };
             this.Box("正在读取页面列表...");
             CmsData.Get(CmsData.Url.Ajax, p, function (text) {
                 if (/^Error/i.test($.trim(text))) { CmsData.Tools.Box(CmsData.Encode(text)); return; }
