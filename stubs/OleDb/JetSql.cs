@@ -6,13 +6,11 @@
 //   True / False               → 1 / 0
 //   "text"                     → 'text'
 //   @name / ?                  → @p0, @p1 ... bound by position; a repeated @name is one parameter, as in Jet
-//   SELECT @@IDENTITY          → the last AutoNumber inserted on this thread
 //   ALTER TABLE t ALTER COLUMN [k] COUNTER (1,1)  → DELETE FROM sqlite_sequence WHERE name='t'
 //   UPDATE t1 AS a, t2 AS b SET a.c=b.x WHERE w   → UPDATE t1 AS a SET c=(SELECT b.x FROM t2 AS b WHERE w LIMIT 1)
 //                                                   WHERE EXISTS (SELECT 1 FROM t2 AS b WHERE w)
 // [brackets], instr(), COUNT/Sum, LEFT JOIN with nested parentheses and LIKE '%x%' are the same in SQLite.
 using System.Collections.Generic;
-using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
 
@@ -35,10 +33,10 @@ namespace System.Data.OleDb
         /// <summary>
         /// 转换SQL; count 为需要按位置绑定的参数个数(@p0..@p{count-1})
         /// </summary>
-        public static string ToSqlite(string sql, long identity, out int count)
+        public static string ToSqlite(string sql, out int count)
         {
             List<Token> tokens = Tokenize(sql);
-            count = Parameters(tokens, identity);
+            count = Parameters(tokens);
             Concatenation(tokens);
             Functions(tokens);
             Top(tokens);
@@ -160,23 +158,15 @@ namespace System.Data.OleDb
 
         #region 参数
         /// <summary>
-        /// @name / ? → @pN; 同名参数共用一个位置; @@IDENTITY → 最近的自动编号
+        /// @name / ? → @pN; 同名参数共用一个位置
         /// </summary>
-        private static int Parameters(List<Token> tokens, long identity)
+        private static int Parameters(List<Token> tokens)
         {
             Dictionary<string, int> named = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
             int count = 0;
             foreach (Token t in tokens)
             {
                 if (t.Kind != Kind.Param) continue;
-                if (t.Text.StartsWith("@@"))
-                {
-                    if (!string.Equals(t.Text, "@@IDENTITY", StringComparison.OrdinalIgnoreCase))
-                        throw new NotSupportedException("OleDb stand-in: " + t.Text + " is not available.");
-                    t.Kind = Kind.Number;
-                    t.Text = identity.ToString(CultureInfo.InvariantCulture);
-                    continue;
-                }
                 int index;
                 if (t.Text == "?" || t.Text == "@")
                     index = count++;

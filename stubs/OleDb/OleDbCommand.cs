@@ -11,12 +11,6 @@ namespace System.Data.OleDb
     /// </summary>
     public sealed class OleDbCommand
     {
-        /// <summary>
-        /// 本线程最近一次 INSERT 生成的自动编号(SELECT @@IDENTITY)
-        /// </summary>
-        [ThreadStatic]
-        private static long _identity;
-
         private readonly OleDbParameterCollection _parameters = new OleDbParameterCollection();
         private OleDbConnection _connection;
         private string _commandText = string.Empty;
@@ -47,16 +41,7 @@ namespace System.Data.OleDb
         {
             using (SqliteCommand cmd = Prepare())
             {
-                int val = cmd.ExecuteNonQuery();
-                if (cmd.CommandText.TrimStart().StartsWith("INSERT", StringComparison.OrdinalIgnoreCase))
-                {
-                    using (SqliteCommand id = _connection.Sqlite.CreateCommand())
-                    {
-                        id.CommandText = "SELECT last_insert_rowid()";
-                        _identity = Convert.ToInt64(id.ExecuteScalar());
-                    }
-                }
-                return val;
+                return cmd.ExecuteNonQuery();
             }
         }
 
@@ -87,7 +72,7 @@ namespace System.Data.OleDb
             if (_commandType != CommandType.Text)
                 throw new NotSupportedException("OleDb stand-in: only CommandType.Text is available.");
             int count;
-            string sql = JetSql.ToSqlite(_commandText, _identity, out count);
+            string sql = JetSql.ToSqlite(_commandText, out count);
             IList<OleDbParameter> items = _parameters.Items;
             if (count > items.Count)
                 throw new InvalidOperationException("No value given for one or more required parameters.");
