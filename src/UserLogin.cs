@@ -68,17 +68,13 @@ namespace peldarel.start
             return AdminID > 0;
         }
         /// <summary>
-        /// 管理员登录(表单 UserAccount、UserPwd)，IP已被屏蔽时不能登录
+        /// 管理员登录(表单 UserAccount、UserPwd)
         /// </summary>
         public static bool AdminLogin()
         {
             string account = UtilsRequest.FormString("UserAccount");
             string pwd = UtilsRequest.FormString("UserPwd");
             if (account == string.Empty || pwd == string.Empty) return false;
-            //登录失败超限后被锁定的IP
-            string ip = UtilsRequest.IP();
-            string iplist = ConfigBase.Entity.IPList;
-            if (ConfigBase.IPValidate(iplist, ip) || ("," + iplist + ",").IndexOf("," + ip + ",") > -1) return false;
             int id = AdminUser.Exists(account, pwd);
             if (id <= 0) return false;
             ModelAdminUser user = AdminUser.Entity(id);
