@@ -1,8 +1,9 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="System.Web.UI.Page" %>
 <%@ Import Namespace="peldarel.start" %>
 <script runat="server">
-    // Upload frame of MyControls.Image (one image field): saves the posted file(s) under upfiles/<yyyyMM>/ with the
-    // extensions and size of ConfigFile, then hands the path(s) relative to upfiles/ to the parent form (data.js CmsData.Upload).
+    // Upload frame of MyControls.Image (one image field) and, included by images.aspx, of MyControls.Images (an image list
+    // field): saves the posted file(s) under upfiles/<yyyyMM>/ with the extensions and size of ConfigFile, then hands the
+    // path(s) relative to upfiles/ to the parent form (data.js CmsData.Upload).
     /// <summary>
     /// 字段编号(父页面 #id)
     /// </summary>
@@ -15,6 +16,10 @@
     /// 错误消息
     /// </summary>
     protected string msg = string.Empty;
+    /// <summary>
+    /// 图片列表(images.aspx): 多选, 追加
+    /// </summary>
+    protected bool many = false;
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -24,6 +29,7 @@
             Response.Write("请先登录!");
             Response.End();
         }
+        many = Request.FilePath.EndsWith("images.aspx", StringComparison.OrdinalIgnoreCase);
         id = System.Text.RegularExpressions.Regex.Replace(UtilsRequest.QueryString("id"), "[^A-Za-z0-9_]", "");
         if (UtilsRequest.IsPost())
         {
@@ -62,15 +68,15 @@
 <style type="text/css">body { background: transparent; } form { margin: 0; padding: 4px 0; } .divmsg { display: inline; padding: 0 0 0 6px; }</style>
 </head>
 <body>
-<form method="post" enctype="multipart/form-data" action="image.aspx?id=<%= id %>">
-<input type="file" name="file" onchange="this.form.submit();" /><span class="divmsg"><%= HttpUtility.HtmlEncode(msg) %></span>
+<form method="post" enctype="multipart/form-data" action="<%= many ? "images" : "image" %>.aspx?id=<%= id %>">
+<input type="file" name="file"<%= many ? " multiple=\"multiple\"" : "" %> onchange="this.form.submit();" /><span class="divmsg"><%= HttpUtility.HtmlEncode(msg) %></span>
 </form>
 <script type="text/javascript">
 (function () {
     var p = window.parent;
     if (!p || p === window || !p.CmsData) return;
     var paths = "<%= paths %>";
-    if (paths !== "") p.CmsData.Upload.Set("<%= id %>", paths); else p.CmsData.Upload.Show("<%= id %>");
+    if (paths !== "") p.CmsData.Upload.<%= many ? "Add" : "Set" %>("<%= id %>", paths); else p.CmsData.Upload.<%= many ? "ShowImages" : "Show" %>("<%= id %>");
 })();
 </script>
 </body>
