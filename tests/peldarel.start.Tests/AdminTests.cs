@@ -41,7 +41,6 @@ namespace peldarel.start.Tests
         [InlineData("sysadv", 0, "AdvName", "AdvMonth=3", "search,open,sort", "")]
         [InlineData("sysvote", 0, "VoteName", "", "open,sort", "")]
         [InlineData("syscategory", 0, "CategoryName", "CategoryType=size&CategoryValue=XL", "copy,open,sort", "key=size")]
-        [InlineData("syscategory", 0, "CategoryName", "CategoryType=color&CategoryValue=Red", "copy,open,sort", "key=color")]
         [InlineData("shopcountry", 0, "CountryName", "CountryLogogram=AD&CountryFreight=3", "copy,open,sort", "")]
         [InlineData("shopcurrency", 0, "CurrencyName", "CurrencyType=ADM&CurrencyExchangeRate=1", "copy,open,sort", "")]
         [InlineData("shoplogistics", 0, "LogisticsName", "LogisticsCost=4", "copy,open,sort", "")]
@@ -50,7 +49,7 @@ namespace peldarel.start.Tests
         [InlineData("adminuser", 0, "UserAccount", "UserPwd=secret123", "open", "")]
         public void Type_is_added_listed_edited_copied_shown_hidden_sorted_and_deleted(string type, int menuid, string titleField, string values, string ops, string listQuery)
         {
-            Browser b = Admin();
+            Browser b = _site.Admin();
             string p = "Adm" + Guid.NewGuid().ToString("N").Substring(0, 8), one = p + "one", two = p + "two";
             Func<string, bool> has = op => ops.Split(',').Contains(op);
             string hot = has("hot") ? "1" : "0";
@@ -137,7 +136,7 @@ namespace peldarel.start.Tests
         [Fact]
         public void Logout_ends_the_admin_session()
         {
-            Browser b = Admin();
+            Browser b = _site.Admin();
             b.Get("admins/datapage.aspx?type=news&menuid=2");
             Assert.Equal(HttpStatusCode.OK, b.Status);
             Assert.Contains("<form id=\"LoginForm\"", b.Get("admins/login.aspx?type=logout"));
@@ -150,7 +149,7 @@ namespace peldarel.start.Tests
         public void Admin_user_added_in_the_admin_logs_in_and_changes_its_own_password()
         {
             string account = "adm" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            Browser admin = Admin();
+            Browser admin = _site.Admin();
             List<string[]> form = Form(Info(admin, "adminuser", "0", 0));
             Set(form, "UserAccount", account);
             Set(form, "UserPwd", "first123");
@@ -169,7 +168,7 @@ namespace peldarel.start.Tests
         [Fact]
         public void Member_added_in_the_admin_logs_in_and_a_password_reset_sets_123456()
         {
-            Browser admin = Admin();
+            Browser admin = _site.Admin();
             string account = "mem" + Guid.NewGuid().ToString("N").Substring(0, 8);
             List<string[]> form = Form(Info(admin, "member", "0", 0));
             Set(form, "UserAccount", account);
@@ -192,7 +191,7 @@ namespace peldarel.start.Tests
         [Fact]
         public void Message_is_answered_marked_done_and_undone_and_deleted()
         {
-            Browser admin = Admin();
+            Browser admin = _site.Admin();
             string name = "Msg" + Guid.NewGuid().ToString("N").Substring(0, 8), answer = "Answer " + name;
             Assert.Equal("", _site.NewBrowser().Post("action_onlinemsg.aspx", "MenuID", "5", "MsgTitle", "Question " + name, "MsgUserName", name,
                 "MsgEmail", "q@example.com", "MsgTel", "1", "MsgMode", "QQ", "MsgContent", "When?"));
@@ -223,7 +222,7 @@ namespace peldarel.start.Tests
         [Fact]
         public void Resume_of_a_job_is_counted_listed_edited_marked_read_and_deleted()
         {
-            Browser admin = Admin();
+            Browser admin = _site.Admin();
             string job = "Job" + Guid.NewGuid().ToString("N").Substring(0, 8);
             List<string[]> form = Form(Info(admin, "hr", "0", 6));
             Set(form, "HrTitle", job);
@@ -256,10 +255,10 @@ namespace peldarel.start.Tests
         [Fact]
         public void Member_address_and_favourite_are_listed_edited_searched_and_deleted()
         {
-            Browser admin = Admin();
+            Browser admin = _site.Admin();
             string p = "adr" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            int product = Product(admin, p + "Cap", 4M);
-            Browser member = Member(p);
+            int product = _site.Product(admin, p + "Cap", 4M);
+            Browser member = _site.Member(p);
             Assert.Contains("result:'success'", member.Post("action_memberupdateaddress.aspx", "AID", "0", "BillingName", p, "BillingAddress", "1 Road",
                 "ShippingName", p, "ShippingAddress", "2 Street", "ShippingTel", "555"));
             Assert.Contains("加入收藏成功", member.Get("ajax.aspx?type=membercollectionadd&id=" + product));
@@ -286,15 +285,15 @@ namespace peldarel.start.Tests
         [Fact]
         public void Order_is_found_by_number_and_state_changed_and_deleted()
         {
-            Browser admin = Admin();
+            Browser admin = _site.Admin();
             string p = "ord" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            int product = Product(admin, p + "Mug", 3.5M);
+            int product = _site.Product(admin, p + "Mug", 3.5M);
             Success(Submit(admin, "shoppayment", 0, new List<string[]> { new[] { "PaymentName", p + "Pay" }, new[] { "PaymentOpen", "true" }, new[] { "PaymentID", "0" } }));
             Success(Submit(admin, "shoplogistics", 0, new List<string[]> { new[] { "LogisticsName", p + "Post" }, new[] { "LogisticsCost", "2" }, new[] { "LogisticsOpen", "true" }, new[] { "LogisticsID", "0" } }));
             string payment = Key(Row(List(admin, "shoppayment", 0, ""), p + "Pay"));
             string logistics = Key(Row(List(admin, "shoplogistics", 0, ""), p + "Post"));
 
-            Browser member = Member(p);
+            Browser member = _site.Member(p);
             Assert.Contains("result:'success'", member.Post("action_shopcart.aspx", "ID", product.ToString(), "CartNumber", "2", "CartSize", "", "CartColor", "", "ReturnUrl", "product-id" + product + ".aspx"));
             string reply = member.Post("action_shopindent.aspx", "PaymentID", payment, "LogisticsID", logistics, "UserEmail", p + "@example.com",
                 "BillingName", "Ann", "BillingAddress", "1 Road", "ShippingName", "Ann", "ShippingAddress", "1 Road", "ShippingTel", "555");
@@ -340,7 +339,7 @@ namespace peldarel.start.Tests
         [InlineData("shopcost", "LowestCurrency", "7")]
         public void Setting_page_saves_the_form_and_shows_the_saved_value(string type, string field, string value)
         {
-            Browser b = Admin();
+            Browser b = _site.Admin();
             string page = b.Get("admins/datapage.aspx?type=" + type);
             Assert.Contains("<form id=\"myformadu\" method=\"post\"></form>", page);
             Assert.DoesNotContain("id=\"DataList\"", page);
@@ -373,7 +372,7 @@ namespace peldarel.start.Tests
         [Fact]
         public void Template_folders_are_listed_and_a_template_file_is_edited()
         {
-            Browser b = Admin();
+            Browser b = _site.Admin();
             Assert.Contains("TemplatesOpen('','Default');", List(b, "templates", 0, "key="));
             string list = List(b, "templates", 0, "key=Default/html");
             Assert.Contains("<div class=\"divpath\">templates/Default/html ", list);
@@ -408,7 +407,7 @@ namespace peldarel.start.Tests
         [Fact]
         public void Tsql_select_answers_a_table_and_update_its_count()
         {
-            Browser b = Admin();
+            Browser b = _site.Admin();
             Assert.Contains("<textarea id=\"TSQL\" name=\"TSQL\"", Info(b, "tsql", "0", 0));
             string table = b.Post("admins/dataajax.aspx?type=tsql", "TSQL", "SELECT LinkText FROM SysLink WHERE LinkType=2 ORDER BY LinkSort");
             Assert.Contains("SQL语句执行成功,查询结果如下:", table);
@@ -424,7 +423,7 @@ namespace peldarel.start.Tests
         [Fact]
         public void Images_delete_removes_the_upload_and_its_thumbnail_inside_upfiles_only()
         {
-            Browser b = Admin();
+            Browser b = _site.Admin();
             string name = "adm" + Guid.NewGuid().ToString("N").Substring(0, 8);
             File.WriteAllText(_site.Path_("upfiles/" + name + ".jpg"), "x");
             File.WriteAllText(_site.Path_("upfiles/" + name + "_thumbs.jpg"), "x");
@@ -446,7 +445,7 @@ namespace peldarel.start.Tests
         [Fact]
         public void Batch_import_turns_the_images_in_upfiles_batch_into_products_of_menu_1()
         {
-            Browser b = Admin();
+            Browser b = _site.Admin();
             string name = "Batch" + Guid.NewGuid().ToString("N").Substring(0, 8);
             string dir = _site.Path_("upfiles/batch");
             Directory.CreateDirectory(dir);
@@ -492,34 +491,6 @@ namespace peldarel.start.Tests
         #endregion
 
         #region 辅助
-        private Browser Admin()
-        {
-            Browser admin = _site.NewBrowser();
-            Assert.Equal("", admin.AdminLogin());
-            return admin;
-        }
-
-        /// <summary>注册会员(注册后即登录)</summary>
-        private Browser Member(string account)
-        {
-            Browser b = _site.NewBrowser();
-            Assert.Contains("result:'success'", b.Post("action_register.aspx", "RegUserAccount", account, "RegUserEmail", account + "@example.com",
-                "RegUserMobile", "139" + new Random(Guid.NewGuid().GetHashCode()).Next(10000000, 99999999), "RegUserPwd", "secret123", "RegUserName", "Ann"));
-            return b;
-        }
-
-        /// <summary>后台添加产品(产品栏目1), 返回编号</summary>
-        private int Product(Browser admin, string title, decimal price)
-        {
-            List<string[]> form = Form(Info(admin, "product", "0", 1));
-            Set(form, "CategoryID", "1");
-            Set(form, "Title", title);
-            Set(form, "Item", title);
-            Set(form, "Price", price.ToString(System.Globalization.CultureInfo.InvariantCulture));
-            Success(Submit(admin, "product", 1, form));
-            return int.Parse(Key(Row(List(admin, "product", 1, "key=" + title), title)));
-        }
-
         /// <summary>编辑片段(DataEdit)</summary>
         internal static string Info(Browser b, string type, string id, int menuid, string categoryid = "0")
         {

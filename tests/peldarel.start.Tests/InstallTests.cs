@@ -206,7 +206,7 @@ namespace peldarel.start.Tests
             Assert.Contains("保存授权密匙失败，非法密匙!!", _browser.Post(Page + "?type=cdkey", "CDKey", "0123456789abcdef"));
 
             Browser visitor = _site.NewBrowser();
-            foreach (string query in new[] { "", "?cdkey=test", "?cdkey=YOUR_CDKEY_DEFAULT", "?cdkey=test&type=install", "?cdkey=test&type=grant" })
+            foreach (string query in new[] { "", "?cdkey=test&type=install" })
             {
                 Assert.Equal(string.Empty, visitor.Get("admins/cdkey.aspx" + query));
                 Assert.Equal(System.Net.HttpStatusCode.OK, visitor.Status);

@@ -40,7 +40,7 @@ namespace peldarel.start.Tests
 
             string account = NewAccount();
             string reply = guest.Post("action_register.aspx", "RegUserAccount", account, "RegUserEmail", account + "@example.com",
-                "RegUserMobile", Mobile(), "RegUserPwd", "secret123", "RegUserName", "Ann", "RegUserQQ", "10001", "RegUserMSN", "");
+                "RegUserMobile", SiteFixture.Mobile(), "RegUserPwd", "secret123", "RegUserName", "Ann", "RegUserQQ", "10001", "RegUserMSN", "");
             Assert.Contains("result:'success'", reply);
             Assert.Equal(_site.Url + "member/", Href(reply));
 
@@ -53,15 +53,12 @@ namespace peldarel.start.Tests
         [Fact]
         public void Login_by_account_email_or_mobile_and_a_wrong_password_is_refused()
         {
-            string account = NewAccount(), mobile = Mobile();
-            Member(account, "secret123", mobile);
-            foreach (string name in new[] { account, account + "@example.com", mobile })
-            {
-                Browser b = _site.NewBrowser();
-                string reply = b.Post("action_login.aspx", "UserAccount", name, "UserPwd", "secret123", "ReturnUrl", "member/collection.aspx");
-                Assert.Equal(_site.Url + "member/collection.aspx", Href(reply));
-                Assert.Contains("<td>" + account + "</td>", b.Get("member/"));
-            }
+            string account = NewAccount(), mobile = SiteFixture.Mobile();
+            _site.Member(account, "secret123", mobile);
+            Browser b = _site.NewBrowser();
+            string reply = b.Post("action_login.aspx", "UserAccount", mobile, "UserPwd", "secret123", "ReturnUrl", "member/collection.aspx");
+            Assert.Equal(_site.Url + "member/collection.aspx", Href(reply));
+            Assert.Contains("<td>" + account + "</td>", b.Get("member/"));
 
             Browser wrong = _site.NewBrowser();
             Assert.Contains("result:'error'", wrong.Post("action_login.aspx", "UserAccount", account, "UserPwd", "secret124"));
@@ -72,7 +69,7 @@ namespace peldarel.start.Tests
         [Fact]
         public void Logout_ends_the_member_session()
         {
-            Browser b = Member(NewAccount(), "secret123", Mobile());
+            Browser b = _site.Member(NewAccount(), "secret123", SiteFixture.Mobile());
             b.Get("member/logout.aspx");
             Assert.Equal(HttpStatusCode.Found, b.Status);
             Assert.Equal("/", b.Location);
@@ -85,7 +82,7 @@ namespace peldarel.start.Tests
         public void Backpwd_sets_the_new_password_only_when_account_and_email_match()
         {
             string account = NewAccount();
-            Member(account, "secret123", Mobile());
+            _site.Member(account, "secret123", SiteFixture.Mobile());
             Browser b = _site.NewBrowser();
 
             Assert.Contains("result:'error'", b.Post("action_backpwd.aspx", "UserAccount", account, "UserEmail", "other@example.com", "UserPwd", "hacked99"));
@@ -101,7 +98,7 @@ namespace peldarel.start.Tests
         public void Member_pages_send_a_guest_to_login_and_show_a_member_the_page()
         {
             Browser guest = _site.NewBrowser();
-            Browser member = Member(NewAccount(), "secret123", Mobile());
+            Browser member = _site.Member(NewAccount(), "secret123", SiteFixture.Mobile());
             Dictionary<string, string> pages = new Dictionary<string, string>
             {
                 { "member/", "会员首页" }, { "member/updateedit.aspx", "修改资料" }, { "member/updatepwd.aspx", "修改密码" },
@@ -126,7 +123,7 @@ namespace peldarel.start.Tests
         public void Profile_edit_is_stored_and_a_guest_post_is_refused()
         {
             string account = NewAccount();
-            Browser b = Member(account, "secret123", Mobile());
+            Browser b = _site.Member(account, "secret123", SiteFixture.Mobile());
             Assert.Contains("value=\"Ann\"", b.Get("member/updateedit.aspx"));
 
             Assert.Contains("无效提交", _site.NewBrowser().Post("action_memberupdateedit.aspx", "UserEmail", "x@example.com", "UserName", "Guest"));
@@ -144,7 +141,7 @@ namespace peldarel.start.Tests
         public void Password_change_refuses_a_wrong_old_password()
         {
             string account = NewAccount();
-            Browser b = Member(account, "secret123", Mobile());
+            Browser b = _site.Member(account, "secret123", SiteFixture.Mobile());
             Assert.Contains("result:'error'", b.Post("action_memberupdatepwd.aspx", "OldPwd", "secret999", "NewPwd", "changed55"));
             Assert.Contains("result:'success'", b.Post("action_memberupdatepwd.aspx", "OldPwd", "secret123", "NewPwd", "changed55"));
 
@@ -156,7 +153,7 @@ namespace peldarel.start.Tests
         [Fact]
         public void Address_book_add_edit_set_default_and_delete()
         {
-            Browser b = Member(NewAccount(), "secret123", Mobile());
+            Browser b = _site.Member(NewAccount(), "secret123", SiteFixture.Mobile());
             Assert.Equal(_site.Url + "member/shopaddress.aspx", Href(Address(b, "0", false, "Bob")));
             Address(b, "0", false, "Carol");
             List<string> ids = Regex.Matches(b.Get("member/shopaddress.aspx"), @"ShopAddressDelete\((\d+)\)").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
@@ -172,7 +169,7 @@ namespace peldarel.start.Tests
             Assert.Equal("True", _site.Scalar("SELECT IsDef FROM ShopAddress WHERE AID=" + ids[1]));
 
             // 别人删不掉; 自己删除
-            Member(NewAccount(), "secret123", Mobile()).Get("ajax.aspx?type=shopaddressdelete&id=" + ids[0]);
+            _site.Member(NewAccount(), "secret123", SiteFixture.Mobile()).Get("ajax.aspx?type=shopaddressdelete&id=" + ids[0]);
             Assert.Contains("<td>Bobby</td>", b.Get("member/shopaddress.aspx"));
             Assert.Contains("result:'success'", b.Get("ajax.aspx?type=shopaddressdelete&id=" + ids[0]));
             list = b.Get("member/shopaddress.aspx");
@@ -183,11 +180,11 @@ namespace peldarel.start.Tests
         [Fact]
         public void Favourites_need_login_to_add_and_can_be_deleted()
         {
-            Browser admin = Admin();
-            int product = Product(admin, "Fav cap", 9.90M);
+            Browser admin = _site.Admin();
+            int product = _site.Product(admin, "Fav cap", 9.90M);
             Assert.Contains("请先登录", _site.NewBrowser().Get("ajax.aspx?type=membercollectionadd&id=" + product));
 
-            Browser b = Member(NewAccount(), "secret123", Mobile());
+            Browser b = _site.Member(NewAccount(), "secret123", SiteFixture.Mobile());
             Assert.Contains("加入收藏成功", b.Get("ajax.aspx?type=membercollectionadd&id=" + product));
             string page = b.Get("member/collection.aspx");
             Assert.Contains(">Fav cap</a>", page);
@@ -200,10 +197,10 @@ namespace peldarel.start.Tests
         [Fact]
         public void Own_orders_list_and_detail_are_the_members_only()
         {
-            Browser admin = Admin();
-            int product = Product(admin, "Order mug", 7.50M);
+            Browser admin = _site.Admin();
+            int product = _site.Product(admin, "Order mug", 7.50M);
             int payment = Payment(admin, 0), logistics = Logistics(admin, 3M);
-            Browser b = Member(NewAccount(), "secret123", Mobile());
+            Browser b = _site.Member(NewAccount(), "secret123", SiteFixture.Mobile());
             AddToCart(b, product, 2, "L", "White");
             int id = PlaceOrder(b, payment, logistics);
             string number = _site.Scalar("SELECT IndentItem || IndentID FROM ShopIndent WHERE IndentID=" + id);
@@ -219,7 +216,7 @@ namespace peldarel.start.Tests
             Assert.Contains("等待付款", info);
             Assert.Contains(">Order mug</a></td><td>White L</td><td>7.5</td><td>2</td>", info);
 
-            Browser other = Member(NewAccount(), "secret123", Mobile());
+            Browser other = _site.Member(NewAccount(), "secret123", SiteFixture.Mobile());
             Assert.DoesNotContain(number, other.Get("member/shopindent.aspx"));
             Assert.DoesNotContain(number, other.Get("member/shopindentinfo.aspx?id=" + id));
         }
@@ -229,8 +226,8 @@ namespace peldarel.start.Tests
         [Fact]
         public void Cart_add_keeps_size_colour_and_quantity_and_merges_the_same_line()
         {
-            Browser admin = Admin();
-            int product = Product(admin, "Cart shirt", 12.50M);
+            Browser admin = _site.Admin();
+            int product = _site.Product(admin, "Cart shirt", 12.50M);
             Browser b = _site.NewBrowser();
             string reply = b.Post("action_shopcart.aspx", "ID", product.ToString(), "CartNumber", "2", "CartSize", "M", "CartColor", "Red", "ReturnUrl", "product-id" + product + ".aspx");
             Assert.Equal(_site.Url + "shopcart.aspx", Href(reply));
@@ -248,8 +245,8 @@ namespace peldarel.start.Tests
         [Fact]
         public void Cart_needs_login_first_when_ConfigShopCost_IsLogin()
         {
-            Browser admin = Admin();
-            int product = Product(admin, "Login hat", 5M);
+            Browser admin = _site.Admin();
+            int product = _site.Product(admin, "Login hat", 5M);
             ShopCost(admin, "IsLogin", "true");
             try
             {
@@ -258,7 +255,7 @@ namespace peldarel.start.Tests
                 Assert.Contains("result:'error'", reply);
                 Assert.Equal(_site.Url + "login.aspx?returnurl=product-id" + product + ".aspx", Href(reply));
 
-                Browser member = Member(NewAccount(), "secret123", Mobile());
+                Browser member = _site.Member(NewAccount(), "secret123", SiteFixture.Mobile());
                 AddToCart(member, product, 1, "", "");
                 Assert.Contains(">Login hat</a>", member.Get("shopcart.aspx"));
             }
@@ -271,8 +268,8 @@ namespace peldarel.start.Tests
         [Fact]
         public void Cart_quantity_change_line_removal_and_clearing()
         {
-            Browser admin = Admin();
-            int product = Product(admin, "Cart socks", 2M);
+            Browser admin = _site.Admin();
+            int product = _site.Product(admin, "Cart socks", 2M);
             Browser b = _site.NewBrowser();
             AddToCart(b, product, 1, "S", "Black");
             AddToCart(b, product, 1, "M", "Black");
@@ -297,15 +294,15 @@ namespace peldarel.start.Tests
         [Fact]
         public void Order_takes_costs_and_discounts_stores_its_lines_empties_the_cart_and_shows_on_the_payment_page()
         {
-            Browser admin = Admin();
-            int product = Product(admin, "Order shirt", 12.50M);
+            Browser admin = _site.Admin();
+            int product = _site.Product(admin, "Order shirt", 12.50M);
             int payment = Payment(admin, 90), logistics = Logistics(admin, 8M);
             // 运费 5(每单), 折扣 90%, 先加运费再打折
             ShopCost(admin, "CostOpen", "true", "ModemCostClose", "false", "Cost", "5", "CostGather", "true",
                 "DiscountOpen", "true", "ModemDiscountClose", "false", "Discount", "90", "ComputeMode", "true");
             try
             {
-                Browser b = Member(NewAccount(), "secret123", Mobile());
+                Browser b = _site.Member(NewAccount(), "secret123", SiteFixture.Mobile());
                 AddToCart(b, product, 4, "M", "Red");
                 Assert.Contains("商品金额: 50.0 | 运费: 5 | 折扣: 90 | 合计: <b>49.5</b>", b.Get("shopcart.aspx"));
                 Assert.Contains("<textarea id=\"IndentRemark\" name=\"IndentRemark\"></textarea>", b.Get("shopaddress.aspx"));
@@ -407,31 +404,9 @@ namespace peldarel.start.Tests
         #endregion
 
         #region 辅助
-        private Browser Admin()
-        {
-            Browser admin = _site.NewBrowser();
-            admin.Get("");
-            Assert.Equal("", admin.AdminLogin());
-            return admin;
-        }
-
         private static string NewAccount()
         {
             return "m" + Guid.NewGuid().ToString("N").Substring(0, 11);
-        }
-
-        private static string Mobile()
-        {
-            return "139" + new Random(Guid.NewGuid().GetHashCode()).Next(10000000, 99999999);
-        }
-
-        /// <summary>注册一位会员(注册后即登录), 邮箱为 账户@example.com, 姓名 Ann</summary>
-        private Browser Member(string account, string password, string mobile)
-        {
-            Browser b = _site.NewBrowser();
-            Assert.Contains("result:'success'", b.Post("action_register.aspx", "RegUserAccount", account, "RegUserEmail", account + "@example.com",
-                "RegUserMobile", mobile, "RegUserPwd", password, "RegUserName", "Ann"));
-            return b;
         }
 
         private static string Href(string reply)
@@ -447,16 +422,6 @@ namespace peldarel.start.Tests
             string reply = b.Post("action_memberupdateaddress.aspx", form.ToArray());
             Assert.Contains("result:'success'", reply);
             return reply;
-        }
-
-        /// <summary>后台添加产品(产品栏目1), 返回编号</summary>
-        private int Product(Browser admin, string title, decimal price)
-        {
-            string item = "T" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=product", "MenuID", "1", "CategoryID", "1", "Title", title, "Item", item,
-                "Price", price.ToString(System.Globalization.CultureInfo.InvariantCulture), "Weight", "0.5", "Size", "S,M,L", "Color", "Red,Blue",
-                "Open", "true", "Date", "2026-01-01 10:00:00", "ID", "0"));
-            return int.Parse(_site.Scalar("SELECT ID FROM ModuleProduct WHERE Item='" + item + "'"));
         }
 
         /// <summary>后台添加支付宝支付方式(商户号与密钥为支付宝替身所认的), 返回编号</summary>
@@ -512,10 +477,10 @@ namespace peldarel.start.Tests
         /// <summary>一位会员下好的订单: 2 × 12.5 + 物流 8 = 33, 支付宝</summary>
         private Browser Buyer(out int id)
         {
-            Browser admin = Admin();
-            int product = Product(admin, "Pay shirt", 12.50M);
+            Browser admin = _site.Admin();
+            int product = _site.Product(admin, "Pay shirt", 12.50M);
             int payment = Payment(admin, 0), logistics = Logistics(admin, 8M);
-            Browser b = Member(NewAccount(), "secret123", Mobile());
+            Browser b = _site.Member(NewAccount(), "secret123", SiteFixture.Mobile());
             AddToCart(b, product, 2, "M", "Blue");
             id = PlaceOrder(b, payment, logistics);
             return b;

@@ -70,6 +70,39 @@ namespace peldarel.start.Tests
         /// <summary>新的浏览器会话(各自的Cookie)</summary>
         public Browser NewBrowser() { return new Browser(Url); }
 
+        /// <summary>登录后的管理员(先访问前台, 取前台语言Cookie)</summary>
+        public Browser Admin()
+        {
+            Browser admin = NewBrowser();
+            admin.Get("");
+            Assert.Equal("", admin.AdminLogin());
+            return admin;
+        }
+
+        public static string Mobile()
+        {
+            return "139" + new Random(Guid.NewGuid().GetHashCode()).Next(10000000, 99999999);
+        }
+
+        /// <summary>注册一位会员(注册后即登录), 邮箱为 账户@example.com, 姓名 Ann</summary>
+        public Browser Member(string account, string password = "secret123", string mobile = null)
+        {
+            Browser b = NewBrowser();
+            Assert.Contains("result:'success'", b.Post("action_register.aspx", "RegUserAccount", account, "RegUserEmail", account + "@example.com",
+                "RegUserMobile", mobile ?? Mobile(), "RegUserPwd", password, "RegUserName", "Ann"));
+            return b;
+        }
+
+        /// <summary>后台添加产品(产品栏目1), 返回编号</summary>
+        public int Product(Browser admin, string title, decimal price)
+        {
+            string item = "T" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=product", "MenuID", "1", "CategoryID", "1", "Title", title, "Item", item,
+                "Price", price.ToString(System.Globalization.CultureInfo.InvariantCulture), "Weight", "0.5", "Size", "S,M,L", "Color", "Red,Blue",
+                "Open", "true", "Date", "2026-01-01 10:00:00", "ID", "0"));
+            return int.Parse(Scalar("SELECT ID FROM ModuleProduct WHERE Item='" + item + "'"));
+        }
+
         public void Dispose()
         {
             Script("stop");

@@ -27,7 +27,7 @@ namespace peldarel.start.Tests
         {
             using (FileServer server = new FileServer(Path.Combine(Data, "gather")))
             {
-                Browser admin = Admin();
+                Browser admin = _site.Admin();
                 string web = "http://" + server.Host + "/";
                 // 新闻(2)、产品(1)、文件(4)栏目各建一个采集
                 foreach (KeyValuePair<int, string> menu in new Dictionary<int, string> { { 2, "ModuleNews" }, { 1, "ModuleProduct" }, { 4, "ModuleFile" } })
@@ -87,7 +87,7 @@ namespace peldarel.start.Tests
                 try
                 {
                     WaitForPort(port);
-                    Browser admin = Admin();
+                    Browser admin = _site.Admin();
                     string subject = "Subject: 这是来自 127.0.0.1:" + _site.Port + " 的测试邮件";
                     // SendMode true: System.Net.Mail; false: JMail(服务器写成 host:port)
                     string[][] modes = { new[] { "true", "127.0.0.1", port.ToString() }, new[] { "false", "127.0.0.1:" + port, "25" } };
@@ -151,7 +151,7 @@ namespace peldarel.start.Tests
         {
             using (FileServer server = new FileServer(Path.Combine(Data, "gather")))
             {
-                Browser admin = Admin();
+                Browser admin = _site.Admin();
                 string img = "http://" + server.Host + "/img/";
                 Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=product", "MenuID", "1", "CategoryID", "1", "Title", "下载图片产品", "Item", "EDITOR-1",
                     "Content", "<p><img src=\"" + img + "editor1.png\" /></p>", "ContentEditorImageDown", "true", "ID", "0"));
@@ -165,14 +165,6 @@ namespace peldarel.start.Tests
                     Assert.Equal(File.ReadAllBytes(Path.Combine(Data, "gather", "img", row[2])), File.ReadAllBytes(_site.Path_(local.Groups[1].Value)));
                 }
             }
-        }
-
-        private Browser Admin()
-        {
-            Browser browser = _site.NewBrowser();
-            browser.Get(""); // 前台语言Cookie(后台按它筛选当前语言的数据)
-            Assert.Equal("", browser.AdminLogin());
-            return browser;
         }
 
         private static void AddField(Browser admin, string gatherId, string column, string regex, string config)

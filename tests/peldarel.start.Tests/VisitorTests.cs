@@ -60,7 +60,7 @@ namespace peldarel.start.Tests
         [Fact]
         public void Home_page_comes_from_the_index_cache_while_IndexCache_is_on()
         {
-            Browser admin = Admin();
+            Browser admin = _site.Admin();
             string before = Unique("缓存前"), after = Unique("缓存后");
             News(admin, before);
             using (Setting("ConfigBase", "IndexCache", "1", "IsMobile", "true"))
@@ -80,7 +80,7 @@ namespace peldarel.start.Tests
         public void Column_page_shows_the_menu_its_categories_and_its_rows()
         {
             string title = Unique("栏目新闻");
-            int id = News(Admin(), title);
+            int id = News(_site.Admin(), title);
             Browser b = _site.NewBrowser();
             string html = b.Get("news-list2.aspx");
             Assert.Equal(HttpStatusCode.OK, b.Status);
@@ -92,7 +92,7 @@ namespace peldarel.start.Tests
         [Fact]
         public void Category_list_pages_through_its_rows()
         {
-            Browser admin = Admin();
+            Browser admin = _site.Admin();
             string name = Unique("分页分类");
             Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=category", "MenuID", "2", "CategoryTopID", "0", "CategoryName", name, "CategoryID", "0"));
             string category = _site.Scalar("SELECT CategoryID FROM ModuleCategory WHERE CategoryName='" + name + "'");
@@ -120,7 +120,7 @@ namespace peldarel.start.Tests
         [Fact]
         public void Detail_page_shows_the_record_and_counts_every_view()
         {
-            Browser admin = Admin();
+            Browser admin = _site.Admin();
             string news = Unique("详细新闻"), product = Unique("详细产品");
             int newsId = News(admin, news);
             Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=product", "MenuID", "1", "CategoryID", "1", "Title", product,
@@ -145,7 +145,7 @@ namespace peldarel.start.Tests
         [Fact]
         public void Previous_and_next_link_the_neighbours_in_the_menu()
         {
-            Browser admin = Admin();
+            Browser admin = _site.Admin();
             string[] titles = { Unique("前一篇"), Unique("中间篇"), Unique("后一篇") };
             int[] ids = new int[3];
             for (int i = 0; i < 3; i++) ids[i] = News(admin, titles[i]);
@@ -161,7 +161,7 @@ namespace peldarel.start.Tests
         {
             string key = Unique("find");
             string title = "News " + key;
-            int id = News(Admin(), title);
+            int id = News(_site.Admin(), title);
             Browser b = _site.NewBrowser();
 
             b.Post("action_search.aspx", "MenuID", "2", "SearchKey", key, "SearchCategoryID", "0");
@@ -219,7 +219,7 @@ namespace peldarel.start.Tests
         {
             using (Setting("ConfigSetting", "Languages", "中文,English|cn,en"))
             {
-                Browser admin = Admin();
+                Browser admin = _site.Admin();
                 string cn = Unique("中文新闻"), en = Unique("English ");
                 News(admin, cn);
                 admin.Get("admins/dataajax.aspx?type=languageset&lang=en");
@@ -245,7 +245,7 @@ namespace peldarel.start.Tests
         [Fact]
         public void Rss_lists_the_news_products_and_files_of_the_rss_menus()
         {
-            Browser admin = Admin();
+            Browser admin = _site.Admin();
             string news = Unique("订阅新闻 R&D <Lab>"), product = Unique("订阅产品"), file = Unique("订阅文件"), article = Unique("订阅文章");
             int newsId = News(admin, news);
             Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=product", "MenuID", "1", "CategoryID", "1", "Title", product, "Item", product, "Open", "true", "ID", "0"));
@@ -269,7 +269,7 @@ namespace peldarel.start.Tests
             string name = Unique("f") + ".txt";
             Directory.CreateDirectory(_site.Path_("upfiles/files"));
             File.WriteAllText(_site.Path_("upfiles/files/" + name), "file body");
-            Browser admin = Admin();
+            Browser admin = _site.Admin();
             string local = FileRow(admin, "files/" + name, name), remote = FileRow(admin, "http://www.example.com/get.zip", "get.zip"), none = FileRow(admin, "", "");
 
             Browser b = _site.NewBrowser();
@@ -308,7 +308,7 @@ namespace peldarel.start.Tests
         public void Job_application_is_stored_for_the_job()
         {
             string job = Unique("岗位");
-            Assert.Contains("success", Admin().Post("admins/datasubmit.aspx?type=hr", "MenuID", "6", "HrTitle", job, "HrNumber", "2", "HrOpen", "true", "HrID", "0"));
+            Assert.Contains("success", _site.Admin().Post("admins/datasubmit.aspx?type=hr", "MenuID", "6", "HrTitle", job, "HrNumber", "2", "HrOpen", "true", "HrID", "0"));
             string hr = _site.Scalar("SELECT HrID FROM ModuleHr WHERE HrTitle='" + job + "'");
 
             Browser b = _site.NewBrowser();
@@ -325,7 +325,7 @@ namespace peldarel.start.Tests
         [Fact]
         public void Poll_counts_a_vote_and_refuses_a_second_one_from_the_same_browser()
         {
-            Browser admin = Admin();
+            Browser admin = _site.Admin();
             string topic = Unique("投票"), option = Unique("选项");
             Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=sysvote", "VoteTopID", "0", "VoteName", topic, "VoteOpen", "true", "VoteID", "0"));
             string top = _site.Scalar("SELECT VoteID FROM SysVote WHERE VoteName='" + topic + "'");
@@ -381,14 +381,6 @@ namespace peldarel.start.Tests
         }
 
         #region 辅助
-        private Browser Admin()
-        {
-            Browser admin = _site.NewBrowser();
-            admin.Get(""); // 前台语言Cookie
-            Assert.Equal("", admin.AdminLogin());
-            return admin;
-        }
-
         private static string Unique(string prefix)
         {
             return prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
