@@ -118,7 +118,7 @@ namespace peldarel.start
         /// </summary>
         public static string ImageThumbs(string image, string imageList, int imageIndex)
         {
-            return image == string.Empty ? ConfigBase.ImageThumbs(UtilsFile.ImageDefault(imageList, imageIndex)) : ConfigBase.Image(image);
+            return image == string.Empty ? ConfigBase.ImageThumbs(UtilsFile.ImageDefault(imageList, imageIndex)) : ConfigBase.ImageThumbs(image);
         }
         #region 域名授权
         /// <summary>

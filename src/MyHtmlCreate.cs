@@ -181,16 +181,16 @@ namespace peldarel.start
                         string root = UtilsRequest.MapPath();
                         string target = root + arr[1];
                         if (!IsInsideRoot(root, target))
-                            return "<span>Error:</span>页面 " + strVal.Split(',')[0] + " 生成出错，异常提示：错误的生成地址。<br />";
+                            return "<span>Error:</span>页面 " + HttpUtility.HtmlEncode(strVal.Split(',')[0]) + " 生成出错，异常提示：错误的生成地址。<br />";
                         string html = UtilsFile.ReaderWebHtml(ConfigBase.Domain + arr[0]);
                         if (html != string.Empty) UtilsFile.HtmlCodeWrite(target, html);
                     }
                     else
-                        return "<span>Error:</span>页面 " + strVal.Split(',')[0] + " 生成出错，异常提示：错误的生成地址。<br />";
+                        return "<span>Error:</span>页面 " + HttpUtility.HtmlEncode(strVal.Split(',')[0]) + " 生成出错，异常提示：错误的生成地址。<br />";
                 }
                 catch (Exception Err)
                 {
-                    return "<span>Error:</span>页面" + strVal.Split(',')[0] +
+                    return "<span>Error:</span>页面" + HttpUtility.HtmlEncode(strVal.Split(',')[0]) +
                             "生成出错，异常提示:" + Err.Message + "。<br />";
                 }
                 return string.Empty;

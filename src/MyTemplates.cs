@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Web;
 using System.IO;
 using System.Security.AccessControl;
+using System.Text.RegularExpressions;
 
 namespace peldarel.start
 {
@@ -29,12 +30,13 @@ namespace peldarel.start
         public static string Item(bool isPC)
         {
             string val = UtilsRequest.QueryString("templates");
-            if (val != string.Empty)
+            //模板机型只取目录名,不能指向模板目录之外
+            if (Regex.IsMatch(val, @"^[\w\-]+$"))
             {
                 UtilsCookie.Add("cookietemplates", val, 0);
                 return val;
             }
-            else if (UtilsCookie.Exists("cookietemplates"))
+            else if (UtilsCookie.Exists("cookietemplates") && Regex.IsMatch(UtilsCookie.Value("cookietemplates"), @"^[\w\-]+$"))
             {
                 return UtilsCookie.Value("cookietemplates");
             }

@@ -11,7 +11,8 @@ namespace peldarel.start
     {
         public static RewriterRuleCollection GetConfig(string cache, string filename)
         {
-            if (HttpContext.Current.Cache[cache] == null)
+            RewriterRuleCollection cached = HttpContext.Current.Cache[cache] as RewriterRuleCollection;
+            if (cached == null)
             {
                 RewriterRuleCollection rules = new RewriterRuleCollection();
                 //=========================================静态化代码==========================================
@@ -77,7 +78,7 @@ namespace peldarel.start
             }
             else
             {
-                return (RewriterRuleCollection)HttpContext.Current.Cache[cache];
+                return cached;
             }
         }
     }

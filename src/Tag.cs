@@ -52,7 +52,7 @@ public class Tag
   }
   else
   {//错误提示
-   html = "404错误: " + MyTemplates.Item(isPc) + "\\html\\" + page + "<br />" + UtilsRequest.Url();
+   html = "404错误: " + HttpUtility.HtmlEncode(MyTemplates.Item(isPc) + "\\html\\" + page) + "<br />" + HttpUtility.HtmlEncode(UtilsRequest.Url());
   }
   UtilsRequest.Write(html);
  }
@@ -140,6 +140,7 @@ public class Tag
    { //处理模块
     tag = new TagParm();
     tag.InitHtml(match.Value);
+    html = match.Value;
     switch (tag.type)
     { case "dynamic":
       html = string.Format("<div class=\"DynamicHtml\" attr=\"{0}\" ></div>", TagUrl.UrlDynamic("url=" + tag.href));
@@ -169,8 +170,9 @@ public class Tag
     foreach (string line in array)
     {//切割字符
      strArray = line.Split(':');
+     if (strArray.Length < 2) continue;
      strArray2 = strArray[1].Split(',');
-     for (int j = 0; j < list.Count; j++)
+     for (int j = 0; j < list.Count && j < strArray2.Length; j++)
      {//添加文字描述
       if (!hashtable.ContainsKey(list[j].Key + "-" + strArray[0]))
        hashtable.Add(list[j].Key + "-" + strArray[0], strArray2[j]);
@@ -596,9 +598,9 @@ public class Tag
        for (int i = 0; i < bannerimages.Length; i++)
        {//MODEL对象赋值
         BannerEntity = new ModelSysLink();
-        BannerEntity.LinkText = bannertexts[i];
+        BannerEntity.LinkText = i < bannertexts.Length ? bannertexts[i] : string.Empty;
         BannerEntity.LinkImage = bannerimages[i];
-        BannerEntity.LinkHref = bannerhrefs[i];
+        BannerEntity.LinkHref = i < bannerhrefs.Length ? bannerhrefs[i] : string.Empty;
         BannerList.Add(BannerEntity);
        } isHuanxun = true;
       }

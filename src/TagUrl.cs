@@ -543,7 +543,6 @@ namespace peldarel.start
 				else
 					return ConfigBase.DomainMobile;
 			}
-			href=href.ToLower();
 			//1)url地址格式
 			if(UtilsRequest.IsHttp(href))return href;//http地址
 			if(href.IndexOf("/")>-1){
@@ -575,20 +574,20 @@ namespace peldarel.start
                     return UrlMember("shopindent");
 				}
 				if(href.IndexOf("|")>-1){
-					string[] aa=href.Split('|');
+					string[] aa=href.ToLower().Split('|');
 					if(aa[0]!=string.Empty){
 						if(aa.Length==2)
 							return UrlMain(aa[0],int.Parse(aa[1]));
 						else if(aa.Length==3)
 							return UrlList(aa[0],int.Parse(aa[1]),int.Parse(aa[2]),1);
 						else if(aa.Length==4)
-                            return UrlInfo(aa[0], int.Parse(aa[1]));
+                            return UrlInfo(aa[0], int.Parse(aa[3]));
 					}
 				}
 			}else{
 				switch(href){
 				case "网站首页":
-					return ConfigBase.Domain;
+					return ConfigBase.DomainMobile;
 				case "站点地图":
 					return UrlMobilePage("sitemap");
                 case "在线留言":
@@ -605,14 +604,14 @@ namespace peldarel.start
 					return UrlAddFavorite();
 				}
 				if(href.IndexOf("|")>-1){
-					string[] aa=href.Split('|');
+					string[] aa=href.ToLower().Split('|');
 					if(aa[0]!=string.Empty){
 						if(aa.Length==2)
 							return UrlMobileMain(aa[0],int.Parse(aa[1]));
 						else if(aa.Length==3)
 							return UrlMobileList(aa[0],int.Parse(aa[1]),int.Parse(aa[2]),1);
 						else if(aa.Length==4)
-							return UrlMobileInfo(aa[0],int.Parse(aa[1]));
+							return UrlMobileInfo(aa[0],int.Parse(aa[3]));
 					}
 				}
 			}
