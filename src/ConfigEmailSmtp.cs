@@ -51,15 +51,15 @@ namespace peldarel.start
         /// <param name="content">邮件内容</param>
         public static void SendEmail(string toemail, string title, string content)
         {
-            // The recipient, title and body are written onto the settings entity before it is
-            // handed to the worker thread.
-            ModelConfigEmailSmtp i = Entity();
+            // The recipient, title and body are written onto a fresh copy of the stored settings
+            // before it is handed to the worker thread, so the cached settings stay unchanged.
+            ModelConfigEmailSmtp i = UtilsData.SerializerLoad(typeof(ModelConfigEmailSmtp), Config.FilePath(_FileName)) as ModelConfigEmailSmtp ?? new ModelConfigEmailSmtp();
             i.ToEmail = toemail;
             i.ToTitle = title;
             i.ToContent = content;
             // Sending runs on a new thread so the request is not blocked by the mail server;
-            // errors there are not reported back to the caller.
-            Thread Work = new Thread(new ParameterizedThreadStart(SendEmail));  //启用线程。  
+            // errors there are caught on that thread and not reported back to the caller.
+            Thread Work = new Thread(o => { try { SendEmail(o); } catch (System.Exception) { } });  //启用线程。  
             Work.Start(i);
         }
         /// <summary>
@@ -90,7 +90,7 @@ namespace peldarel.start
                 smtp.Port = i.SmtpPort;
                 // The password is stored encoded and decoded only at send time.
                 smtp.Credentials = new System.Net.NetworkCredential(i.SmtpAccount, UtilsSafe.Decode(i.SmtpPwd));
-                smtp.Send(message);
+                using (message) using (smtp) smtp.Send(message);
             }
             else
             {

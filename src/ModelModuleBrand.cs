@@ -5,6 +5,7 @@ namespace peldarel.start
     /// <summary>
     /// 实体类，用于封装信息
     /// </summary>
+    [System.Serializable]
     public class ModelModuleBrand : ModelModuleNews
     {
         #region 编辑事时相同的属性

@@ -6,6 +6,7 @@ namespace peldarel.start
     /// <summary>
     /// 实体类，用于封装信息
     /// </summary>
+    [Serializable]
     public class ModelModuleNews : ModelModuleArticle
     {
         #region 编辑事时相同的属性

@@ -3,6 +3,7 @@ namespace peldarel.start
     /// <summary>
     /// 模型(实体):ModuleProduct
     /// </summary>
+    [System.Serializable]
     public class ModelModuleProduct : ModelModuleBrand
     {
         #region 扩展属性

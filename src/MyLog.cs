@@ -9,6 +9,7 @@ namespace peldarel.start
     /// <搜索内容意思>写入</搜索内容意思>
     public class MyLog
     {
+        private static readonly object _LogLock = new object();
         /// <summary>
         /// 系统错误写入文件
         /// </summary>
@@ -25,8 +26,11 @@ namespace peldarel.start
                 strLog.Append("发生异常页: " + System.Web.HttpContext.Current.Request.Url.ToString() + "\r\n");
                 strLog.Append("异常信息: " + ex.Message + "\r\n");
                 strLog.Append("--------------------------------------------------------------\r\n");
-                strLog.Append(UtilsFile.HtmlCodeReader(urlPath));
-                UtilsFile.HtmlCodeWrite(urlPath, strLog.ToString());
+                lock (_LogLock)
+                {//读出旧记录与写回在同一把锁内,同时出错的请求不会互相覆盖
+                    strLog.Append(UtilsFile.HtmlCodeReader(urlPath));
+                    UtilsFile.HtmlCodeWrite(urlPath, strLog.ToString());
+                }
             }
         }
     }

@@ -105,12 +105,15 @@ namespace peldarel.start
             // under the same name then replaces it in the response.
             FormsAuthentication.SetAuthCookie(userName, isPersistent);
             // The roles string rides in the ticket's user data, and the ticket expiry matches the
-            // cookie expiry set below.
+            // cookie expiry set below for a persistent login; otherwise the cookie ends with the browser.
             FormsAuthenticationTicket ticket = new FormsAuthenticationTicket(1, userName, DateTime.Now, DateTime.Now.AddMinutes(keepMinutes), isPersistent, roles);
             string cookieStr = FormsAuthentication.Encrypt(ticket);
             //加密用户ID和角色到一个Cookie
             HttpCookie ck = new HttpCookie(FormsAuthentication.FormsCookieName, cookieStr);
-            ck.Expires = DateTime.Now.AddMinutes(keepMinutes);
+            ck.HttpOnly = true;
+            ck.Secure = FormsAuthentication.RequireSSL;
+            if (isPersistent)
+                ck.Expires = DateTime.Now.AddMinutes(keepMinutes);
             context.Response.Cookies.Add(ck);
         }
 

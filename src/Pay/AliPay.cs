@@ -87,7 +87,7 @@ namespace peldarel.start.Pay
             StringBuilder sbHtml = new StringBuilder();
             foreach (KeyValuePair<string, string> temp in dicPara)
             {
-                sbHtml.Append("<input type='hidden' name='" + temp.Key + "' value='" + temp.Value + "'/>");
+                sbHtml.Append("<input type='hidden' name='" + temp.Key + "' value='" + HttpUtility.HtmlEncode(temp.Value) + "'/>");
             }
             return sbHtml.ToString();
         }
@@ -175,7 +175,7 @@ namespace peldarel.start.Pay
             }
 
             int nLen = prestr.Length;
-            prestr.Remove(nLen - 1, 1);
+            if (nLen > 0) prestr.Remove(nLen - 1, 1);
 
             return prestr.ToString();
         }
@@ -238,6 +238,8 @@ namespace peldarel.start.Pay
                 {
                     strBuilder.Append(sr.ReadLine());
                 }
+                sr.Close();
+                HttpWResp.Close();
 
                 return strBuilder.ToString();
             }
