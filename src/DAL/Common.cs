@@ -83,13 +83,12 @@ namespace peldarel.start.DAL
         }
 
         /// <summary>
-        /// The language argument is used both as the column name and as the key passed to
-        /// MyLanguages.Value, so the caller must pass a string that works as both.
+        /// The language column is the table prefix plus Language, like the TopID column.
         /// </summary>
         public static string WhereCategoryTopID(string tableName, string tablePrefix, string language, int menuid, int topid)
         {
             return WhereMenuID(tableName, menuid) + WhereTopID(tablePrefix, topid) +
-                WhereLanguage(language, MyLanguages.Value(language));
+                WhereLanguage(tablePrefix + "Language", MyLanguages.Value(language));
         }
 
         /// <summary>

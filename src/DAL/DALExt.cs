@@ -133,7 +133,7 @@ namespace peldarel.start.DAL
             ht.Add("ModuleColumnHr", "HrTitle,HrWork,HrAddress,HrNumber,HrStartDate,HrEndDate,HrDes,HrAsk,HrName,HrTel,HrEmail");
             ht.Add("ModuleTextHr", "招聘标题,工作岗位,工作地点,招聘人数,发布时间,到期时间,岗位描述,招聘要求,联系人,联系电话,电子邮箱");
             ht.Add("ModuleColumnHrBio", "HrTitle,BioName,BioSex,BioBirthday,BioEducation,BioProfessional,BioWorkYear,BioWorkRemark,BioTel,BioEmail,BioDate");
-            ht.Add("ModuleTextHrBio", "应聘岗位,姓名,性别,出生年月,专业,学历,工作经验,自我描述,电话,邮箱,投递时间");
+            ht.Add("ModuleTextHrBio", "应聘岗位,姓名,性别,出生年月,学历,专业,工作经验,自我描述,电话,邮箱,投递时间");
             return ht;
         }
 
@@ -218,8 +218,9 @@ namespace peldarel.start.DAL
         public static bool Delete(string ids, int menuid)
         {
             // Featured entries for these ids are removed only when the article delete reports
-            // success, so a failed delete leaves its featured rows in place.
-            if (DAL.DBAccess.Delete(TableName, TableKey, ids)) ModuleHot.Delete(menuid, ids);
+            // success, so a failed delete leaves its featured rows in place and returns false.
+            if (!DAL.DBAccess.Delete(TableName, TableKey, ids)) return false;
+            ModuleHot.Delete(menuid, ids);
             return true;
         }
 
@@ -384,9 +385,9 @@ namespace peldarel.start.DAL
                     new OleDbParameter("@CategoryLanguage", OleDbType.VarChar,10)
                 };
                 objParams[0].Value = menuid; objParams[1].Value = model.CategoryName; objParams[2].Value = model.CategoryLanguage;
-                // The match is on MenuID and CategoryName only, so a same-named category in
-                // another language is reused rather than duplicated.
-                int catid = DAL.DBAccess.ScalarInt("select CategoryID from ModuleCategory WHERE MenuID=@MenuID and CategoryName=@CategoryName", objParams);
+                // The match is on MenuID, CategoryName and the record's category language, so a
+                // same-named category in another language is not reused.
+                int catid = DAL.DBAccess.ScalarInt("select CategoryID from ModuleCategory WHERE MenuID=@MenuID and CategoryName=@CategoryName and CategoryLanguage=@CategoryLanguage", objParams);
                 if (catid == 0)
                 {
                     ModelModuleCategory category = new ModelModuleCategory();
@@ -396,9 +397,8 @@ namespace peldarel.start.DAL
                     // A new category takes the admin's current language, not
                     // model.CategoryLanguage.
                     category.CategoryLanguage = MyLanguages.AdminGet();
-                    // TableColumnsAdd is used without TableColumnsConst, so CategoryAboutID and
-                    // CategoryLanguage are not in the insert column list here.
-                    DBAccess.Add<ModelModuleCategory>(category, TableName, TableColumnsAdd);
+                    // TableColumnsConst puts CategoryAboutID and CategoryLanguage in the insert too.
+                    DBAccess.Add<ModelModuleCategory>(category, TableName, TableColumnsConst + TableColumnsAdd);
                     // This must run after the insert above so it reads back the row just added.
                     return DBAccess.Intity(TableName, TableKey, "");
                 }

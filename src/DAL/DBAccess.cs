@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 using System.Data.OleDb;
+using System.Text.RegularExpressions;
 
 namespace peldarel.start.DAL
 {
@@ -469,15 +470,18 @@ namespace peldarel.start.DAL
             return orderby == string.Empty ? orderbydef : orderby;
         }
         /// <summary>
-        /// 反转排序
+        /// 反转排序(逐项反转末尾的方向词,引号内的逗号不分项,列名不变)
         /// </summary>
         private static string SqlOrderReverse(string sqlOrderBy)
         {
-            sqlOrderBy = sqlOrderBy.ToLower();
-            if (sqlOrderBy.IndexOf("desc") > -1) sqlOrderBy = sqlOrderBy.Replace("desc", "asc");
-            else if (sqlOrderBy.IndexOf("asc") > -1) sqlOrderBy = sqlOrderBy.Replace("asc", "desc");
-            else sqlOrderBy += " desc";
-            return sqlOrderBy;
+            string[] items = Regex.Split(sqlOrderBy, ",(?=(?:[^']*'[^']*')*[^']*$)");
+            for (int i = 0; i < items.Length; i++)
+            {
+                Match m = Regex.Match(items[i], @"^(.*?)\s+(asc|desc)\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+                if (m.Success) items[i] = m.Groups[1].Value + (m.Groups[2].Value.ToLower() == "desc" ? " asc" : " desc");
+                else items[i] = items[i].TrimEnd() + " desc";
+            }
+            return string.Join(",", items);
         }
         /// <summary>
         /// 逗号分隔的整数列表
@@ -572,8 +576,17 @@ namespace peldarel.start.DAL
         {
             OleDbConnection conn = new OleDbConnection(DBString);
             OleDbCommand cmd = new OleDbCommand();
-            PrepareCommand(cmd, conn, sql, parameters);
-            OleDbDataReader val = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            OleDbDataReader val;
+            try
+            {
+                PrepareCommand(cmd, conn, sql, parameters);
+                val = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {//出错时关闭已打开的连接
+                conn.Close();
+                throw;
+            }
             cmd.Parameters.Clear();
             return val;
         }

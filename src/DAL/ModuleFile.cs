@@ -67,9 +67,10 @@ namespace peldarel.start.DAL
 
         public static bool Delete(string ids, int menuid)
         {            
-            // Featured entries for the menu are removed only when the table delete succeeds; true
-            // is returned either way.
-            if (DBAccess.Delete(TableName, TableKey, ids)) ModuleHot.Delete(menuid, ids);
+            // Featured entries for the menu are removed only when the table delete succeeds; false
+            // is returned when it does not.
+            if (!DBAccess.Delete(TableName, TableKey, ids)) return false;
+            ModuleHot.Delete(menuid, ids);
             return true;
         }
 

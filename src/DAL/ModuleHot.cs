@@ -68,6 +68,7 @@ namespace peldarel.start.DAL
                 if (int.TryParse(item.Trim(), out value))
                     safeIds.Add(value.ToString());
             }
+            if (safeIds.Count == 0) return false;
             return DBAccess.Delete(TableName, string.Format("AND MenuID={0} AND HotID IN({1})", menuid, string.Join(",", safeIds.ToArray())));
         }
     }

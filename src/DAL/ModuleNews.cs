@@ -59,8 +59,9 @@ namespace peldarel.start.DAL
         public static bool Delete(string ids, int menuid)
         {
              // Featured rows for the menu are removed only after the table delete succeeds; the
-             // method returns true whatever the outcome.
-             if (DBAccess.Delete(TableName, TableKey, ids)) ModuleHot.Delete(menuid, ids);
+             // method returns false when it does not.
+             if (!DBAccess.Delete(TableName, TableKey, ids)) return false;
+             ModuleHot.Delete(menuid, ids);
              return true;
         }
 

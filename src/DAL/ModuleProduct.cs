@@ -102,9 +102,9 @@ namespace peldarel.start.DAL
         public static bool Delete(string ids,int menuid)
         {
             // The hot-list entries for these ids under menuid are removed only after the product
-            // rows are deleted. The method returns true even when the delete reports failure.
-            if (DBAccess.Delete(TableName, TableKey, ids))
-                ModuleHot.Delete(menuid, ids);
+            // rows are deleted. The method returns false when the delete reports failure.
+            if (!DBAccess.Delete(TableName, TableKey, ids)) return false;
+            ModuleHot.Delete(menuid, ids);
             return true;
         }
 

@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.OleDb;
 using System.Text;
 using System.IO;
+using System.Web;
 
 namespace peldarel.start.DAL
 {
@@ -15,7 +16,7 @@ namespace peldarel.start.DAL
         {
             string tsql = UtilsRequest.FormString("TSQL"), sql = tsql.ToLower();
             string msg = string.Empty;
-            if (sql.IndexOf("update ") > -1 || sql.IndexOf("delete ") > -1 || sql.IndexOf("insert into ") > -1)
+            if (sql.TrimStart().StartsWith("update ") || sql.TrimStart().StartsWith("delete ") || sql.TrimStart().StartsWith("insert into "))
             {
                 msg = string.Format("SQL语句执行成功,共 {0} 条纪录被影响!", DBAccess.ExecuteNonQueryInt(tsql));
             }
@@ -33,14 +34,14 @@ namespace peldarel.start.DAL
                     sb.Append("<table>");
                     sb.Append("<tr>");
                     foreach (DataColumn dc in dt.Columns)
-                        sb.AppendFormat("<td>{0}</td>", dc.ColumnName);
+                        sb.AppendFormat("<td>{0}</td>", HttpUtility.HtmlEncode(dc.ColumnName));
                     sb.Append("</tr>");
 
                     foreach (DataRow dr in dt.Rows)
                     {
                         sb.Append("<tr>");
                         foreach (object di in dr.ItemArray)
-                            sb.AppendFormat("<td>{0}</td>", di.ToString());
+                            sb.AppendFormat("<td>{0}</td>", HttpUtility.HtmlEncode(di.ToString()));
                         sb.Append("</tr>");
                     }
                     sb.Append("</table>");

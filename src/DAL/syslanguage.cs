@@ -56,18 +56,18 @@ namespace peldarel.start.DAL
             // the old pointer. This only works after Sync has filled LinkAboutID.
             sbSql.Append("Update SysLink AS MC1,SysLink AS MC2 Set MC1.LinkTopID=MC2.LinkID Where ");
             // LinkTopID 0 marks a top-level link, so those rows are left alone.
-            sbSql.Append("MC1.LinkTopID >0 And MC1.LinkLanguage=? ");
+            sbSql.Append("MC1.LinkTopID >0 And MC1.LinkLanguage=? AND MC2.LinkLanguage=? ");
             sbSql.Append("AND MC1.LinkTopID=MC2.LinkAboutID ");
-            return DBAccess.ExecuteNonQuery(sbSql.ToString(), new OleDbParameter[] { new OleDbParameter("@Language", language ?? string.Empty) });
+            return DBAccess.ExecuteNonQuery(sbSql.ToString(), new OleDbParameter[] { new OleDbParameter("@Language", language ?? string.Empty), new OleDbParameter("@LinkLanguage", language ?? string.Empty) });
         }
         public static bool Category(string language)
         {
             StringBuilder sbSql = new StringBuilder();
             // Same re-linking as SysLink, applied to parent categories through CategoryAboutID.
             sbSql.Append("Update ModuleCategory AS MC1,ModuleCategory AS MC2  Set MC1.CategoryTopID=MC2.CategoryID Where ");
-            sbSql.Append("MC1.CategoryTopID >0 And MC1.CategoryLanguage=? ");
+            sbSql.Append("MC1.CategoryTopID >0 And MC1.CategoryLanguage=? AND MC2.CategoryLanguage=? ");
             sbSql.Append("AND MC1.CategoryTopID=MC2.CategoryAboutID ");
-            return DBAccess.ExecuteNonQuery(sbSql.ToString(), new OleDbParameter[] { new OleDbParameter("@Language", language ?? string.Empty) });
+            return DBAccess.ExecuteNonQuery(sbSql.ToString(), new OleDbParameter[] { new OleDbParameter("@Language", language ?? string.Empty), new OleDbParameter("@CategoryLanguage", language ?? string.Empty) });
         }
         public static bool Module(string language, string tableName)
         {
