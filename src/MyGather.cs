@@ -142,6 +142,7 @@ namespace peldarel.start
         }
         public static string StandardString(string reg)
         {
+            reg = reg.Replace("\\", @"\\");
             reg = reg.Replace("{", @"\{");
             reg = reg.Replace("}", @"\}");
             reg = reg.Replace("[", @"\[");
@@ -149,6 +150,12 @@ namespace peldarel.start
             reg = reg.Replace("(", @"\(");
             reg = reg.Replace(")", @"\)");
             reg = reg.Replace(".", @"\.");
+            reg = reg.Replace("?", @"\?");
+            reg = reg.Replace("+", @"\+");
+            reg = reg.Replace("*", @"\*");
+            reg = reg.Replace("|", @"\|");
+            reg = reg.Replace("$", @"\$");
+            reg = reg.Replace("^", @"\^");
             return reg;
         }
         public static string CustomString(string htmlRegex)
@@ -166,13 +173,11 @@ namespace peldarel.start
         }
         public static string UrlString(string url, string href)
         {
-            if (href != string.Empty && href.IndexOf("http://") == -1)
+            if (href != string.Empty && !UtilsRequest.IsHttp(href))
             {
                 if (href.Substring(0, 1) == "/")
-                {
-                    url = url.Replace("http://", "");
-                    url = url.Substring(0, url.IndexOf("/"));
-                    href = "http://" + url + href;
+                {//协议与主机取自页面地址
+                    href = new Uri(url).GetLeftPart(UriPartial.Authority) + href;
                 }
                 else
                 {
@@ -180,7 +185,7 @@ namespace peldarel.start
                     href = url + href;
                 }
             }
-            return href.ToLower();
+            return href;
         }
         public static string UrlInfoData(ModelToolsGatherInfo item, string html, string url, bool isDown)
         {
@@ -241,17 +246,17 @@ namespace peldarel.start
         {
             MatchCollection mc = Regex.Matches(htmlStr, @"(?is)(?<=a.+?href="").+?(?="")");
             string href = string.Empty;
-            foreach (Match m in mc)
-            {
-                href = m.Value;
-                if (href.IndexOf("http://") == -1) htmlStr = htmlStr.Replace(href, UrlString(url, href));
+            for (int i = mc.Count - 1; i >= 0; i--)
+            {//从后往前按位置替换,同一地址或互为子串的地址只补全一次
+                href = mc[i].Value;
+                if (!UtilsRequest.IsHttp(href)) htmlStr = htmlStr.Remove(mc[i].Index, href.Length).Insert(mc[i].Index, UrlString(url, href));
             }
 
             mc = Regex.Matches(htmlStr, @"(?is)<img\b[^>]*?src=(['""]?)([^'""\s>]+)[^>]*>");
-            foreach (Match m in mc)
+            for (int i = mc.Count - 1; i >= 0; i--)
             {
-                href = m.Groups[2].Value;
-                if (href.IndexOf("http://") == -1) htmlStr = htmlStr.Replace(href, UrlString(url, href));
+                href = mc[i].Groups[2].Value;
+                if (!UtilsRequest.IsHttp(href)) htmlStr = htmlStr.Remove(mc[i].Groups[2].Index, href.Length).Insert(mc[i].Groups[2].Index, UrlString(url, href));
             }
             return htmlStr;
         }
@@ -270,8 +275,9 @@ namespace peldarel.start
                     if (item != string.Empty)
                     {
                         num++;
-                        fileDic = fileDic + dic + UtilsString.DateYearMonthDayHourMinuteSecondFF() + "-" + num.ToString() + UtilsRequest.UrlType(item) + ",";
-                        if (isDown) UtilsFile.HttpWebFileDown(item, fileRoot, dic, UtilsString.LastCharClear(fileDic));
+                        string fileName = dic + UtilsString.DateYearMonthDayHourMinuteSecondFF() + "-" + num.ToString() + UtilsRequest.UrlType(item);
+                        fileDic = fileDic + fileName + ",";
+                        if (isDown) UtilsFile.HttpWebFileDown(item, fileRoot, dic, fileName);
                     }
                 }
                 str = UtilsString.LastCharClear(fileDic);
