@@ -283,7 +283,7 @@ namespace peldarel.start
         //
         private bool AddCopy()
         {
-            id = int.Parse(ids);
+            id = UtilsAs.AsInt(UtilsString.LastCharClear(ids, ","));
             switch (type)
             {
                 case "menu":

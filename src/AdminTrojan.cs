@@ -59,9 +59,9 @@ namespace peldarel.start
             if (UtilsRequest.IsPost())
             {
                 //保存系统配置
-                Config.SaveConfigBase(4);
-                Config.SaveConfigSetting(4);
-                return MyControls.SubmitMessage(true, @"保存设置成功!", @"保存设置失败!!");
+                bool isSave = Config.SaveConfigBase(4);
+                isSave = Config.SaveConfigSetting(4) && isSave;
+                return MyControls.SubmitMessage(isSave, @"保存设置成功!", @"保存设置失败!!");
             }
             else
             {

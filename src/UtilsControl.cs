@@ -36,7 +36,7 @@ namespace peldarel.start
         }
         public static string Checked(string cval, string val)
         {
-            return (cval != string.Empty && val.ToLower().IndexOf(cval.ToLower()) > -1) ?
+            return (cval != string.Empty && ("," + val.ToLower() + ",").IndexOf("," + cval.ToLower() + ",") > -1) ?
                 "checked=\"checked\" " : string.Empty;
         }
 
