@@ -66,9 +66,8 @@ namespace peldarel.start
                     //创建表结构   
                     if (dt.Columns[tempName] == null)
                     {
-                        // A column typed as Nullable<> is not accepted by DataColumn, so such
-                        // properties fail here.
-                        tempcolumn = new DataColumn(tempName, temppi.PropertyType);
+                        // DataColumn does not take Nullable<>, so such a property gets a column of its underlying type.
+                        tempcolumn = new DataColumn(tempName, Nullable.GetUnderlyingType(temppi.PropertyType) ?? temppi.PropertyType);
                         dt.Columns.Add(tempcolumn);
                     }
 
@@ -104,7 +103,7 @@ namespace peldarel.start
                 //创建表结构   
                 if (dt.Columns[tempName] == null)
                 {
-                    tempcolumn = new DataColumn(tempName, temppi.PropertyType);
+                    tempcolumn = new DataColumn(tempName, Nullable.GetUnderlyingType(temppi.PropertyType) ?? temppi.PropertyType);
                     dt.Columns.Add(tempcolumn);
                 }
                 row[tempName] = temppi.GetValue(obj, null) ?? DBNull.Value;
@@ -132,7 +131,7 @@ namespace peldarel.start
             DataRow row;
             row = dt.NewRow();
             for (int i = 0; i < dr1.Table.Columns.Count; i++)
-                row[dr1.Table.Columns[i].ColumnName] = dr1[dr1.Table.Columns[i].ColumnName].ToString();
+                row[dr1.Table.Columns[i].ColumnName] = dr1[dr1.Table.Columns[i].ColumnName];
             for (int i = 0; i < dr2.Table.Columns.Count; i++)
                 row[dr2.Table.Columns[i].ColumnName] = dr2[dr2.Table.Columns[i].ColumnName].ToString();
 
@@ -307,7 +306,7 @@ namespace peldarel.start
         /// <returns></returns>
         public static string GetTString<T>(T model, string name)
         {
-            return model.GetType().GetProperty(name).GetValue(model, null).ToString();
+            return Convert.ToString(model.GetType().GetProperty(name).GetValue(model, null));
         }
 
         /// <summary>
@@ -345,12 +344,12 @@ namespace peldarel.start
                     case "System.Int16":
                     case "System.Byte":
                     case "System.SByte":
-                        model.GetType().GetProperty(column).SetValue(model, UtilsAs.DBInt32(value), null);
+                        model.GetType().GetProperty(column).SetValue(model, Convert.ChangeType(UtilsAs.DBInt32(value), model.GetType().GetProperty(column).PropertyType), null);
                         break;
                     case "System.Boolean":
                     // UInt64 is treated as a flag here and converted through DBBoolean.
                     case "System.UInt64":
-                        model.GetType().GetProperty(column).SetValue(model, UtilsAs.DBBoolean(value), null);
+                        model.GetType().GetProperty(column).SetValue(model, Convert.ChangeType(UtilsAs.DBBoolean(value), model.GetType().GetProperty(column).PropertyType), null);
                         break;
                     case "System.Date":
                     case "System.DateTime":
@@ -360,7 +359,7 @@ namespace peldarel.start
                     case "System.Single":
                     case "System.Float":
                     case "System.Double":
-                        model.GetType().GetProperty(column).SetValue(model, UtilsAs.DBDecimal(value), null);
+                        model.GetType().GetProperty(column).SetValue(model, Convert.ChangeType(UtilsAs.DBDecimal(value), model.GetType().GetProperty(column).PropertyType), null);
                         break;
                     default:
                         // The default branch stores the trimmed text, which only works for
@@ -450,11 +449,11 @@ namespace peldarel.start
 
             while ((line = linesObj.ReadLine()) != null)
             {
-                // Each line is split on '|'. Every line adds its fields as new columns and then
-                // one row holding the same values.
+                // Each line is split on '|'. The first line names the columns, a longer line adds
+                // only the columns it lacks, and every line then adds one row holding its values.
                 tmpArray = line.Split('|');
                 columns = tmpArray.Length;
-                for (int i = 0; i < tmpArray.Length; i++)
+                for (int i = dataTable.Columns.Count; i < tmpArray.Length; i++)
                 {
                     column = new System.Data.DataColumn(tmpArray[i]);
                     dataTable.Columns.Add(column);
@@ -545,8 +544,8 @@ namespace peldarel.start
                     json.Append("{");
                     for (int j = 0; j < lists.Length; j++)
                     {
-                        // Each listed property is read through ToString, so a null property value
-                        // throws. Every value is written as a JSON string.
+                        // Each listed property is read through GetTString, so a null property value
+                        // gives an empty string. Every value is written as a JSON string.
                         json.Append("\"" + lists[j] + "\":\"" + JsonCharFilter(GetTString<T>(list[i], lists[j])) + "\"");
                         if (j < lists.Length - 1)
                             json.Append(",");
@@ -616,7 +615,8 @@ namespace peldarel.start
                                 json.Append(",");
                         }
                     }
-
+                    //最后一列未选出时去掉多余的逗号
+                    if (json[json.Length - 1] == ',') json.Length--;
                     json.Append("}");
                     if (i < dt.Rows.Count - 1)
                         json.Append(",");
@@ -649,6 +649,8 @@ namespace peldarel.start
                             json.Append(",");
                     }
                 }
+                //最后一列未选出时去掉多余的逗号
+                if (json[json.Length - 1] == ',') json.Length--;
             }
             json.Append("}");
             return json.ToString();
@@ -664,6 +666,7 @@ namespace peldarel.start
             // Backslashes are escaped first. Otherwise the backslashes added by the later
             // replacements would be doubled.
             sourceStr = sourceStr.Replace(@"\", @"\\");
+            sourceStr = sourceStr.Replace("\"", "\\\"");
             sourceStr = sourceStr.Replace("\b", "\\b");
             sourceStr = sourceStr.Replace("\t", "\\t");
             sourceStr = sourceStr.Replace("\n", "\\n");

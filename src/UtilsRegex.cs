@@ -133,7 +133,7 @@ namespace peldarel.start
                 foreach (Match m in mc)
                 {
                     hrefStr = RegexMatching(m.Value, "(?is)(?<=href=\").+?(?=\")");
-                    if (hrefStr.IndexOf("http://") > -1 && hrefStr != domain)
+                    if (hrefStr.IndexOf("http://") > -1 && !hrefStr.StartsWith(domain, StringComparison.OrdinalIgnoreCase))
                         htmlStr = htmlStr.Replace(m.Value, string.Empty);
                 }
             }

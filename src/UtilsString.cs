@@ -70,7 +70,7 @@ namespace peldarel.start
 
         public static string SubString(string str, int start, int length)
         {
-            return (length > 0 && length <= str.Length) ? str.Substring(start, length) : str;
+            return (length > 0 && start + length <= str.Length) ? str.Substring(start, length) : str;
         }
 
         /// <summary>
@@ -218,7 +218,7 @@ namespace peldarel.start
         /// </summary>        
         public static string DateHourMinute()
         {
-            return DateTime.Now.ToString("hhmm");
+            return DateTime.Now.ToString("HHmm");
         }
 
         /// <summary>
@@ -234,15 +234,15 @@ namespace peldarel.start
         /// </summary>        
         public static string DateYearMonthDayHourMinuteSecond()
         {
-            return DateTime.Now.ToString("yyyyMMddhhmmss");
+            return DateTime.Now.ToString("yyyyMMddHHmmss");
         }
         public static string DateYearMonthDayHourMinuteSecondFF()
         {
-            return DateTime.Now.ToString("yyyyMMddhhmmssff");
+            return DateTime.Now.ToString("yyyyMMddHHmmssff");
         }
         public static string DateHourMinuteSecondFF()
         {
-            return DateTime.Now.ToString("hhmmssff");
+            return DateTime.Now.ToString("HHmmssff");
         }
 
         /// <summary>
