@@ -413,11 +413,29 @@ namespace peldarel.start.Tests
             Assert.Contains("SQL语句执行成功,查询结果如下:", table);
             Assert.Contains("<table><tr><td>LinkText</td></tr><tr><td>网站首页</td></tr><tr><td>站点地图</td></tr><tr><td>会员中心</td></tr></table>", table);
             Assert.Contains("SQL语句执行成功:查询无结果!", b.Post("admins/dataajax.aspx?type=tsql", "TSQL", "SELECT LinkText FROM SysLink WHERE LinkType=99"));
+            // 单元格按文字显示
+            Assert.Contains("<tr><td>R&amp;D &lt;Lab&gt;</td></tr>", b.Post("admins/dataajax.aspx?type=tsql", "TSQL", "SELECT 'R&D <Lab>' AS Lab"));
 
             string remark = "Adm" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper(); // 按原样(大小写)保存
             Assert.Equal("SQL语句执行成功,共 2 条纪录被影响!", b.Post("admins/dataajax.aspx?type=tsql", "TSQL", "UPDATE SysLink SET LinkRemark='" + remark + "' WHERE LinkType=2 AND LinkSort<=2"));
             Assert.Equal("2", _site.Scalar("SELECT COUNT(*) FROM SysLink WHERE LinkRemark='" + remark + "'"));
             b.Post("admins/dataajax.aspx?type=tsql", "TSQL", "UPDATE SysLink SET LinkRemark='' WHERE LinkRemark='" + remark + "'");
+        }
+
+        [Fact]
+        public void News_content_keeps_own_site_links_and_the_related_list_json_escapes_quotes()
+        {
+            Browser b = _site.Admin();
+            string title = "Say \"hi\" " + Guid.NewGuid().ToString("N").Substring(0, 8), own = _site.Url + "news-list2.aspx";
+            // 去掉站外链接(ContentEditorA)时本站带路径的链接留下
+            Assert.Contains("success", b.Post("admins/datasubmit.aspx?type=news", "MenuID", "2", "CategoryID", "2", "Title", title,
+                "Content", "<p><a href=\"" + own + "\">own</a><a href=\"http://example.com/\">other</a></p>", "ContentEditorA", "true", "ID", "0"));
+            string id = _site.Scalar("SELECT ID FROM ModuleNews WHERE Title='" + title + "'");
+            string content = _site.Scalar("SELECT Content FROM ModuleNews WHERE ID=" + id);
+            Assert.Contains("<a href=\"" + own + "\">own</a>", content);
+            Assert.DoesNotContain("example.com", content);
+            // 相关新闻的 JSON 中引号转义
+            Assert.Contains("{\"ID\":\"" + id + "\",\"Title\":\"" + title.Replace("\"", "\\\"") + "\"}", b.Get("admins/dataajax.aspx?stype=json&type=NewsIDS&ids=" + id + ","));
         }
 
         [Fact]
@@ -663,27 +681,31 @@ namespace peldarel.start.Tests
         {
             Browser b = _site.NewBrowser();
             Assert.Equal("", b.AdminLogin());
+            // 网站首页(LinkID 1)下的一条子链接
+            _site.Execute("INSERT INTO SysLink (LinkAboutID,LinkLanguage,LinkTopID,LinkText,LinkType,LinkHref,LinkTarget,LinkSort,LinkOpen) VALUES (0,'cn',1,'子链接',1,'站点地图','_self',9,1)");
             string check = b.Get("admins/dataajax.aspx?type=languagecheck");
             Assert.Contains("<th align='center' >数据表</th><th align='center' >中文</th><th></th>", check);
-            Assert.Contains("<td width='100px' align='center'  >链接导航</td><td width='120px' align='center'  >11</td>", check);
+            Assert.Contains("<td width='100px' align='center'  >链接导航</td><td width='120px' align='center'  >12</td>", check);
 
             List<string[]> form = AdminTests.Form(AdminTests.Info(b, "language", "0", 0));
-            AdminTests.Set(form, "Languages", "中文,English|cn,en");
+            AdminTests.Set(form, "Languages", "中文,English,繁體|cn,en,zh");
             Assert.Contains("result:'success'", AdminTests.Submit(b, "language", 0, form));
             check = b.Get("admins/dataajax.aspx?type=languagecheck");
-            Assert.Contains("<th align='center' >中文</th><th align='center' >English</th>", check);
-            Assert.Contains("<td width='100px' align='center'  >链接导航</td><td width='120px' align='center'  >11</td><td width='120px' align='center'  >0</td>", check);
-            Assert.Contains("<td width='100px' align='center'  >类别栏目</td><td width='120px' align='center'  >6</td><td width='120px' align='center'  >0</td>", check);
+            Assert.Contains("<th align='center' >中文</th><th align='center' >English</th><th align='center' >繁體</th>", check);
+            Assert.Contains("<td width='100px' align='center'  >链接导航</td><td width='120px' align='center'  >12</td><td width='120px' align='center'  >0</td><td width='120px' align='center'  >0</td>", check);
+            Assert.Contains("<td width='100px' align='center'  >类别栏目</td><td width='120px' align='center'  >6</td><td width='120px' align='center'  >0</td><td width='120px' align='center'  >0</td>", check);
 
             string sync = b.Get("admins/dataajax.aspx?type=languagesync");
-            Assert.Contains("<td width='100px' align='center'  >链接导航</td><td width='120px' align='center'  >11</td><td width='120px' align='center'  >11</td>", sync);
-            Assert.Contains("<td width='100px' align='center'  >类别栏目</td><td width='120px' align='center'  >6</td><td width='120px' align='center'  >6</td>", sync);
+            Assert.Contains("<td width='100px' align='center'  >链接导航</td><td width='120px' align='center'  >12</td><td width='120px' align='center'  >12</td><td width='120px' align='center'  >12</td>", sync);
+            Assert.Contains("<td width='100px' align='center'  >类别栏目</td><td width='120px' align='center'  >6</td><td width='120px' align='center'  >6</td><td width='120px' align='center'  >6</td>", sync);
+            // 每种语言的子链接挂在同一语言的网站首页下
+            Assert.Equal("3", _site.Scalar("SELECT COUNT(DISTINCT c.LinkLanguage) FROM SysLink c, SysLink p WHERE c.LinkTopID=p.LinkID AND c.LinkText='子链接' AND p.LinkText='网站首页' AND p.LinkLanguage=c.LinkLanguage"));
 
             // 切换到 English 后, 后台列表是复制过来的记录
             b.Get("admins/dataajax.aspx?type=languageset&lang=en");
             Assert.Contains("{\"Key\":\"en\",\"Value\":\"English\",\"On\":\"True\"}", b.Get("admins/dataajax.aspx?stype=json&type=languages"));
             string links = b.Get("admins/datahtml.aspx?path=list&type=syslink&menuid=0&categoryid=1&hot=0&key=&page=1&pagesize=20&pagesum=0");
-            Assert.Equal(7, Regex.Matches(links, "name=\"CKRow\"").Count);
+            Assert.Equal(8, Regex.Matches(links, "name=\"CKRow\"").Count);
             Assert.DoesNotMatch("name=\"CKRow\" value=\"[1-9]\"", links);
         }
     }

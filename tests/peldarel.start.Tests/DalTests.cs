@@ -60,6 +60,20 @@ namespace peldarel.start.Tests
             Assert.Equal(new[] { "i3", "i1", "i4" }, Titles(rows));
         }
 
+        [Fact]
+        public void Pager_page_in_a_mixed_direction_order_holds_the_rows_of_that_page()
+        {
+            for (int i = 1; i <= 3; i++)
+            {
+                ModelModuleNews news = News("p" + i);
+                news.Date = "2026-12-0" + i + " 10:00:00";
+                ModuleNews.Pelriren(news);
+            }
+            ModelConfigPager pager = new ModelConfigPager();
+            pager.PageSize = 2; pager.PageIndex = 2; pager.RecordCount = 3;
+            Assert.Equal(new[] { "p3" }, Titles(ModuleNews.ListPager(pager, Common.SqlWhereNews("", "cn", 2, 0, 0, "", ""), "Date ASC,ID DESC")));
+        }
+
         private static string[] Titles<T>(IList<T> rows) where T : ModelModuleArticle
         {
             List<string> titles = new List<string>();

@@ -334,6 +334,8 @@ namespace peldarel.start.Tests
             Dictionary<string, string> form = Checkout(b, id);
             Assert.Equal(_site.Scalar("SELECT IndentItem || IndentID FROM ShopIndent WHERE IndentID=" + id), form["out_trade_no"]);
             Assert.Equal(form["out_trade_no"], form["subject"]);
+            // 订单描述(编号 颜色 尺码)中的引号原样交给网关
+            Assert.Contains(" Navy 'N' White M ", form["body"]);
             Assert.Equal(_alipay.Partner, form["partner"]);
             Assert.Equal("seller@example.com", form["seller_email"]);
             Assert.Equal(33M, decimal.Parse(form["total_fee"], System.Globalization.CultureInfo.InvariantCulture));
@@ -481,7 +483,7 @@ namespace peldarel.start.Tests
             int product = _site.Product(admin, "Pay shirt", 12.50M);
             int payment = Payment(admin, 0), logistics = Logistics(admin, 8M);
             Browser b = _site.Member(NewAccount(), "secret123", SiteFixture.Mobile());
-            AddToCart(b, product, 2, "M", "Blue");
+            AddToCart(b, product, 2, "M", "Navy 'N' White");
             id = PlaceOrder(b, payment, logistics);
             return b;
         }
@@ -508,7 +510,7 @@ namespace peldarel.start.Tests
             Assert.Contains("document.getElementById('myformpayment').submit()", html);
             Dictionary<string, string> form = new Dictionary<string, string>();
             foreach (Match m in Regex.Matches(html, "<input type='hidden' name='([^']*)' value='([^']*)'/>"))
-                form[m.Groups[1].Value] = m.Groups[2].Value;
+                form[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
             return form;
         }
 

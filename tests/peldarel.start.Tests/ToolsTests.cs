@@ -36,6 +36,8 @@ namespace peldarel.start.Tests
                         "GatherHost", "", "GatherUrl", web + "list_{页码}.html,1,2", "GatherHtmlStart", "<ul class=\"list\">", "GatherHtmlEnd", "</ul>",
                         "GatherHtmlRegex", "<a href=\"{值}\"", "GatherConfig", "", "GatherID", "0"));
                     string id = _site.Scalar("select max(GatherID) from SysGather");
+                    // 同名的英文分类不被中文采集借用
+                    _site.Execute("INSERT INTO ModuleCategory (CategoryAboutID,CategoryLanguage,MenuID,CategoryTopID,CategoryName,CategorySort,CategoryOpen) VALUES (0,'en'," + menu.Key + ",0,'技术文章',9,1)");
                     AddField(admin, id, "Title", "<h1>{值}</h1>", "");
                     AddField(admin, id, "CategoryName", "<span class=\"cat\">{值}</span>", "");
                     AddField(admin, id, "Content", "<div id=\"body\">{值}</div>", "editor");
@@ -59,8 +61,8 @@ namespace peldarel.start.Tests
                     string where = " from " + menu.Value + " where Gather='" + web + "a3.html'";
                     Assert.Equal("3", _site.Scalar("select count(*) from " + menu.Value + " where MenuID=" + menu.Key + " and Gather like '" + web + "%'"));
                     Assert.Equal("采集新闻三", _site.Scalar("select Title" + where));
-                    // 分类按名称在该栏目下新建
-                    Assert.Equal("技术文章|" + menu.Key, _site.Scalar("select CategoryName||'|'||MenuID from ModuleCategory where CategoryID=(select CategoryID" + where + ")"));
+                    // 分类按名称在该栏目下按后台语言新建
+                    Assert.Equal("技术文章|" + menu.Key + "|cn", _site.Scalar("select CategoryName||'|'||MenuID||'|'||CategoryLanguage from ModuleCategory where CategoryID=(select CategoryID" + where + ")"));
                     // 编辑器字段的远程图片下载到 upfiles/ 并改为本地地址
                     string content = _site.Scalar("select Content" + where);
                     Assert.DoesNotContain(server.Host, content);
@@ -68,7 +70,8 @@ namespace peldarel.start.Tests
                     // 下载图片: 图片字段存为 upfiles/ 下的本地图片; 补全域名: 相对链接改为采集页所在网址
                     string image = _site.Scalar("select Image" + where);
                     Assert.True(File.Exists(_site.Path_("upfiles" + image)) && !image.Contains(server.Host), image);
-                    Assert.Contains("<a href=\"" + web + "rel/more3.html\">更多</a>", _site.Scalar("select Remark" + where));
+                    // 同一链接出现两次各补全一次, https 链接不变
+                    Assert.Equal("<a href=\"" + web + "rel/more3.html\">更多</a> <a href=\"" + web + "rel/more3.html\">再看</a> <a href=\"https://example.com/x.html\">外站</a>", _site.Scalar("select Remark" + where));
                 }
             }
         }
@@ -95,13 +98,22 @@ namespace peldarel.start.Tests
                     {
                         Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=configemailsmtp", "SendMode", modes[i][0], "SmtpSSL", "false",
                             "SmtpService", modes[i][1], "SmtpPort", modes[i][2], "SmtpEmail", "site@example.com", "SmtpAccount", "", "SmtpPwd", "",
-                            "ToEmail", "", "ToTitle", "", "ToContent", "", "EmailAdmin", "", "SendConfig", ""));
+                            "ToEmail", "boss@example.com", "ToTitle", "", "ToContent", "", "EmailAdmin", "", "SendConfig", ""));
                         string to = "mode" + i + "@example.com";
                         admin.Get("admins/dataajax.aspx?type=emailsmtp&address=" + to);
                         string mail = WaitForFile(Path.Combine(box, (i + 1) + ".txt"));
                         Assert.StartsWith("To: " + to + "\n" + subject + "\n\n", mail);
                         Assert.EndsWith("这是测试邮件内容", mail);
                     }
+                    // 测试邮件的收件人不改动保存的设置
+                    Assert.Contains("boss@example.com", AdminTests.Info(admin, "configemailsmtp", "0", 0));
+                    // 发送失败(端口上没有服务)只在发送线程里结束, 站点照常回答
+                    Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=configemailsmtp", "SendMode", "true", "SmtpSSL", "false",
+                        "SmtpService", "127.0.0.1", "SmtpPort", SiteFixture.FreePort().ToString(), "SmtpEmail", "site@example.com", "SmtpAccount", "", "SmtpPwd", "",
+                        "ToEmail", "boss@example.com", "ToTitle", "", "ToContent", "", "EmailAdmin", "", "SendConfig", ""));
+                    admin.Get("admins/dataajax.aspx?type=emailsmtp&address=lost@example.com");
+                    Thread.Sleep(2000);
+                    Assert.Contains("templates/Default/", _site.NewBrowser().Get(""));
                 }
                 finally
                 {
@@ -122,6 +134,8 @@ namespace peldarel.start.Tests
             for (int i = 0; i < 2; i++)
                 Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=news", "MenuID", "2", "CategoryID", "2", "Title", "静态新闻", "Content", "<p>静态正文</p>", "ID", "0"));
             string id = _site.Scalar("select max(ID) from ModuleNews where Title='静态新闻'");
+            // 生成地址不对时, 回显的页面地址按文字显示
+            Assert.Contains("news/list.aspx?a=1&amp;b=2", admin.Post("admins/dataajax.aspx?type=htmlcreate&datatype=create", "url", "news/list.aspx?a=1&b=2"));
             // 详细页数量 limit=1: 只列出一个详细页(PC 与手机各一)
             Assert.Equal(2, Regex.Matches(admin.Get("admins/dataajax.aspx?type=htmlcreate&datatype=page&languages=cn,&menuid=2&limit=1"), @"/id\d+\.html").Count);
 

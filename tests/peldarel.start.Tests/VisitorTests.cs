@@ -21,10 +21,22 @@ namespace peldarel.start.Tests
         [Fact]
         public void Home_page_renders_the_template_with_every_tag_consumed()
         {
-            string html = _site.NewBrowser().Get("");
-            Assert.Contains("<html", html);
-            Assert.DoesNotContain("{cms:", html);
-            Assert.DoesNotContain("[field.", html);
+            // 友情链接写成 栏目|栏目ID|类别ID|信息ID 时指向那条信息(信息ID与栏目ID不同)
+            int id = News(_site.Admin(), Unique("link"));
+            if (id == 2) id = News(_site.Admin(), Unique("link"));
+            _site.Execute("INSERT INTO SysLink (LinkAboutID,LinkLanguage,LinkTopID,LinkText,LinkType,LinkHref,LinkTarget,LinkSort,LinkOpen) VALUES (0,'cn',0,'Link news',4,'news|2|2|" + id + "','_self',9,1)");
+            try
+            {
+                string html = _site.NewBrowser().Get("");
+                Assert.Contains("<html", html);
+                Assert.DoesNotContain("{cms:", html);
+                Assert.DoesNotContain("[field.", html);
+                Assert.Contains("<a href=\"" + _site.Url + "news-id" + id + ".aspx\" target=\"_self\">Link news</a>", html);
+            }
+            finally
+            {
+                _site.Execute("DELETE FROM SysLink WHERE LinkText='Link news'");
+            }
         }
 
         [Fact]
@@ -206,6 +218,8 @@ namespace peldarel.start.Tests
             string url = _site.Url + "web/dynamic.aspx?url=member.html";
             Assert.Contains("<div class=\"DynamicHtml\" attr=\"" + url + "\" ></div>", b.Get(""));
             Assert.Contains("<a href=\"" + _site.Url + "login.aspx\">登录</a>", b.Get(url));
+            // 没有的模板: 404 提示中的请求地址按文字显示
+            Assert.Contains("web/dynamic.aspx?url=none.html&amp;x=1", b.Get("web/dynamic.aspx?url=none.html&x=1"));
 
             string account = Unique("v");
             Assert.Contains("result:'success'", b.Post("action_register.aspx", "RegUserAccount", account, "RegUserPwd", "secret123", "RegUserEmail", account + "@example.com"));
