@@ -75,6 +75,8 @@ namespace peldarel.start
         {
             // The cookie is named after the login name, and it holds only the encoded value.
             Add(userName, UtilsSafe.SetEncode(obj), keepMinutes);
+            // 登录Cookie不给页面脚本读取
+            HttpContext.Current.Response.Cookies[userName].HttpOnly = true;
         }
 
         /// <summary>

@@ -448,6 +448,9 @@ namespace peldarel.start.Tests
             File.WriteAllText(_site.Path_("App_Data/" + name + ".jpg"), "x");
             try
             {
+                // 有缩略图时列表的图片列显示缩略图
+                Assert.Contains("success", b.Post("admins/datasubmit.aspx?type=news", "MenuID", "2", "CategoryID", "2", "Title", name, "Image", name + ".jpg", "ID", "0"));
+                Assert.Contains("upfiles/" + name + "_thumbs.jpg", b.Get("admins/datahtml.aspx?path=list&type=news&menuid=2&categoryid=0&hot=0&key=" + name + "&page=1&pagesize=20&pagesum=0"));
                 b.Get("admins/dataajax.aspx?type=imagesdelete&val=" + Uri.EscapeDataString(name + ".jpg,../App_Data/" + name + ".jpg"));
                 Assert.Equal(HttpStatusCode.OK, b.Status);
                 Assert.False(File.Exists(_site.Path_("upfiles/" + name + ".jpg")));
@@ -681,8 +684,9 @@ namespace peldarel.start.Tests
         {
             Browser b = _site.NewBrowser();
             Assert.Equal("", b.AdminLogin());
-            // 网站首页(LinkID 1)下的一条子链接
+            // 网站首页(LinkID 1)下的一条子链接, 产品分类(CategoryID 1)下的一个子类
             _site.Execute("INSERT INTO SysLink (LinkAboutID,LinkLanguage,LinkTopID,LinkText,LinkType,LinkHref,LinkTarget,LinkSort,LinkOpen) VALUES (0,'cn',1,'子链接',1,'站点地图','_self',9,1)");
+            _site.Execute("INSERT INTO ModuleCategory (CategoryAboutID,CategoryLanguage,MenuID,CategoryTopID,CategoryName,CategorySort,CategoryOpen) VALUES (0,'cn',1,1,'子类',9,1)");
             string check = b.Get("admins/dataajax.aspx?type=languagecheck");
             Assert.Contains("<th align='center' >数据表</th><th align='center' >中文</th><th></th>", check);
             Assert.Contains("<td width='100px' align='center'  >链接导航</td><td width='120px' align='center'  >12</td>", check);
@@ -693,13 +697,14 @@ namespace peldarel.start.Tests
             check = b.Get("admins/dataajax.aspx?type=languagecheck");
             Assert.Contains("<th align='center' >中文</th><th align='center' >English</th><th align='center' >繁體</th>", check);
             Assert.Contains("<td width='100px' align='center'  >链接导航</td><td width='120px' align='center'  >12</td><td width='120px' align='center'  >0</td><td width='120px' align='center'  >0</td>", check);
-            Assert.Contains("<td width='100px' align='center'  >类别栏目</td><td width='120px' align='center'  >6</td><td width='120px' align='center'  >0</td><td width='120px' align='center'  >0</td>", check);
+            Assert.Contains("<td width='100px' align='center'  >类别栏目</td><td width='120px' align='center'  >7</td><td width='120px' align='center'  >0</td><td width='120px' align='center'  >0</td>", check);
 
             string sync = b.Get("admins/dataajax.aspx?type=languagesync");
             Assert.Contains("<td width='100px' align='center'  >链接导航</td><td width='120px' align='center'  >12</td><td width='120px' align='center'  >12</td><td width='120px' align='center'  >12</td>", sync);
-            Assert.Contains("<td width='100px' align='center'  >类别栏目</td><td width='120px' align='center'  >6</td><td width='120px' align='center'  >6</td><td width='120px' align='center'  >6</td>", sync);
-            // 每种语言的子链接挂在同一语言的网站首页下
+            Assert.Contains("<td width='100px' align='center'  >类别栏目</td><td width='120px' align='center'  >7</td><td width='120px' align='center'  >7</td><td width='120px' align='center'  >7</td>", sync);
+            // 每种语言的子链接与子类挂在同一语言的上级下
             Assert.Equal("3", _site.Scalar("SELECT COUNT(DISTINCT c.LinkLanguage) FROM SysLink c, SysLink p WHERE c.LinkTopID=p.LinkID AND c.LinkText='子链接' AND p.LinkText='网站首页' AND p.LinkLanguage=c.LinkLanguage"));
+            Assert.Equal("3", _site.Scalar("SELECT COUNT(DISTINCT c.CategoryLanguage) FROM ModuleCategory c, ModuleCategory p WHERE c.CategoryTopID=p.CategoryID AND c.CategoryName='子类' AND p.CategoryName='产品分类' AND p.CategoryLanguage=c.CategoryLanguage"));
 
             // 切换到 English 后, 后台列表是复制过来的记录
             b.Get("admins/dataajax.aspx?type=languageset&lang=en");

@@ -59,6 +59,8 @@ namespace peldarel.start.Tests
             string reply = b.Post("action_login.aspx", "UserAccount", mobile, "UserPwd", "secret123", "ReturnUrl", "member/collection.aspx");
             Assert.Equal(_site.Url + "member/collection.aspx", Href(reply));
             Assert.Contains("<td>" + account + "</td>", b.Get("member/"));
+            // 登录Cookie不给页面脚本读取
+            Assert.True(b.Cookies.GetCookies(new Uri(_site.Url))["myloginmember"].HttpOnly);
 
             Browser wrong = _site.NewBrowser();
             Assert.Contains("result:'error'", wrong.Post("action_login.aspx", "UserAccount", account, "UserPwd", "secret124"));
