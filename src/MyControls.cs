@@ -216,7 +216,7 @@ namespace peldarel.start
                 {
                     foreach (System.IO.DirectoryInfo dinfo in dir.GetDirectories())
                     {
-                        if (dinfo.Name.IndexOf("M") == -1)
+                        if (!dinfo.Name.EndsWith("M"))
                             sb.AppendFormat("<option value=\"{0}\" {1}>{2}</option>", dinfo.Name, UtilsControl.Selected(dinfo.Name == val), dinfo.Name);
                     }
                 }
@@ -224,7 +224,7 @@ namespace peldarel.start
                 {
                     foreach (System.IO.DirectoryInfo dinfo in dir.GetDirectories())
                     {
-                        if (dinfo.Name.IndexOf("M") > -1)
+                        if (dinfo.Name.EndsWith("M"))
                             sb.AppendFormat("<option value=\"{0}\" {1}>{2}</option>", dinfo.Name, UtilsControl.Selected(dinfo.Name == val), dinfo.Name);
                     }
                 }
@@ -626,7 +626,7 @@ namespace peldarel.start
         {
             StringBuilder sb = new StringBuilder();
             sb.AppendFormat("<input type=\"text\" id=\"{0}\" name=\"{0}\" ", id);
-            sb.Append(UtilsString.BuilderAfter("value=\"{0}\" ", val));  //value=""
+            sb.Append(UtilsString.BuilderAfter("value=\"{0}\" ", System.Web.HttpUtility.HtmlEncode(val)));  //value=""
             sb.AppendFormat("class=\"inputtext {0}\" ", className);     //class=""
             sb.AppendFormat(maxLength > 0 ? string.Format("maxlength=\"{0}\" ", maxLength) : string.Empty);  //maxlength=""
             sb.Append(UtilsString.BuilderAfter("attr=\"{0}\" ", attr));  //attr=""
@@ -663,7 +663,7 @@ namespace peldarel.start
             sb.AppendFormat("<textarea id=\"{0}\" name=\"{0}\" rows=\"20\" ", id);
             sb.AppendFormat("class=\"inputtextarea {0}\" ", className);
             sb.Append(UtilsString.BuilderAfter("attr=\"{0}\" ", attr));  //attr=""
-            sb.AppendFormat(">{0}</textarea>", val);
+            sb.AppendFormat(">{0}</textarea>", System.Web.HttpUtility.HtmlEncode(val));
             return sb.ToString();
         }
         /// <summary>
@@ -679,7 +679,7 @@ namespace peldarel.start
             sb.Append("<div class='inputtextareaedit' >");
             sb.AppendFormat("<textarea id=\"{0}\" name=\"{0}\" rows=\"20\" ", id);
             sb.AppendFormat("class=\"{0}\" >", className);
-            sb.AppendFormat("{0}</textarea>", val);
+            sb.AppendFormat("{0}</textarea>", System.Web.HttpUtility.HtmlEncode(val));
             sb.Append("<br />");
             sb.AppendFormat("{0}", edit);
             sb.Append("</div>");

@@ -184,6 +184,7 @@ namespace peldarel.start
                             return "<span>Error:</span>页面 " + HttpUtility.HtmlEncode(strVal.Split(',')[0]) + " 生成出错，异常提示：错误的生成地址。<br />";
                         string html = UtilsFile.ReaderWebHtml(ConfigBase.Domain + arr[0]);
                         if (html != string.Empty) UtilsFile.HtmlCodeWrite(target, html);
+                        else return "<span>Error:</span>页面 " + HttpUtility.HtmlEncode(arr[0]) + " 生成出错，异常提示：页面读取失败。<br />";
                     }
                     else
                         return "<span>Error:</span>页面 " + HttpUtility.HtmlEncode(strVal.Split(',')[0]) + " 生成出错，异常提示：错误的生成地址。<br />";

@@ -225,15 +225,15 @@ namespace peldarel.start
 		{
 			switch(ConfigBase.Entity.UrlType){
 			case "aspx":
-				return ConfigBase.DomainMobile+"sys_"+html+".aspx";
+				return ConfigBase.DomainMobile+html+".aspx";
 			case "html":
 			case "html_rewrite":
 			case "html_aspx":
 				return ConfigBase.DomainMobile+html+".html";
 			case "rewrite":
-				return ConfigBase.DomainMobile +"sys_"+ html + ".html";
+				return ConfigBase.DomainMobile + html + ".html";
 			}
-			return ConfigBase.DomainMobile+"sys_"+html+".aspx";
+			return ConfigBase.DomainMobile+html+".aspx";
 		}
 		/// <summary>
 		/// 移动获取栏目首页URL
@@ -438,7 +438,7 @@ namespace peldarel.start
 		/// <returns></returns>
         public static string HtmlIndex(string language)
         {
-            return "index.html";
+            return MyLanguages.Url(language) + "index.html";
 		}
         /// <summary>
         /// 系统栏目页Html
@@ -486,7 +486,7 @@ namespace peldarel.start
         /// <returns></returns>
         public static string HtmlMobileIndex(string language)
         {
-            return "m/index.html";
+            return "m/" + MyLanguages.Url(language) + "index.html";
         }
         /// <summary>
         /// 系统栏目页Html
@@ -559,7 +559,10 @@ namespace peldarel.start
 				case "站点地图":
 					return UrlPage("sitemap");
 				case "联系我们":
+				case "在线留言":
 					return UrlPage("contact");
+				case "在线订单":
+					return UrlPage("onlineorder");
 				case "登录页面":
 					return UrlPage("login");
 				case "注册页面":

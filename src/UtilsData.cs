@@ -152,11 +152,12 @@ namespace peldarel.start
             if (list.Count == 0)
                 return list;
 
-            // Items are grouped by parent ID. The top level is expected under key 0, and dic[0]
-            // throws if no item has parent 0.
+            // Items are grouped by parent ID. The top level is expected under key 0; with no item
+            // under parent 0 the list comes back empty.
             Dictionary<int, IList<T>> dic = ListTreeDictionary<T>(list, columnTopID);
 
             list = new List<T>();
+            if (!dic.ContainsKey(0)) return list;
             // This needs a public parameterless constructor on T. It creates an instance only to
             // obtain its runtime type.
             Type t = Activator.CreateInstance<T>().GetType();

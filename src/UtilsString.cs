@@ -179,7 +179,8 @@ namespace peldarel.start
         public static string Replace(string src, string pattern, string replacement, RegexOptions options)
         {
             Regex regex = new Regex(pattern, options | RegexOptions.Compiled);
-            return regex.Replace(src, replacement);
+            //替换文字按原样写入($ 不作替换组)
+            return regex.Replace(src, replacement.Replace("$", "$$"));
         }
         #endregion
 

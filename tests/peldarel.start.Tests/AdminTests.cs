@@ -327,7 +327,7 @@ namespace peldarel.start.Tests
 
         #region 设置
         [Theory]
-        [InlineData("configsystem", "Copyright", "Copyright Adm")]
+        [InlineData("configsystem", "Copyright", "Copyright Adm $0.99")]
         [InlineData("configseo", "Robots", "User-agent: *\nDisallow: /admtest/")]
         [InlineData("configmobile", "MobileName", "Mobile Adm")]
         [InlineData("configip", "IPText", "Blocked Adm")]
@@ -354,6 +354,7 @@ namespace peldarel.start.Tests
                 Success(Submit(b, type, 0, form));
                 Assert.Equal(value, Value(Form(Info(b, type, "0", 0)), field).Replace("\r\n", "\n"));
                 if (type == "configseo") Assert.Equal(value, b.Get("robots.txt").Replace("\r\n", "\n"));
+                if (type == "configsystem") Assert.Contains(value, b.Get(""));
 
                 // 原表单再保存一次即恢复
                 Success(Submit(b, type, 0, original));
@@ -434,6 +435,8 @@ namespace peldarel.start.Tests
             string content = _site.Scalar("SELECT Content FROM ModuleNews WHERE ID=" + id);
             Assert.Contains("<a href=\"" + own + "\">own</a>", content);
             Assert.DoesNotContain("example.com", content);
+            // 编辑表单带出完整的标题
+            Assert.Equal(title, Value(Form(Info(b, "news", id, 2)), "Title"));
             // 相关新闻的 JSON 中引号转义
             Assert.Contains("{\"ID\":\"" + id + "\",\"Title\":\"" + title.Replace("\"", "\\\"") + "\"}", b.Get("admins/dataajax.aspx?stype=json&type=NewsIDS&ids=" + id + ","));
         }

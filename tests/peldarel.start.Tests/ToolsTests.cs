@@ -43,6 +43,7 @@ namespace peldarel.start.Tests
                     AddField(admin, id, "Content", "<div id=\"body\">{值}</div>", "editor");
                     AddField(admin, id, "Image", "<p><img src=\"{值}\"", "downimage");
                     AddField(admin, id, "Remark", "<div class=\"more\">{值}</div>", "domain");
+                    if (menu.Key == 1) AddField(admin, id, "Price", "<em>{值}</em>", "");
 
                     string lists = admin.Post("admins/dataajax.aspx?type=gather&ctype=0", "id", id);
                     Assert.Equal(web + "list_1.html," + web + "list_2.html", lists);
@@ -61,6 +62,8 @@ namespace peldarel.start.Tests
                     string where = " from " + menu.Value + " where Gather='" + web + "a3.html'";
                     Assert.Equal("3", _site.Scalar("select count(*) from " + menu.Value + " where MenuID=" + menu.Key + " and Gather like '" + web + "%'"));
                     Assert.Equal("采集新闻三", _site.Scalar("select Title" + where));
+                    // 数字列(产品价格)按列的类型保存
+                    if (menu.Key == 1) Assert.Equal("99.9", _site.Scalar("select Price" + where));
                     // 分类按名称在该栏目下按后台语言新建
                     Assert.Equal("技术文章|" + menu.Key + "|cn", _site.Scalar("select CategoryName||'|'||MenuID||'|'||CategoryLanguage from ModuleCategory where CategoryID=(select CategoryID" + where + ")"));
                     // 编辑器字段的远程图片下载到 upfiles/ 并改为本地地址
@@ -134,8 +137,11 @@ namespace peldarel.start.Tests
             for (int i = 0; i < 2; i++)
                 Assert.Contains("success", admin.Post("admins/datasubmit.aspx?type=news", "MenuID", "2", "CategoryID", "2", "Title", "静态新闻", "Content", "<p>静态正文</p>", "ID", "0"));
             string id = _site.Scalar("select max(ID) from ModuleNews where Title='静态新闻'");
-            // 生成地址不对时, 回显的页面地址按文字显示
+            // 生成地址不对时, 回显的页面地址按文字显示; 读不到的页面报错
             Assert.Contains("news/list.aspx?a=1&amp;b=2", admin.Post("admins/dataajax.aspx?type=htmlcreate&datatype=create", "url", "news/list.aspx?a=1&b=2"));
+            Assert.Contains("nosuch.aspx 生成出错", admin.Post("admins/dataajax.aspx?type=htmlcreate&datatype=create", "url", "nosuch.aspx,nosuch.html"));
+            // 另一种语言的首页写在它的语言目录下
+            Assert.Contains("|default.aspx?language=en&,en/index.html|", admin.Get("admins/dataajax.aspx?type=htmlcreate&datatype=page&languages=cn,en,&menuid=0&limit=0"));
             // 详细页数量 limit=1: 只列出一个详细页(PC 与手机各一)
             Assert.Equal(2, Regex.Matches(admin.Get("admins/dataajax.aspx?type=htmlcreate&datatype=page&languages=cn,&menuid=2&limit=1"), @"/id\d+\.html").Count);
 

@@ -42,6 +42,8 @@ namespace peldarel.start.Tests
         [Fact]
         public void Phone_is_sent_to_the_mobile_home_until_the_m_cookie_is_set()
         {
+            // 首页广告图(链接类型3)链到系统页面"在线留言"
+            _site.Execute("INSERT INTO SysLink (LinkAboutID,LinkLanguage,LinkTopID,LinkText,LinkType,LinkHref,LinkTarget,LinkImage,LinkSort,LinkOpen) VALUES (0,'cn',0,'Banner',3,'在线留言','_self','b.jpg',1,1)");
             using (Setting("ConfigBase", "IsMobile", "true"))
             {
                 Browser phone = _site.NewBrowser();
@@ -55,9 +57,12 @@ namespace peldarel.start.Tests
                 Assert.Contains("templates/DefaultM/", mobile);
                 Assert.Contains("<a href=\"" + _site.Url + "m/news-list2.aspx\">新闻中心</a>", mobile);
                 Assert.Contains("<a href=\"" + _site.Url + "default.aspx?m=0\">电脑版</a>", mobile);
+                Assert.Contains("<a href=\"" + _site.Url + "m/contact.aspx\" target=\"_self\" >", mobile);
 
                 // 电脑版链接: m 存入 cookie 后首页不再跳转
-                Assert.Contains("templates/Default/", phone.Get("default.aspx?m=0"));
+                string pc = phone.Get("default.aspx?m=0");
+                Assert.Contains("templates/Default/", pc);
+                Assert.Contains("<a href=\"" + _site.Url + "contact.aspx\" target=\"_self\" >", pc);
                 Assert.Equal("0", phone.Cookies.GetCookies(new Uri(_site.Url))["mobile"].Value);
                 phone.Get("");
                 Assert.Equal(HttpStatusCode.OK, phone.Status);
@@ -67,6 +72,7 @@ namespace peldarel.start.Tests
             other.Get("m/");
             Assert.Equal(HttpStatusCode.Found, other.Status);
             Assert.Equal(_site.Url, other.Location);
+            _site.Execute("DELETE FROM SysLink WHERE LinkText='Banner'");
         }
 
         [Fact]
