@@ -690,6 +690,11 @@ namespace peldarel.start.Tests
             // 网站首页(LinkID 1)下的一条子链接, 产品分类(CategoryID 1)下的一个子类
             _site.Execute("INSERT INTO SysLink (LinkAboutID,LinkLanguage,LinkTopID,LinkText,LinkType,LinkHref,LinkTarget,LinkSort,LinkOpen) VALUES (0,'cn',1,'子链接',1,'站点地图','_self',9,1)");
             _site.Execute("INSERT INTO ModuleCategory (CategoryAboutID,CategoryLanguage,MenuID,CategoryTopID,CategoryName,CategorySort,CategoryOpen) VALUES (0,'cn',1,1,'子类',9,1)");
+            // 一个投票主题与它的选项, 一个品牌与它的子品牌
+            _site.Execute("INSERT INTO SysVote (VoteLanguage,VoteTopID,VoteName) VALUES ('cn',0,'投票')");
+            _site.Execute("INSERT INTO SysVote (VoteLanguage,VoteTopID,VoteName) SELECT 'cn',VoteID,'选项' FROM SysVote WHERE VoteName='投票'");
+            _site.Execute("INSERT INTO ModuleBrand (BrandLanguage,MenuID,BrandTopID,BrandName) VALUES ('cn',1,0,'品牌')");
+            _site.Execute("INSERT INTO ModuleBrand (BrandLanguage,MenuID,BrandTopID,BrandName) SELECT 'cn',1,BrandID,'子品牌' FROM ModuleBrand WHERE BrandName='品牌'");
             string check = b.Get("admins/dataajax.aspx?type=languagecheck");
             Assert.Contains("<th align='center' >数据表</th><th align='center' >中文</th><th></th>", check);
             Assert.Contains("<td width='100px' align='center'  >链接导航</td><td width='120px' align='center'  >12</td>", check);
@@ -708,6 +713,8 @@ namespace peldarel.start.Tests
             // 每种语言的子链接与子类挂在同一语言的上级下
             Assert.Equal("3", _site.Scalar("SELECT COUNT(DISTINCT c.LinkLanguage) FROM SysLink c, SysLink p WHERE c.LinkTopID=p.LinkID AND c.LinkText='子链接' AND p.LinkText='网站首页' AND p.LinkLanguage=c.LinkLanguage"));
             Assert.Equal("3", _site.Scalar("SELECT COUNT(DISTINCT c.CategoryLanguage) FROM ModuleCategory c, ModuleCategory p WHERE c.CategoryTopID=p.CategoryID AND c.CategoryName='子类' AND p.CategoryName='产品分类' AND p.CategoryLanguage=c.CategoryLanguage"));
+            Assert.Equal("3", _site.Scalar("SELECT COUNT(DISTINCT c.VoteLanguage) FROM SysVote c, SysVote p WHERE c.VoteTopID=p.VoteID AND c.VoteName='选项' AND p.VoteName='投票' AND p.VoteLanguage=c.VoteLanguage"));
+            Assert.Equal("3", _site.Scalar("SELECT COUNT(DISTINCT c.BrandLanguage) FROM ModuleBrand c, ModuleBrand p WHERE c.BrandTopID=p.BrandID AND c.BrandName='子品牌' AND p.BrandName='品牌' AND p.BrandLanguage=c.BrandLanguage"));
 
             // 切换到 English 后, 后台列表是复制过来的记录
             b.Get("admins/dataajax.aspx?type=languageset&lang=en");
