@@ -53,7 +53,7 @@ namespace peldarel.start
         {
             // The recipient, title and body are written onto a fresh copy of the stored settings
             // before it is handed to the worker thread, so the cached settings stay unchanged.
-            ModelConfigEmailSmtp i = UtilsData.SerializerLoad(typeof(ModelConfigEmailSmtp), Config.FilePath(_FileName)) as ModelConfigEmailSmtp ?? new ModelConfigEmailSmtp();
+            ModelConfigEmailSmtp i = UtilsData.SerializerT<ModelConfigEmailSmtp>(Config.FilePath(_FileName)) ?? new ModelConfigEmailSmtp();
             i.ToEmail = toemail;
             i.ToTitle = title;
             i.ToContent = content;

@@ -14,9 +14,9 @@ namespace peldarel.start.DAL
     {
         public static string TSql()
         {
-            string tsql = UtilsRequest.FormString("TSQL"), sql = tsql.ToLower();
+            string tsql = UtilsRequest.FormString("TSQL"), sql = tsql.ToLower().TrimStart();
             string msg = string.Empty;
-            if (sql.TrimStart().StartsWith("update ") || sql.TrimStart().StartsWith("delete ") || sql.TrimStart().StartsWith("insert into "))
+            if (sql.StartsWith("update ") || sql.StartsWith("delete ") || sql.StartsWith("insert into "))
             {
                 msg = string.Format("SQL语句执行成功,共 {0} 条纪录被影响!", DBAccess.ExecuteNonQueryInt(tsql));
             }

@@ -69,23 +69,12 @@ namespace peldarel.start.DAL
             sbSql.Append("AND MC1.CategoryTopID=MC2.CategoryAboutID ");
             return DBAccess.ExecuteNonQuery(sbSql.ToString(), new OleDbParameter[] { new OleDbParameter("@Language", language ?? string.Empty), new OleDbParameter("@CategoryLanguage", language ?? string.Empty) });
         }
-        public static bool Vote(string language)
+        public static bool TopID(string tableName, string tablePrefix, string tableKey, string language)
         {
-            StringBuilder sbSql = new StringBuilder();
-            // Same re-linking as SysLink, applied to vote options through VoteAboutID.
-            sbSql.Append("Update SysVote AS MC1,SysVote AS MC2 Set MC1.VoteTopID=MC2.VoteID Where ");
-            sbSql.Append("MC1.VoteTopID >0 And MC1.VoteLanguage=? AND MC2.VoteLanguage=? ");
-            sbSql.Append("AND MC1.VoteTopID=MC2.VoteAboutID ");
-            return DBAccess.ExecuteNonQuery(sbSql.ToString(), new OleDbParameter[] { new OleDbParameter("@Language", language ?? string.Empty), new OleDbParameter("@VoteLanguage", language ?? string.Empty) });
-        }
-        public static bool Brand(string language)
-        {
-            StringBuilder sbSql = new StringBuilder();
-            // Same re-linking as SysLink, applied to sub-brands through BrandAboutID.
-            sbSql.Append("Update ModuleBrand AS MC1,ModuleBrand AS MC2 Set MC1.BrandTopID=MC2.BrandID Where ");
-            sbSql.Append("MC1.BrandTopID >0 And MC1.BrandLanguage=? AND MC2.BrandLanguage=? ");
-            sbSql.Append("AND MC1.BrandTopID=MC2.BrandAboutID ");
-            return DBAccess.ExecuteNonQuery(sbSql.ToString(), new OleDbParameter[] { new OleDbParameter("@Language", language ?? string.Empty), new OleDbParameter("@BrandLanguage", language ?? string.Empty) });
+            // Same re-linking as SysLink for a table whose rows point at a parent through
+            // {prefix}TopID (vote options, sub-brands).
+            string sql = string.Format("Update {0} AS MC1,{0} AS MC2 Set MC1.{1}TopID=MC2.{2} Where MC1.{1}TopID >0 And MC1.{1}Language=? AND MC2.{1}Language=? AND MC1.{1}TopID=MC2.{1}AboutID", tableName, tablePrefix, tableKey);
+            return DBAccess.ExecuteNonQuery(sql, new OleDbParameter[] { new OleDbParameter("@Language", language ?? string.Empty), new OleDbParameter("@TopLanguage", language ?? string.Empty) });
         }
         public static bool Module(string language, string tableName)
         {
@@ -234,10 +223,8 @@ namespace peldarel.start.DAL
                                 SysLanguage.Category(key.Key);
                                 break;
                             case "SysVote"://投票
-                                SysLanguage.Vote(key.Key);
-                                break;
                             case "ModuleBrand"://品牌
-                                SysLanguage.Brand(key.Key);
+                                SysLanguage.TopID(tableName, tablePrefix, tableKey, key.Key);
                                 break;
                             case "ModuleArticle"://文章
                             case "ModuleNews"://新闻
