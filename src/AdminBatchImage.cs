@@ -37,7 +37,7 @@ namespace peldarel.start
                         model.Title = System.IO.Path.GetFileNameWithoutExtension(file.Name);
                         file.MoveTo(upfilesDir + image);
                         model.Image = image;
-                        if (DAL.ModuleProduct.Pelriren(model)) list += "<br />" + model.Title;
+                        if (DAL.ModuleProduct.Save(model)) list += "<br />" + model.Title;
                     }
                 }
                 UtilsRequest.Write(@"批量导入成功" + list);

@@ -51,21 +51,21 @@ namespace peldarel.start
                                     mFile.MenuID = entity.MenuID;
                                     mFile.CategoryID = DAL.ModuleCategory.CategoryID(mFile, entity.MenuID);
                                     mFile.Gather = url;
-                                    DAL.ModuleFile.Pelriren(mFile);
+                                    DAL.ModuleFile.Save(mFile);
                                     break;
                                 case "news":
                                     ModelModuleNews mImage = GatherEntity<ModelModuleNews>(list, url);
                                     mImage.MenuID = entity.MenuID;
                                     mImage.CategoryID = DAL.ModuleCategory.CategoryID(mImage, entity.MenuID);
                                     mImage.Gather = url;
-                                    DAL.ModuleNews.Pelriren(mImage);
+                                    DAL.ModuleNews.Save(mImage);
                                     break;
                                 case "product":
                                     ModelModuleProduct mProduct = GatherEntity<ModelModuleProduct>(list, url);
                                     mProduct.MenuID = entity.MenuID;
                                     mProduct.CategoryID = DAL.ModuleCategory.CategoryID(mProduct, entity.MenuID);
                                     mProduct.Gather = url;
-                                    DAL.ModuleProduct.Pelriren(mProduct);
+                                    DAL.ModuleProduct.Save(mProduct);
                                     break;
                             }
                             break;

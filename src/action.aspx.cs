@@ -116,14 +116,14 @@ namespace peldarel.start
                         onlineorderAdd.MsgContent = UtilsRequest.HtmlEncode(UtilsRequest.FormString("MsgContent"));
                         onlineorderAdd.MsgDate = System.DateTime.Now.ToString();
                         onlineorderAdd.MsgOpen = false;
-                        DAL.ModuleMessage.Pelriren(onlineorderAdd);
+                        DAL.ModuleMessage.Save(onlineorderAdd);
                         break;
                     case "hrbio":
                         ModelModuleHrBio hrbioAdd = UtilsData.GetEntityForm<ModelModuleHrBio>("HrID,BioName,BioSex,BioBirthday,BioEducation,BioProfessional,BioWorkYear,BioTel,BioEmail");
                         hrbioAdd.BioWorkRemark = UtilsRequest.HtmlEncode(UtilsRequest.FormString("BioWorkRemark"));
                         hrbioAdd.BioDate = System.DateTime.Now.ToString();
                         hrbioAdd.BioOpen = false;
-                        DAL.ModuleHrBio.Pelriren(hrbioAdd);
+                        DAL.ModuleHrBio.Save(hrbioAdd);
                         break;
                     case "vote":
                         int votetopid = UtilsRequest.FormInt("VoteTopID");
@@ -175,7 +175,7 @@ namespace peldarel.start
                         modelMember.UserTime = System.DateTime.Now.ToString();
                         modelMember.UserIP = UtilsRequest.IP();
                         modelMember.UserOpen = true;
-                        if (DAL.Member.Pelriren(modelMember))
+                        if (DAL.Member.Save(modelMember))
                         {
                             UserLogin.MemberLogin(modelMember.UserAccount,UtilsRequest.FormString("RegUserPwd"));
                             msg = "{result:'success',href:'" + TagUrl.UrlMember("") + "',msg:'注册成功!'}";
@@ -226,7 +226,7 @@ namespace peldarel.start
                             modelMemberUpdate.UserName = UtilsRequest.FormString("UserName");
                             modelMemberUpdate.UserQQ = UtilsRequest.FormString("UserQQ");
                             modelMemberUpdate.UserMSN = UtilsRequest.FormString("UserMSN");
-                            if (DAL.Member.Pelriren(modelMemberUpdate))
+                            if (DAL.Member.Save(modelMemberUpdate))
                             {
                                 msg = "{result:'success',href:'',msg:'修改成功!'}";
                             }
@@ -263,7 +263,7 @@ namespace peldarel.start
                         ModelShopAddress addressModel=UtilsData.GetEntityForm<ModelShopAddress>("AID,IsDef,BillingName,BillingCountry,BillingProvince,BillingCity,BillingAddress,BillingZip,BillingTel,BillingMobile,ShippingName,ShippingCountry,ShippingProvince,ShippingCity,ShippingAddress,ShippingZip,ShippingTel,ShippingMobile");
                         addressModel.UserID = UserLogin.UserID;
                         if (addressModel.IsDef) DAL.ShopAddress.UpdateIsDef();
-                        if (DAL.ShopAddress.Pelriren(addressModel))
+                        if (DAL.ShopAddress.Save(addressModel))
                         {
                             msg = "{result:'success',href:'" + TagUrl.UrlMember("shopaddress") + "',msg:'" + (addressModel.AID == 0 ? "添加成功!" : "修改成功!") + "'}";
                         }

@@ -1,1 +1,1 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="peldarel.start.AdminDataSubmitPelriren" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="peldarel.start.AdminDataSubmitSave" %>

@@ -51,9 +51,9 @@ namespace peldarel.start.DAL
             return DBAccess.ExecuteNonQuery(string.Format("UPDATE AdminUser SET UserPwd=@NewPwd WHERE UserID=@UserID AND UserPwd=@OldPwd"), parameters);
         }
 
-        public static bool Pelriren(ModelAdminUser model)
+        public static bool Save(ModelAdminUser model)
         {
-            return DBAccess.Pelriren<ModelAdminUser>(model, TableName, TableKey, TableColumnsAdd, TableColumnsUpdate);
+            return DBAccess.Save<ModelAdminUser>(model, TableName, TableKey, TableColumnsAdd, TableColumnsUpdate);
         }
 
         public static bool UpdateOpen(string ids, bool val)

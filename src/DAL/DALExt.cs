@@ -46,9 +46,9 @@ namespace peldarel.start.DAL
 
         #region 新增, 修改
 
-        public static bool Pelriren(ModelModuleMenu model)
+        public static bool Save(ModelModuleMenu model)
         {
-            return DBAccess.Pelriren<ModelModuleMenu>(model, TableName, TableKey, TableColumnsAdd, TableColumnsUpdate);
+            return DBAccess.Save<ModelModuleMenu>(model, TableName, TableKey, TableColumnsAdd, TableColumnsUpdate);
         }
 
         #endregion
@@ -184,11 +184,11 @@ namespace peldarel.start.DAL
 
         #region 新增, 修改
 
-        public static bool Pelriren(ModelModuleArticle model)
+        public static bool Save(ModelModuleArticle model)
         {
             // A model with no key is inserted with the const and add columns. Otherwise only the
             // update columns are written.
-            return DBAccess.Pelriren<ModelModuleArticle>(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
+            return DBAccess.Save<ModelModuleArticle>(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
         }
 
         #endregion
@@ -322,11 +322,11 @@ namespace peldarel.start.DAL
 
         #region 新增, 修改
 
-        public static bool Pelriren(ModelModuleCategory model)
+        public static bool Save(ModelModuleCategory model)
         {
             // The same add and update split as articles: the language and about fields are set
             // only on insert.
-            return DBAccess.Pelriren<ModelModuleCategory>(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
+            return DBAccess.Save<ModelModuleCategory>(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
         }
 
         #endregion

@@ -16,14 +16,14 @@ namespace peldarel.start.DAL
         /// <summary>
         /// 添加/修改
         /// </summary>
-        public static bool Pelriren<T>(T model, string tableName, string tableKey, string sqlPelriren)
+        public static bool Save<T>(T model, string tableName, string tableKey, string sqlSave)
         {
-            return Pelriren(model, tableName, tableKey, sqlPelriren, sqlPelriren);
+            return Save(model, tableName, tableKey, sqlSave, sqlSave);
         }
         /// <summary>
         /// 添加/修改
         /// </summary>
-        public static bool Pelriren<T>(T model, string tableName, string tableKey, string sqlAdd, string sqlUpdate)
+        public static bool Save<T>(T model, string tableName, string tableKey, string sqlAdd, string sqlUpdate)
         {
             int id = UtilsData.GetTInt(model, tableKey);
             if (id == 0)

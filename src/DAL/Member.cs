@@ -161,11 +161,11 @@ namespace peldarel.start.DAL
         /// </summary>
         /// <param name="model"></param>
         /// <returns></returns>
-        public static bool Pelriren(ModelMember model)
+        public static bool Save(ModelMember model)
         {
             // UserPwd, UserTime, UserIP and UserTotal are written only on insert; passwords change
             // only through UpdatePwd.
-            return DBAccess.Pelriren<ModelMember>(model, TableName, TableKey, TableColumnsAdd, TableColumnsUpdate);
+            return DBAccess.Save<ModelMember>(model, TableName, TableKey, TableColumnsAdd, TableColumnsUpdate);
         }
         #endregion
 

@@ -63,12 +63,12 @@ namespace peldarel.start.DAL
         /// </summary>
         /// <param name="model"></param>
         /// <returns></returns>
-        public static bool Pelriren(ModelModuleBrand model)
+        public static bool Save(ModelModuleBrand model)
         {
             // BrandAboutID and BrandLanguage are written only on insert; the update list leaves
             // them out, as it does MenuID, BrandSort and BrandOpen, which change only through
             // their own methods.
-            return DBAccess.Pelriren<ModelModuleBrand>(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
+            return DBAccess.Save<ModelModuleBrand>(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
         }
         #endregion
 

@@ -41,9 +41,9 @@ namespace peldarel.start.DAL
         /// One call for add or update; both the insert and the update column lists are passed so
         /// DBAccess can choose between them.
         /// </summary>
-        public static bool Pelriren(ModelModuleFile model)
+        public static bool Save(ModelModuleFile model)
         {
-            return DBAccess.Pelriren(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
+            return DBAccess.Save(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
         }
 
         public static bool Copy(int id)

@@ -28,7 +28,7 @@ namespace peldarel.start.DAL
             return string.Format(str, ModuleBrand.SqlLeftJoin(tableName), TableName, tableName, tableKey, (type ?? string.Empty).Replace("'", "''"), hot);
         }
 
-        public static bool Pelriren(string type, int menuid, int hot, int id, int sort)
+        public static bool Save(string type, int menuid, int hot, int id, int sort)
         {
             OleDbParameter[] parameters = {
 					new OleDbParameter("@HotType", OleDbType.VarChar,20),
@@ -54,7 +54,7 @@ namespace peldarel.start.DAL
                 string[] arrIds = ids.Split(',');
                 string[] arrSorts = sorts.Split(',');
                 for (int i = 0; i < arrIds.Length; i++)
-                    Pelriren(type, menuid, hot, int.Parse(arrIds[i]), int.Parse(arrSorts[i]));
+                    Save(type, menuid, hot, int.Parse(arrIds[i]), int.Parse(arrSorts[i]));
             }
             return true;
         }

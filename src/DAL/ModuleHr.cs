@@ -53,11 +53,11 @@ namespace peldarel.start.DAL
         #region 业务方法
 
         //增加修改
-        public static bool Pelriren(ModelModuleHr model)
+        public static bool Save(ModelModuleHr model)
         {
             // Updates leave out MenuID, HrAboutID and HrLanguage, so an opening keeps its menu and
             // language once created.
-            return DBAccess.Pelriren(model, ModuleHr.TableName, ModuleHr.TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
+            return DBAccess.Save(model, ModuleHr.TableName, ModuleHr.TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
         }
 
         //批量更改显示状态

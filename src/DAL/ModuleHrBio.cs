@@ -35,12 +35,12 @@ namespace peldarel.start.DAL
         #region 业务方法
 
         //增加修改
-        public static bool Pelriren(ModelModuleHrBio model)
+        public static bool Save(ModelModuleHrBio model)
         {
             // HrID is written only on insert, so once a résumé is saved it cannot be moved to
             // another opening. BioSort is selectable but is in neither the insert nor the update
             // list, so it is never written here.
-            return DBAccess.Pelriren(model, ModuleHrBio.TableName, ModuleHrBio.TableKey, TableColumnsAdd, TableColumnsUpdate);
+            return DBAccess.Save(model, ModuleHrBio.TableName, ModuleHrBio.TableKey, TableColumnsAdd, TableColumnsUpdate);
         }
 
         //批量更改显示状态

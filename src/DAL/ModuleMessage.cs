@@ -35,11 +35,11 @@ namespace peldarel.start.DAL
         #region 业务方法
 
         //增加修改
-        public static bool Pelriren(ModelModuleMessage model)
+        public static bool Save(ModelModuleMessage model)
         {
             // Messages have no fixed columns. Updates leave out MenuID, UserID and MsgTopID, so an
             // edit cannot move a message to another menu or reply thread.
-            return DBAccess.Pelriren(model, ModuleMessage.TableName, ModuleMessage.TableKey, TableColumnsAdd, TableColumnsUpdate);
+            return DBAccess.Save(model, ModuleMessage.TableName, ModuleMessage.TableKey, TableColumnsAdd, TableColumnsUpdate);
         }
 
         //批量更改显示状态

@@ -33,9 +33,9 @@ namespace peldarel.start.DAL
         /// <summary>
         /// Adds or updates in one call; both column lists go to DBAccess.
         /// </summary>
-        public static bool Pelriren(ModelModuleNews model)
+        public static bool Save(ModelModuleNews model)
         {
-            return DBAccess.Pelriren(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
+            return DBAccess.Save(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
         }
 
         public static bool Copy(int id)

@@ -69,20 +69,20 @@ namespace peldarel.start.DAL
         }
 
         //增加修改
-        public static bool Pelriren(ModelModuleProduct model)
+        public static bool Save(ModelModuleProduct model)
         {
             // Inserts get the fixed columns AboutID and Language plus the editable ones.
             // TableColumnsConst ends in a comma so the two strings join into one list. Updates use
             // only TableColumnsUpdate, which leaves out MenuID and UserID as well as AboutID and
             // Language, so an edit never moves a product to another menu, user or language.
-            return DBAccess.Pelriren(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
+            return DBAccess.Save(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
         }
 
         //复制当条记录-返回bool
         public static bool Copy(int id)
         {
             // "Title" is passed as the column for the copy to single out, and the copy carries the
-            // same insert column list as Pelriren.
+            // same insert column list as Save.
             return DBAccess.Copy<ModelModuleProduct>(TableName, TableKey, TableColumnsConst + TableColumnsAdd, id, "Title");
         }
 

@@ -60,10 +60,10 @@ namespace peldarel.start.DAL
         /// </summary>
         /// <param name="model"></param>
         /// <returns></returns>
-        public static bool Pelriren(ModelShopAddress model)
+        public static bool Save(ModelShopAddress model)
         {
             // UserID is written only on insert, so an address never moves to another user.
-            return DBAccess.Pelriren<ModelShopAddress>(model, TableName, TableKey, TableColumnsAdd, TableColumnsUpdate);
+            return DBAccess.Save<ModelShopAddress>(model, TableName, TableKey, TableColumnsAdd, TableColumnsUpdate);
         }
         #endregion
 

@@ -14,21 +14,21 @@ namespace peldarel.start.DAL
         public const string TableKey = "CountryID";
         public const string TableOrderBy = "CountrySort Asc,CountryName ASC";
         /// <summary>
-        /// Here the open flag is written by Pelriren, unlike in SysGather. CountrySort is also written
-        /// by Pelriren, so its value comes from the model.
+        /// Here the open flag is written by Save, unlike in SysGather. CountrySort is also written
+        /// by Save, so its value comes from the model.
         /// </summary>
-        public const string TableColumnsPelriren = "CountryName,CountryLogogram,CountryFreight,CountryOpen,CountrySort";
+        public const string TableColumnsSave = "CountryName,CountryLogogram,CountryFreight,CountryOpen,CountrySort";
         public const string TableColumns = "CountryID,CountryName,CountryLogogram,CountryFreight,CountryOpen,CountrySort";
 
         /// <summary>
         /// 公共ModelBase数据存取对象方法：添加数据
         /// </summary>
-        public static bool Pelriren(ModelShopCountry model)
+        public static bool Save(ModelShopCountry model)
         {
             // Only one column list is passed, unlike in the gather classes, so insert and update
-            // both use TableColumnsPelriren.
-            return DBAccess.Pelriren(model, TableName, TableKey,
-                                TableColumnsPelriren);
+            // both use TableColumnsSave.
+            return DBAccess.Save(model, TableName, TableKey,
+                                TableColumnsSave);
         }
 
         /// <summary>
@@ -38,7 +38,7 @@ namespace peldarel.start.DAL
         {
             // CountryName is passed to Copy so that the copy can be told apart by name.
             return DBAccess.Copy<ModelShopCountry>(TableName, TableKey,
-                                     TableColumnsPelriren, id, "CountryName");
+                                     TableColumnsSave, id, "CountryName");
         }
 
         /// <summary>

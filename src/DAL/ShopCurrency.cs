@@ -16,16 +16,16 @@ namespace peldarel.start.DAL
         /// <summary>
         /// CurrencySort is left out of the write list, so it changes only through UpdateSort.
         /// </summary>
-        public const string TableColumnsPelriren = "CurrencyName,CurrencyExchangeRate,CurrencySymbol,CurrencyImage,CurrencyType,CurrencyOpen";
+        public const string TableColumnsSave = "CurrencyName,CurrencyExchangeRate,CurrencySymbol,CurrencyImage,CurrencyType,CurrencyOpen";
         public const string TableColumns = "CurrencyID,CurrencyName,CurrencyExchangeRate,CurrencySymbol,CurrencyImage,CurrencyType,CurrencyOpen,CurrencySort";
 
         /// <summary>
         /// 公共ModelBase数据存取对象方法：添加数据
         /// </summary>
-        public static bool Pelriren(ModelShopCurrency model)
+        public static bool Save(ModelShopCurrency model)
         {
-            return DBAccess.Pelriren(model, TableName, TableKey,
-                                TableColumnsPelriren);
+            return DBAccess.Save(model, TableName, TableKey,
+                                TableColumnsSave);
         }
 
         /// <summary>
@@ -34,7 +34,7 @@ namespace peldarel.start.DAL
         public static bool Copy(int id)
         {
             return DBAccess.Copy<ModelShopCurrency>(TableName, TableKey,
-                                     TableColumnsPelriren, id, "CurrencyName");
+                                     TableColumnsSave, id, "CurrencyName");
         }
 
         /// <summary>

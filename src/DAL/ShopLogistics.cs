@@ -16,17 +16,17 @@ namespace peldarel.start.DAL
         /// <summary>
         /// LogisticsSort is left out, so it changes only through UpdateSort.
         /// </summary>
-        public const string TableColumnsPelriren = "LogisticsName,LogisticsInterface,LogisticsCost,LogisticsRemark,LogisticsImage,LogisticsOpen";
+        public const string TableColumnsSave = "LogisticsName,LogisticsInterface,LogisticsCost,LogisticsRemark,LogisticsImage,LogisticsOpen";
         public const string TableColumns = "LogisticsID,LogisticsName,LogisticsInterface,LogisticsCost,LogisticsRemark,LogisticsImage,LogisticsOpen,LogisticsSort";
 
         /// <summary>
         /// 公共ModelBase数据存取对象方法：添加数据
         /// </summary>
-        public static bool Pelriren(ModelShopLogistics model)
+        public static bool Save(ModelShopLogistics model)
         {
-            // Insert and update both write the TableColumnsPelriren columns.
-            return DBAccess.Pelriren(model, TableName, TableKey,
-                                TableColumnsPelriren);
+            // Insert and update both write the TableColumnsSave columns.
+            return DBAccess.Save(model, TableName, TableKey,
+                                TableColumnsSave);
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace peldarel.start.DAL
         {
             // LogisticsName is passed to Copy so that the copy can be told apart by name.
             return DBAccess.Copy<ModelShopLogistics>(TableName, TableKey,
-                                     TableColumnsPelriren, id, "LogisticsName");
+                                     TableColumnsSave, id, "LogisticsName");
         }
 
         /// <summary>

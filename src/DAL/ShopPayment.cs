@@ -17,16 +17,16 @@ namespace peldarel.start.DAL
         /// The account and credential columns are written together with the other payment settings
         /// on every save.
         /// </summary>
-        public const string TableColumnsPelriren = "PaymentName,PaymentInterface,PaymentAccount,PaymentUserName,PaymentPassword,PaymentRemark,PaymentImage,PaymentDiscount,PaymentContent,PaymentCurrency,PaymentOpen";
+        public const string TableColumnsSave = "PaymentName,PaymentInterface,PaymentAccount,PaymentUserName,PaymentPassword,PaymentRemark,PaymentImage,PaymentDiscount,PaymentContent,PaymentCurrency,PaymentOpen";
         public const string TableColumns = "PaymentID,PaymentName,PaymentInterface,PaymentAccount,PaymentUserName,PaymentPassword,PaymentRemark,PaymentImage,PaymentDiscount,PaymentContent,PaymentCurrency,PaymentOpen,PaymentSort";
 
         /// <summary>
         /// 公共ModelBase数据存取对象方法：添加数据
         /// </summary>
-        public static bool Pelriren(ModelShopPayment model)
+        public static bool Save(ModelShopPayment model)
         {
-            return DBAccess.Pelriren(model, TableName, TableKey,
-                                TableColumnsPelriren);
+            return DBAccess.Save(model, TableName, TableKey,
+                                TableColumnsSave);
         }
 
         /// <summary>
@@ -35,9 +35,9 @@ namespace peldarel.start.DAL
         public static bool Copy(int id)
         {
             // PaymentName is passed to Copy so that the copy can be told apart by name. The other
-            // Pelriren columns are copied as well.
+            // Save columns are copied as well.
             return DBAccess.Copy<ModelShopPayment>(TableName, TableKey,
-                                     TableColumnsPelriren, id, "PaymentName");
+                                     TableColumnsSave, id, "PaymentName");
         }
 
         /// <summary>

@@ -18,9 +18,9 @@ namespace peldarel.start.DAL
         public const string TableColumnsUpdate = "AdvName,AdvHref,AdvTarget,AdvImage,AdvDate,AdvMonth,AdvRemark";
         public const string TableColumns = "AdvID,AdvName,AdvHref,AdvTarget,AdvImage,AdvDate,AdvMonth,AdvRemark,AdvOpen,AdvSort";
 
-        public static bool Pelriren(ModelSysAdv model)
+        public static bool Save(ModelSysAdv model)
         {
-            return DBAccess.Pelriren<ModelSysAdv>(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
+            return DBAccess.Save<ModelSysAdv>(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
         }
 
         public static bool UpdateOpen(string ids, bool val)

@@ -40,11 +40,11 @@ namespace peldarel.start.DAL
         /// </summary>
         /// <param name="model"></param>
         /// <returns></returns>
-        public static bool Pelriren(ModelSysCategory model)
+        public static bool Save(ModelSysCategory model)
         {
             // Only name and value can change after insert; type, sort and open are set on insert
             // and then only through their own methods.
-            return DBAccess.Pelriren<ModelSysCategory>(model, TableName, TableKey, TableColumnsAdd, TableColumnsUpdate);
+            return DBAccess.Save<ModelSysCategory>(model, TableName, TableKey, TableColumnsAdd, TableColumnsUpdate);
         }
         #endregion
 

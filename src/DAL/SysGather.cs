@@ -26,7 +26,7 @@ namespace peldarel.start.DAL
         /// Both the insert and the update use this list. GatherSort and GatherOpen are left out, so
         /// they change only through UpdateSort and UpdateOpen.
         /// </summary>
-        public const string TableColumnsPelriren = "MenuID,GatherName,GatherHost,GatherUrl,GatherHtmlStart,GatherHtmlEnd,GatherHtmlRegex,GatherConfig";
+        public const string TableColumnsSave = "MenuID,GatherName,GatherHost,GatherUrl,GatherHtmlStart,GatherHtmlEnd,GatherHtmlRegex,GatherConfig";
         public const string TableColumns = "GatherID,GatherName,GatherHost,GatherUrl,GatherHtmlStart,GatherHtmlEnd,GatherHtmlRegex,GatherConfig,GatherSort,GatherOpen";
 
         /// <summary>
@@ -40,10 +40,10 @@ namespace peldarel.start.DAL
         /// <summary>
         /// 公共ModelBase数据存取对象方法：添加数据
         /// </summary>
-        public static bool Pelriren(ModelToolsGather model)
+        public static bool Save(ModelToolsGather model)
         {
-            return DBAccess.Pelriren(model, TableName, TableKey,
-                                TableColumnsPelriren, TableColumnsPelriren);
+            return DBAccess.Save(model, TableName, TableKey,
+                                TableColumnsSave, TableColumnsSave);
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace peldarel.start.DAL
             // GatherName is passed to Copy so that the copy can be told apart from the original by
             // name.
             return DBAccess.Copy<ModelToolsGather>(TableName, TableKey,
-                                     TableColumnsPelriren, id, "GatherName");
+                                     TableColumnsSave, id, "GatherName");
         }
 
         /// <summary>

@@ -17,9 +17,9 @@ namespace peldarel.start.DAL
         public const string TableColumnsUpdate = "LinkTopID,LinkText,LinkShort,LinkType,LinkHref,LinkTarget,LinkImage,LinkRemark";
         public const string TableColumns = "LinkID,LinkTopID,LinkText,LinkShort,LinkType,LinkHref,LinkTarget,LinkImage,LinkRemark,LinkOpen,LinkSort";
 
-        public static bool Pelriren(ModelSysLink model)
+        public static bool Save(ModelSysLink model)
         {
-            return DBAccess.Pelriren<ModelSysLink>(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
+            return DBAccess.Save<ModelSysLink>(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
         }
 
         public static bool Copy(int id)

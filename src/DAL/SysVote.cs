@@ -16,9 +16,9 @@ namespace peldarel.start.DAL
         public const string TableColumnsUpdate = "VoteTopID,VoteName,VoteTotal,VoteSelected";
         public const string TableColumns = "VoteID,VoteTopID,VoteName,VoteTotal,VoteSelected,VoteSort,VoteOpen,(SELECT Sum(S1.VoteTotal) FROM SysVote as S1 Where S1.VoteTopID=SysVote.VoteID) AS VoteSum";
 
-        public static bool Pelriren(ModelSysVote model)
+        public static bool Save(ModelSysVote model)
         {
-            return DBAccess.Pelriren<ModelSysVote>(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
+            return DBAccess.Save<ModelSysVote>(model, TableName, TableKey, TableColumnsConst + TableColumnsAdd, TableColumnsUpdate);
         }
 
         public static bool UpdateOpen(string ids, bool val)

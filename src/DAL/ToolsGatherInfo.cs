@@ -19,16 +19,16 @@ namespace peldarel.start.DAL
         /// GatherID is in the write list so that each rule is tied to its parent gather. The sort
         /// and open flags are changed only by their own methods.
         /// </summary>
-        public const string TableColumnsPelriren = "GatherID,GatherInfoColumn,GatherInfoName,GatherInfoHtmlRegex,GatherInfoValue,GatherInfoConfig";
+        public const string TableColumnsSave = "GatherID,GatherInfoColumn,GatherInfoName,GatherInfoHtmlRegex,GatherInfoValue,GatherInfoConfig";
         public const string TableColumns = "GatherInfoID,GatherInfoColumn,GatherInfoName,GatherInfoHtmlRegex,GatherInfoValue,GatherInfoConfig,GatherInfoSort,GatherInfoOpen";
 
         /// <summary>
         /// 公共ModelBase数据存取对象方法：添加数据
         /// </summary>
-        public static bool Pelriren(ModelToolsGatherInfo model)
+        public static bool Save(ModelToolsGatherInfo model)
         {
-            return DBAccess.Pelriren(model, TableName, TableKey,
-                                TableColumnsPelriren, TableColumnsPelriren);
+            return DBAccess.Save(model, TableName, TableKey,
+                                TableColumnsSave, TableColumnsSave);
         }
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace peldarel.start.DAL
         public static bool Copy(int id)
         {
             return DBAccess.Copy<ModelToolsGatherInfo>(TableName, TableKey,
-                                     TableColumnsPelriren, id, "GatherInfoName");
+                                     TableColumnsSave, id, "GatherInfoName");
         }
 
         /// <summary>

@@ -41,7 +41,7 @@ namespace peldarel.start.Tests
             {
                 ModelModuleNews news = News("h" + i);
                 news.Hot = i == 2 ? "2" : "1,2";
-                ModuleNews.Pelriren(news);
+                ModuleNews.Save(news);
             }
             Assert.True(ModuleHot.UpdateSort("news", 2, 1, "3,1", "1,2"));
             IList<ModelModuleNews> hot = ModuleNews.ListHot(Common.SqlWhereNews("", "cn", 2, 0, 1, "", ""), "", "", 1);
@@ -54,7 +54,7 @@ namespace peldarel.start.Tests
         [Fact]
         public void Ids_list_keeps_the_order_of_the_ids()
         {
-            for (int i = 1; i <= 4; i++) ModuleNews.Pelriren(News("i" + i));
+            for (int i = 1; i <= 4; i++) ModuleNews.Save(News("i" + i));
             string ids = "3,1,4";
             IList<ModelModuleNews> rows = ModuleNews.List(Common.SqlWhereNews("", "cn", 2, 0, 0, ids, ""), DBAccess.SqlOrderByIDIn("", ids, "ID"), "");
             Assert.Equal(new[] { "i3", "i1", "i4" }, Titles(rows));
@@ -67,7 +67,7 @@ namespace peldarel.start.Tests
             {
                 ModelModuleNews news = News("p" + i);
                 news.Date = "2026-12-0" + i + " 10:00:00";
-                ModuleNews.Pelriren(news);
+                ModuleNews.Save(news);
             }
             ModelConfigPager pager = new ModelConfigPager();
             pager.PageSize = 2; pager.PageIndex = 2; pager.RecordCount = 3;

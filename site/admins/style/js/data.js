@@ -1,7 +1,7 @@
 /*
  * data.js - admin data pages (datapage.aspx) and the admin shell (default.aspx). Needs jQuery.
  * Endpoints (all in admins/): datahtml.aspx = AdminDataHtml (fragments html/<path>/<type>.html, path "list" or "info"),
- * dataajax.aspx = AdminDataAjax, datasubmit.aspx = AdminDataSubmitPelriren.
+ * dataajax.aspx = AdminDataAjax, datasubmit.aspx = AdminDataSubmitSave.
  * The server answers actions with object literals in single quotes ({result:'success',href:'',msg:''}),
  * so the replies are evaluated, not parsed as JSON.
  */

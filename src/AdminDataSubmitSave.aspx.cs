@@ -6,7 +6,7 @@ namespace peldarel.start
     /// <summary>
     /// 系统添加修改页
     /// </summary>
-    public class AdminDataSubmitPelriren : AdminIsLogin
+    public class AdminDataSubmitSave : AdminIsLogin
     {
         protected string msg = string.Empty;
         protected bool submit = false;
@@ -24,32 +24,32 @@ namespace peldarel.start
                         {
                             case "menu":
                                 ModelModuleMenu menu = UtilsData.GetEntityForm<ModelModuleMenu>("MenuName,MenuShort,MenuImage,MenuImageAdv,MenuRemark,MenuHtml,MenuIsRss,MenuModuleName,MenuModuleShow,MenuModuleShowText,MenuModuleShowCategory,MenuModuleShowCategoryText,MenuMetaTitle,MenuMetaTitleList,MenuMetaTitleInfo,MenuMetaTitleSearch,MenuMetaKeywords,MenuMetaKeywordsList,MenuMetaKeywordsInfo,MenuMetaKeywordsSearch,MenuMetaDescription,MenuMetaDescriptionList,MenuMetaDescriptionInfo,MenuMetaDescriptionSearch,MenuID");
-                                if (IsTopID("Menu", menu.MenuID)) submit = DAL.ModuleMenu.Pelriren(menu);
+                                if (IsTopID("Menu", menu.MenuID)) submit = DAL.ModuleMenu.Save(menu);
                                 break;
                             case "category":
                                 ModelModuleCategory category = UtilsData.GetEntityForm<ModelModuleCategory>("MenuID,CategoryFileIDS,CategoryNewsIDS,CategoryProductIDS,CategoryZip,CategoryTopID,CategoryName,CategoryShort,CategoryTColor,CategoryImage,CategoryImageAdv,CategoryRemark,CategoryContent,CategoryHot,CategoryMetaTitle,CategoryMetaKeywords,CategoryMetaDescription,CategorySort,CategoryID");
                                 if (IsTopID("Category", category.CategoryID))
                                 {
                                     this.IsContent<ModelModuleCategory>(category, "Category");
-                                    submit = DAL.ModuleCategory.Pelriren(category);
+                                    submit = DAL.ModuleCategory.Save(category);
                                 }
                                 break;
                             case "article":
                                 ModelModuleArticle article = UtilsData.GetEntityForm<ModelModuleArticle>("MenuID,CategoryID,UserID,Title,Short,Image,Remark,Content,MetaTitle,MetaKeywords,MetaDescription,Hot,ID");
                                 this.IsContent<ModelModuleArticle>(article, "");
-                                submit = DAL.ModuleArticle.Pelriren(article);
+                                submit = DAL.ModuleArticle.Save(article);
                                 break;
                             case "news":
                                 ModelModuleNews news = UtilsData.GetEntityForm<ModelModuleNews>("MenuID,UserID,Gather,FileIDS,NewsIDS,ProductIDS,Zip,CategoryID,CategoryIDS,Title,TColor,Short,Tag,Author,Source,Date,DateUpdate,Total,Image,Images,ImagesIndex,Remark,Content,MetaTitle,MetaKeywords,MetaDescription,Attr1,Attr2,Attr3,Attr4,Attr5,Hot,ID");
                                 this.IsTag<ModelModuleNews>(news, "Tag");
                                 this.IsContent<ModelModuleNews>(news, "");
-                                submit = DAL.ModuleNews.Pelriren(news);
+                                submit = DAL.ModuleNews.Save(news);
                                 break;
                             case "file":
                                 ModelModuleFile file = UtilsData.GetEntityForm<ModelModuleFile>("MenuID,UserID,Gather,FileIDS,NewsIDS,ProductIDS,CategoryID,CategoryIDS,Title,TColor,Short,Tag,Author,Source,Name,Size,Url,Preview,Total,TotalDownload,Date,DateUpdate,Image,Images,ImagesIndex,Remark,Content,MetaTitle,MetaKeywords,MetaDescription,Attr1,Attr2,Attr3,Attr4,Attr5,Hot,ID");
                                 this.IsTag<ModelModuleFile>(file, "Tag");
                                 this.IsContent<ModelModuleFile>(file, "");
-                                submit = DAL.ModuleFile.Pelriren(file);
+                                submit = DAL.ModuleFile.Save(file);
                                 break;
                             case "product":
                                 ModelModuleProduct product = UtilsData.GetEntityForm<ModelModuleProduct>("MenuID,UserID,Gather,FileIDS,NewsIDS,ProductIDS,Zip,CategoryID,BrandID,CategoryIDS,Title,Short,TColor,Tag,Item,Author,Source,Price,PriceOld,Weight,Volume,Stock,Units,Size,Date,DateUpdate,Total,Hot,Open,Image,Images,Remark,Content,MetaTitle,MetaKeywords,MetaDescription,Color,ColorImages,ColorImagesIndex,PriceArea,Attr1,Attr2,Attr3,Attr4,Attr5,ID");
@@ -57,7 +57,7 @@ namespace peldarel.start
                                 {
                                     this.IsTag<ModelModuleProduct>(product, "Tag");
                                     this.IsContent<ModelModuleProduct>(product, "");
-                                    submit = DAL.ModuleProduct.Pelriren(product);
+                                    submit = DAL.ModuleProduct.Save(product);
                                 }
                                 break;
                             case "brand":
@@ -65,63 +65,63 @@ namespace peldarel.start
                                 if (IsTopID("Brand", brand.BrandID))
                                 {
                                     this.IsContent<ModelModuleCategory>(brand, "Brand");
-                                    submit = DAL.ModuleBrand.Pelriren(brand);
+                                    submit = DAL.ModuleBrand.Save(brand);
                                 }
                                 break;
                             case "message":
                                 ModelModuleMessage message = UtilsData.GetEntityForm<ModelModuleMessage>("MenuID,UserID,MsgTopID,MsgProduct,MsgTitle,MsgContent,MsgDate,MsgAnswer,MsgAnswerDate,MsgUserName,MsgCompany,MsgTel,MsgEmail,MsgMode,MsgOpen,MsgID");
-                                submit = DAL.ModuleMessage.Pelriren(message);
+                                submit = DAL.ModuleMessage.Save(message);
                                 break;
                             case "hr":
                                 ModelModuleHr hr = UtilsData.GetEntityForm<ModelModuleHr>("MenuID,HrTitle,HrNumber,HrWork,HrAddress,HrStartDate,HrEndDate,HrDes,HrAsk,HrName,HrEmail,HrTel,HrHot,HrOpen,HrID");
-                                submit = DAL.ModuleHr.Pelriren(hr);
+                                submit = DAL.ModuleHr.Save(hr);
                                 break;
                             case "hrbio":
                                 ModelModuleHrBio hrbio = UtilsData.GetEntityForm<ModelModuleHrBio>("HrID,BioName,BioSex,BioBirthday,BioEducation,BioProfessional,BioWorkYear,BioWorkRemark,BioTel,BioEmail,BioDate,BioOpen,BioHot,BioID");
-                                submit = DAL.ModuleHrBio.Pelriren(hrbio);
+                                submit = DAL.ModuleHrBio.Save(hrbio);
                                 break;
                             case "gather":
                                 ModelToolsGather gather = UtilsData.GetEntityForm<ModelToolsGather>("MenuID,GatherName,GatherHost,GatherUrl,GatherHtmlStart,GatherHtmlEnd,GatherHtmlRegex,GatherConfig,GatherID");
-                                submit = DAL.SysGather.Pelriren(gather);
+                                submit = DAL.SysGather.Save(gather);
                                 break;
                             case "gatherinfo":
                                 ModelToolsGatherInfo gatherinfo = UtilsData.GetEntityForm<ModelToolsGatherInfo>("GatherID,GatherInfoColumn,GatherInfoName,GatherInfoHtmlRegex,GatherInfoValue,GatherInfoConfig,GatherInfoID");
-                                submit = DAL.ToolsGatherInfo.Pelriren(gatherinfo);
+                                submit = DAL.ToolsGatherInfo.Save(gatherinfo);
                                 break;
                             case "syslink":
                                 ModelSysLink link = UtilsData.GetEntityForm<ModelSysLink>("LinkTopID,LinkText,LinkShort,LinkType,LinkHref,LinkTarget,LinkImage,LinkRemark,LinkOpen,LinkID");
-                                if (IsTopID("Link", link.LinkID)) submit = DAL.SysLink.Pelriren(link);
+                                if (IsTopID("Link", link.LinkID)) submit = DAL.SysLink.Save(link);
                                 break;
                             case "sysvote":
                                 ModelSysVote vote = UtilsData.GetEntityForm<ModelSysVote>("VoteTopID,VoteName,VoteTotal,VoteSelected,VoteSort,VoteOpen,VoteID");
-                                if (IsTopID("vote", vote.VoteID)) submit = DAL.SysVote.Pelriren(vote);
+                                if (IsTopID("vote", vote.VoteID)) submit = DAL.SysVote.Save(vote);
                                 break;
                             case "sysadv":
                                 ModelSysAdv adv = UtilsData.GetEntityForm<ModelSysAdv>("AdvName,AdvHref,AdvTarget,AdvImage,AdvDate,AdvMonth,AdvRemark,AdvOpen,AdvID");
-                                submit = DAL.SysAdv.Pelriren(adv);
+                                submit = DAL.SysAdv.Save(adv);
                                 break;
                             case "syscategory":
-                                submit = DAL.SysCategory.Pelriren(UtilsData.GetEntityForm<ModelSysCategory>("CategoryName,CategoryValue,CategoryType,CategorySort,CategoryOpen,CategoryID"));
+                                submit = DAL.SysCategory.Save(UtilsData.GetEntityForm<ModelSysCategory>("CategoryName,CategoryValue,CategoryType,CategorySort,CategoryOpen,CategoryID"));
                                 break;
                             case "adminuser":
                                 ModelAdminUser ausermodel = UtilsData.GetEntityForm<ModelAdminUser>("UserTime,UserVip,UserPwd,UserAccount,UserName,UserItem,UserPurview,UserID");
                                 if (ausermodel.UserID == 0) ausermodel.UserPwd = ConfigBase.CDKey(ausermodel.UserPwd); //新增时密码与登录一样加密
-                                submit = DAL.AdminUser.Pelriren(ausermodel);
+                                submit = DAL.AdminUser.Save(ausermodel);
                                 break;
                             case "adminuserpwd":
                                 submit = DAL.AdminUser.UpdatePwd(UserLogin.AdminID, UtilsRequest.FormString("OldPwd"), UtilsRequest.FormString("NewPwd"));
                                 break;
                             case "shopcountry":
-                                submit = DAL.ShopCountry.Pelriren(UtilsData.GetEntityForm<ModelShopCountry>("CountryName,CountryLogogram,CountryFreight,CountryOpen,CountrySort,CountryID"));
+                                submit = DAL.ShopCountry.Save(UtilsData.GetEntityForm<ModelShopCountry>("CountryName,CountryLogogram,CountryFreight,CountryOpen,CountrySort,CountryID"));
                                 break;
                             case "shopcurrency":
-                                submit = DAL.ShopCurrency.Pelriren(UtilsData.GetEntityForm<ModelShopCurrency>("CurrencyName,CurrencyExchangeRate,CurrencySymbol,CurrencyImage,CurrencyType,CurrencyOpen,CurrencyID"));
+                                submit = DAL.ShopCurrency.Save(UtilsData.GetEntityForm<ModelShopCurrency>("CurrencyName,CurrencyExchangeRate,CurrencySymbol,CurrencyImage,CurrencyType,CurrencyOpen,CurrencyID"));
                                 break;
                             case "shoplogistics":
-                                submit = DAL.ShopLogistics.Pelriren(UtilsData.GetEntityForm<ModelShopLogistics>("LogisticsName,LogisticsInterface,LogisticsCost,LogisticsRemark,LogisticsImage,LogisticsOpen,LogisticsID"));
+                                submit = DAL.ShopLogistics.Save(UtilsData.GetEntityForm<ModelShopLogistics>("LogisticsName,LogisticsInterface,LogisticsCost,LogisticsRemark,LogisticsImage,LogisticsOpen,LogisticsID"));
                                 break;
                             case "shoppayment":
-                                submit = DAL.ShopPayment.Pelriren(UtilsData.GetEntityForm<ModelShopPayment>("PaymentName,PaymentInterface,PaymentAccount,PaymentUserName,PaymentPassword,PaymentRemark,PaymentImage,PaymentDiscount,PaymentContent,PaymentCurrency,PaymentOpen,PaymentID"));
+                                submit = DAL.ShopPayment.Save(UtilsData.GetEntityForm<ModelShopPayment>("PaymentName,PaymentInterface,PaymentAccount,PaymentUserName,PaymentPassword,PaymentRemark,PaymentImage,PaymentDiscount,PaymentContent,PaymentCurrency,PaymentOpen,PaymentID"));
                                 break;
                             case "shopindent":
                                 submit = DAL.ShopIndent.Update(UtilsData.GetEntityForm<ModelShopIndent>("IndentState,IndentBackRemark,Amount,CargoReceipt,ProductName,ProductDesc,CouponNumber,BillingName,BillingCountry,BillingProvince,BillingCity,BillingAddress,BillingZip,BillingTel,BillingMobile,ShippingName,ShippingCountry,ShippingProvince,ShippingCity,ShippingAddress,ShippingZip,ShippingTel,ShippingMobile,IndentID"));
@@ -132,7 +132,7 @@ namespace peldarel.start
                             case "member":
                                 ModelMember member = UtilsData.GetEntityForm<ModelMember>("UserAccount,UserEmail,UserMobile,UserPwd,UserName,UserQQ,UserMSN,UserTime,UserIP,UserOpen,UserTotal,UserID");
                                 if (member.UserID == 0) member.UserPwd = ConfigBase.CDKey(member.UserPwd); //新增时密码与登录一样加密
-                                submit = DAL.Member.Pelriren(member);
+                                submit = DAL.Member.Save(member);
                                 break;
                             case "memberaddress":
                                 submit = DAL.ShopAddress.Update(UtilsData.GetEntityForm<ModelShopAddress>("IsDef,BillingName,BillingCountry,BillingProvince,BillingCity,BillingAddress,BillingZip,BillingTel,BillingMobile,ShippingName,ShippingCountry,ShippingProvince,ShippingCity,ShippingAddress,ShippingZip,ShippingTel,ShippingMobile,AID"));
