@@ -344,7 +344,7 @@ namespace peldarel.start.Tests
             Assert.Contains("<form id=\"myformadu\" method=\"post\"></form>", page);
             Assert.DoesNotContain("id=\"DataList\"", page);
 
-            Dictionary<string, string> files = Directory.GetFiles(_site.Path_("App_Data"), "*.config").Concat(new[] { _site.Path_("robots.txt") })
+            Dictionary<string, string> files = Directory.GetFiles(_site.SitePath("App_Data"), "*.config").Concat(new[] { _site.SitePath("robots.txt") })
                 .ToDictionary(f => f, File.ReadAllText);
             List<string[]> original = Form(Info(b, type, "0", 0));
             try
@@ -446,9 +446,9 @@ namespace peldarel.start.Tests
         {
             Browser b = _site.Admin();
             string name = "adm" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            File.WriteAllText(_site.Path_("upfiles/" + name + ".jpg"), "x");
-            File.WriteAllText(_site.Path_("upfiles/" + name + "_thumbs.jpg"), "x");
-            File.WriteAllText(_site.Path_("App_Data/" + name + ".jpg"), "x");
+            File.WriteAllText(_site.SitePath("upfiles/" + name + ".jpg"), "x");
+            File.WriteAllText(_site.SitePath("upfiles/" + name + "_thumbs.jpg"), "x");
+            File.WriteAllText(_site.SitePath("App_Data/" + name + ".jpg"), "x");
             try
             {
                 // 有缩略图时列表的图片列显示缩略图
@@ -456,13 +456,13 @@ namespace peldarel.start.Tests
                 Assert.Contains("upfiles/" + name + "_thumbs.jpg", b.Get("admins/datahtml.aspx?path=list&type=news&menuid=2&categoryid=0&hot=0&key=" + name + "&page=1&pagesize=20&pagesum=0"));
                 b.Get("admins/dataajax.aspx?type=imagesdelete&val=" + Uri.EscapeDataString(name + ".jpg,../App_Data/" + name + ".jpg"));
                 Assert.Equal(HttpStatusCode.OK, b.Status);
-                Assert.False(File.Exists(_site.Path_("upfiles/" + name + ".jpg")));
-                Assert.False(File.Exists(_site.Path_("upfiles/" + name + "_thumbs.jpg")));
-                Assert.True(File.Exists(_site.Path_("App_Data/" + name + ".jpg")));
+                Assert.False(File.Exists(_site.SitePath("upfiles/" + name + ".jpg")));
+                Assert.False(File.Exists(_site.SitePath("upfiles/" + name + "_thumbs.jpg")));
+                Assert.True(File.Exists(_site.SitePath("App_Data/" + name + ".jpg")));
             }
             finally
             {
-                File.Delete(_site.Path_("App_Data/" + name + ".jpg"));
+                File.Delete(_site.SitePath("App_Data/" + name + ".jpg"));
             }
         }
 
@@ -471,7 +471,7 @@ namespace peldarel.start.Tests
         {
             Browser b = _site.Admin();
             string name = "Batch" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            string dir = _site.Path_("upfiles/batch");
+            string dir = _site.SitePath("upfiles/batch");
             Directory.CreateDirectory(dir);
             File.WriteAllBytes(Path.Combine(dir, name + ".png"), Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=="));
             File.WriteAllText(Path.Combine(dir, name + ".txt"), "not an image");
@@ -484,7 +484,7 @@ namespace peldarel.start.Tests
                 string row = Row(List(b, "product", 1, "categoryid=1&key=" + name), name);
                 string image = Regex.Match(row, "<img class='tdimg' src='" + Regex.Escape(_site.Url) + "upfiles/(" + DateTime.Now.ToString("yyyyMM") + "/[0-9a-f]+\\.png)'").Groups[1].Value;
                 Assert.NotEqual("", image);
-                Assert.True(File.Exists(_site.Path_("upfiles/" + image)));
+                Assert.True(File.Exists(_site.SitePath("upfiles/" + image)));
                 Assert.Contains("<td>产品分类</td>", row);
                 Success(Ajax(b, "delete", "product", Key(row), 1));
             }
@@ -661,7 +661,7 @@ namespace peldarel.start.Tests
         [Fact]
         public void Wrong_password_gives_the_message_and_IPLockedCount_failures_lock_the_IP()
         {
-            string config = _site.Path_("App_Data/ConfigBase.config");
+            string config = _site.SitePath("App_Data/ConfigBase.config");
             string old = File.ReadAllText(config);
             Assert.Contains("<IPLockedCount>5</IPLockedCount>", old);
             Browser b = _site.NewBrowser();

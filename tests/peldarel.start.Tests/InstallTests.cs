@@ -24,7 +24,7 @@ namespace peldarel.start.Tests
             _browser = site.NewBrowser();
             SetInstalled(false);
             //数据库由站点在第一次访问时建立
-            if (!File.Exists(_site.Path_("App_Data/peldarel.db"))) Step("install");
+            if (!File.Exists(_site.SitePath("App_Data/peldarel.db"))) Step("install");
         }
 
         [Fact]
@@ -42,7 +42,7 @@ namespace peldarel.start.Tests
         {
             Assert.Equal(string.Empty, Step("permit"));
 
-            string upfiles = _site.Path_("upfiles");
+            string upfiles = _site.SitePath("upfiles");
             Directory.Move(upfiles, upfiles + ".moved");
             File.WriteAllText(upfiles, "not a folder");
             try
@@ -87,7 +87,7 @@ namespace peldarel.start.Tests
             try
             {
                 Assert.Contains("result:'success'", _browser.Post(Page + "?type=sys", "Host", "http://www.example.test/", "TemplatesItem", "Default", "UrlType", "html_aspx"));
-                string config = File.ReadAllText(_site.Path_("App_Data/ConfigBase.config"));
+                string config = File.ReadAllText(_site.SitePath("App_Data/ConfigBase.config"));
                 Assert.Contains("<Host>www.example.test</Host>", config);
                 Assert.Contains("<UrlType>html_aspx</UrlType>", config);
                 Assert.Contains("<DataBaseName>peldarel.db</DataBaseName>", config);
@@ -162,7 +162,7 @@ namespace peldarel.start.Tests
         [Fact]
         public void Xml_saves_which_admin_screens_are_open()
         {
-            string file = _site.Path_("App_Data/ConfigSiteMap.config");
+            string file = _site.SitePath("App_Data/ConfigSiteMap.config");
             string original = File.ReadAllText(file);
             try
             {
@@ -184,7 +184,7 @@ namespace peldarel.start.Tests
         {
             Assert.Contains("非法提交", Step("locking"));
             Assert.Equal("{result:'success',href:'default.aspx',msg:'页面锁定成功!'}", _browser.Post(Page + "?type=locking"));
-            Assert.Contains("<IsInstall>true</IsInstall>", File.ReadAllText(_site.Path_("App_Data/ConfigSetting.config")));
+            Assert.Contains("<IsInstall>true</IsInstall>", File.ReadAllText(_site.SitePath("App_Data/ConfigSetting.config")));
 
             string info = Step("install");
             Assert.Contains("系统已安装使用中", info);
@@ -215,7 +215,7 @@ namespace peldarel.start.Tests
             // 授权检查不通过时安装页面不会被重新开放(CDKeyInstall)
             SetInstalled(true);
             Assert.Contains("系统已安装使用中", Step("permit&cdkey=test"));
-            Assert.Contains("<IsInstall>true</IsInstall>", File.ReadAllText(_site.Path_("App_Data/ConfigSetting.config")));
+            Assert.Contains("<IsInstall>true</IsInstall>", File.ReadAllText(_site.SitePath("App_Data/ConfigSetting.config")));
         }
 
         #region 辅助
@@ -229,7 +229,7 @@ namespace peldarel.start.Tests
         /// </summary>
         private void SetInstalled(bool installed)
         {
-            string file = _site.Path_("App_Data/ConfigSetting.config");
+            string file = _site.SitePath("App_Data/ConfigSetting.config");
             string text = File.ReadAllText(file);
             string value = installed ? "true" : "false";
             File.WriteAllText(file, Regex.Replace(text, "<IsInstall>\\w+</IsInstall>", "<IsInstall>" + value + "</IsInstall>"));
@@ -246,24 +246,24 @@ namespace peldarel.start.Tests
         /// </summary>
         private string SeedFiles()
         {
-            string upload = _site.Path_("upfiles/image/a.jpg");
+            string upload = _site.SitePath("upfiles/image/a.jpg");
             Directory.CreateDirectory(Path.GetDirectoryName(upload));
             File.WriteAllText(upload, "jpg");
-            File.WriteAllText(_site.Path_("index.html"), "<html></html>");
-            Directory.CreateDirectory(_site.Path_("news"));
-            File.WriteAllText(_site.Path_("news/id1.html"), "<html></html>");
+            File.WriteAllText(_site.SitePath("index.html"), "<html></html>");
+            Directory.CreateDirectory(_site.SitePath("news"));
+            File.WriteAllText(_site.SitePath("news/id1.html"), "<html></html>");
             return upload;
         }
 
         private void AssertFilesCleared(string upload)
         {
             Assert.False(File.Exists(upload));
-            Assert.True(Directory.Exists(_site.Path_("upfiles")));
-            Assert.Empty(Directory.GetFileSystemEntries(_site.Path_("upfiles")));
-            Assert.False(File.Exists(_site.Path_("index.html")));
-            Assert.False(Directory.Exists(_site.Path_("news")));
+            Assert.True(Directory.Exists(_site.SitePath("upfiles")));
+            Assert.Empty(Directory.GetFileSystemEntries(_site.SitePath("upfiles")));
+            Assert.False(File.Exists(_site.SitePath("index.html")));
+            Assert.False(Directory.Exists(_site.SitePath("news")));
             foreach (string kept in new[] { "default.aspx", "web.config", "admins/install.aspx", "web/web_list.aspx", "templates/Default" })
-                Assert.True(File.Exists(_site.Path_(kept)) || Directory.Exists(_site.Path_(kept)), kept);
+                Assert.True(File.Exists(_site.SitePath(kept)) || Directory.Exists(_site.SitePath(kept)), kept);
         }
 
         private long Count(string table)

@@ -498,9 +498,9 @@ namespace peldarel.start.Tests
         {
             string url = Regex.Match(b.Get("shoppayment.aspx?id=" + id), "href=\"([^\"]*checkout\\.aspx\\?[^\"]*)\"").Groups[1].Value;
             Assert.NotEqual("", url);
-            string config = File.ReadAllText(_site.Path_("web.config"));
+            string config = File.ReadAllText(_site.SitePath("web.config"));
             string pointed = Regex.Replace(config, "(key=\"AlipayGateway\" value=\")[^\"]*\"", "${1}" + _alipay.Gateway + "\"");
-            if (pointed != config) File.WriteAllText(_site.Path_("web.config"), pointed);
+            if (pointed != config) File.WriteAllText(_site.SitePath("web.config"), pointed);
 
             string html = string.Empty;
             for (int i = 0; i < 240 && !html.Contains("action=\"" + _alipay.Gateway + "\""); i++)

@@ -34,7 +34,7 @@ namespace peldarel.start.Tests
         }
 
         /// <summary>站点副本中的文件路径</summary>
-        public string Path_(string relative) { return Path.Combine(SiteDir, relative.Replace('/', Path.DirectorySeparatorChar)); }
+        public string SitePath(string relative) { return Path.Combine(SiteDir, relative.Replace('/', Path.DirectorySeparatorChar)); }
 
         /// <summary>站点副本数据库中的单值查询(文本)</summary>
         public string Scalar(string sql)
@@ -62,7 +62,7 @@ namespace peldarel.start.Tests
         private DbConnection Open()
         {
             DbConnection conn = DbProviderFactories.GetFactory("Mono.Data.Sqlite").CreateConnection();
-            conn.ConnectionString = "Data Source=" + Path_("App_Data/peldarel.db") + ";Version=3;FailIfMissing=True;Default Timeout=30";
+            conn.ConnectionString = "Data Source=" + SitePath("App_Data/peldarel.db") + ";Version=3;FailIfMissing=True;Default Timeout=30";
             conn.Open();
             return conn;
         }

@@ -54,7 +54,7 @@ namespace peldarel.start.Tests
                     Assert.Contains("行业动态<br />", test);
                     // 测试采集不下载图片: 只显示将保存的本地地址
                     string planned = Regex.Match(test, "<strong>Image&nbsp;&nbsp;Image</strong><br />(/[^<]+\\.png)<br />").Groups[1].Value;
-                    Assert.False(planned == "" || File.Exists(_site.Path_("upfiles" + planned)), test);
+                    Assert.False(planned == "" || File.Exists(_site.SitePath("upfiles" + planned)), test);
 
                     foreach (string page in new[] { "a1", "a2", "a3" })
                         admin.Post("admins/dataajax.aspx?type=gather&ctype=3", "id", id, "url", web + page + ".html");
@@ -69,10 +69,10 @@ namespace peldarel.start.Tests
                     // 编辑器字段的远程图片下载到 upfiles/ 并改为本地地址
                     string content = _site.Scalar("select Content" + where);
                     Assert.DoesNotContain(server.Host, content);
-                    Assert.True(File.Exists(_site.Path_(Regex.Match(content, "src=\"/([^\"]+/pic3\\.png)\"").Groups[1].Value)), content);
+                    Assert.True(File.Exists(_site.SitePath(Regex.Match(content, "src=\"/([^\"]+/pic3\\.png)\"").Groups[1].Value)), content);
                     // 下载图片: 图片字段存为 upfiles/ 下的本地图片; 补全域名: 相对链接改为采集页所在网址
                     string image = _site.Scalar("select Image" + where);
-                    Assert.True(File.Exists(_site.Path_("upfiles" + image)) && !image.Contains(server.Host), image);
+                    Assert.True(File.Exists(_site.SitePath("upfiles" + image)) && !image.Contains(server.Host), image);
                     // 同一链接出现两次各补全一次, https 链接不变
                     Assert.Equal("<a href=\"" + web + "rel/more3.html\">更多</a> <a href=\"" + web + "rel/more3.html\">再看</a> <a href=\"https://example.com/x.html\">外站</a>", _site.Scalar("select Remark" + where));
                 }
@@ -152,18 +152,18 @@ namespace peldarel.start.Tests
             {
                 Assert.Equal("", admin.Post("admins/dataajax.aspx?type=htmlcreate&datatype=create", "url", pair));
                 string file = pair.Split(',')[1];
-                Assert.True(File.Exists(_site.Path_(file)), pair);
+                Assert.True(File.Exists(_site.SitePath(file)), pair);
                 files.Add(file);
             }
             foreach (string file in new[] { "index.html", "news/index.html", "news/list0-1.html", "news/list2-1.html", "news/id" + id + ".html",
                 "m/index.html", "m/news/index.html", "m/news/list2-1.html", "m/news/id" + id + ".html", "product/index.html", "m/product/index.html" })
                 Assert.Contains(file, files);
-            Assert.Contains("静态新闻", File.ReadAllText(_site.Path_("news/id" + id + ".html")));
-            Assert.Contains("静态新闻", File.ReadAllText(_site.Path_("m/news/id" + id + ".html")));
+            Assert.Contains("静态新闻", File.ReadAllText(_site.SitePath("news/id" + id + ".html")));
+            Assert.Contains("静态新闻", File.ReadAllText(_site.SitePath("m/news/id" + id + ".html")));
 
             Assert.Equal("", admin.Get("admins/dataajax.aspx?type=htmlcreate&datatype=delete"));
-            foreach (string file in files) Assert.False(File.Exists(_site.Path_(file)), file);
-            Assert.True(File.Exists(_site.Path_("default.aspx")) && Directory.Exists(_site.Path_("admins")));
+            foreach (string file in files) Assert.False(File.Exists(_site.SitePath(file)), file);
+            Assert.True(File.Exists(_site.SitePath("default.aspx")) && Directory.Exists(_site.SitePath("admins")));
         }
 
         [Fact]
@@ -182,7 +182,7 @@ namespace peldarel.start.Tests
                     string content = _site.Scalar("select Content from " + row[0] + " where Title='" + row[1] + "'");
                     Match local = Regex.Match(content, "src=\"/(upfiles/\\d{6}/" + row[2] + ")\"");
                     Assert.True(local.Success, content);
-                    Assert.Equal(File.ReadAllBytes(Path.Combine(Data, "gather", "img", row[2])), File.ReadAllBytes(_site.Path_(local.Groups[1].Value)));
+                    Assert.Equal(File.ReadAllBytes(Path.Combine(Data, "gather", "img", row[2])), File.ReadAllBytes(_site.SitePath(local.Groups[1].Value)));
                 }
             }
         }

@@ -287,8 +287,8 @@ namespace peldarel.start.Tests
         public void File_download_sends_the_upload_or_goes_to_the_link_and_counts_it()
         {
             string name = Unique("f") + ".txt";
-            Directory.CreateDirectory(_site.Path_("upfiles/files"));
-            File.WriteAllText(_site.Path_("upfiles/files/" + name), "file body");
+            Directory.CreateDirectory(_site.SitePath("upfiles/files"));
+            File.WriteAllText(_site.SitePath("upfiles/files/" + name), "file body");
             Browser admin = _site.Admin();
             string local = FileRow(admin, "files/" + name, name), remote = FileRow(admin, "http://www.example.com/get.zip", "get.zip"), none = FileRow(admin, "", "");
 
@@ -395,7 +395,7 @@ namespace peldarel.start.Tests
             b.Get(logged);
             Assert.Equal(HttpStatusCode.NotFound, b.Status);
             using (Setting("ConfigBase", "LogError", "false")) b.Get(unlogged);
-            string log = File.ReadAllText(_site.Path_("log/system_error.txt"));
+            string log = File.ReadAllText(_site.SitePath("log/system_error.txt"));
             Assert.Contains("发生异常页: " + _site.Url + logged + "\r\n异常信息: ", log);
             Assert.DoesNotContain(unlogged, log);
         }
@@ -428,7 +428,7 @@ namespace peldarel.start.Tests
         /// </summary>
         private IDisposable Setting(string file, params string[] pairs)
         {
-            string path = _site.Path_("App_Data/" + file + ".config");
+            string path = _site.SitePath("App_Data/" + file + ".config");
             string old = File.ReadAllText(path);
             string xml = old;
             for (int i = 0; i + 1 < pairs.Length; i += 2)
