@@ -121,8 +121,8 @@ namespace peldarel.start.DAL
             {
                 sb.Append("<tr>");
                 sb.AppendFormat("<td width='100px' align='center'  >{0}</td>", t);
-                foreach (int item2 in items[t])
-                    sb.AppendFormat("<td width='120px' align='center'  >{0}</td>", item2);
+                foreach (int count in items[t])
+                    sb.AppendFormat("<td width='120px' align='center'  >{0}</td>", count);
                 sb.AppendFormat("<td>{0}</td>", "");
                 sb.Append("</tr>");
             }
@@ -167,24 +167,24 @@ namespace peldarel.start.DAL
             if (items != null && items.Count > 0)
             {
                 IList<int> syncs = new List<int>();
-                int total = 0, sumTotal = 0;
+                int total = 0, maxTotal = 0;
                 foreach (int val in items)
                 {
                     total = val;
                     // This is the largest count over all languages. It starts at 0, so empty
                     // tables give 0.
-                    sumTotal = total > sumTotal ? total : sumTotal;
+                    maxTotal = total > maxTotal ? total : maxTotal;
                 }
                 int indexMax = 0;
                 int index = 0;
                 foreach (int val in items)
                 {
                     total = val;
-                    syncs.Add(sumTotal - total);
+                    syncs.Add(maxTotal - total);
                     // The first language with the largest count becomes the source. Example:
-                    // counts [5,8,8] give sumTotal 8, syncs [3,0,0] and indexMax 1. If the maximum
+                    // counts [5,8,8] give maxTotal 8, syncs [3,0,0] and indexMax 1. If the maximum
                     // is at index 0, indexMax simply stays 0.
-                    if (total == sumTotal && indexMax == 0)
+                    if (total == maxTotal && indexMax == 0)
                         indexMax = index;
                     index++;
                 }
