@@ -400,7 +400,7 @@ namespace peldarel.start.DAL
                     // TableColumnsConst puts CategoryAboutID and CategoryLanguage in the insert too.
                     DBAccess.Add<ModelModuleCategory>(category, TableName, TableColumnsConst + TableColumnsAdd);
                     // This must run after the insert above so it reads back the row just added.
-                    return DBAccess.Intity(TableName, TableKey, "");
+                    return DBAccess.Identity(TableName, TableKey, "");
                 }
                 else return catid;
             }

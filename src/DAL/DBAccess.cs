@@ -155,7 +155,7 @@ namespace peldarel.start.DAL
             return ExecuteNonQuery(string.Format("DELETE FROM {0} WHERE 1=1 {1}", tableName, sqlWhere));
         }
         #endregion
-        #region #检测数据记录是否存在 Exists/Intity/Count
+        #region #检测数据记录是否存在 Exists/Identity/Count
         /// <summary>
         /// 检测数据记录是否存在
         /// </summary>
@@ -174,7 +174,7 @@ namespace peldarel.start.DAL
         /// <summary>
         /// 根据条件查找数据记录主键
         /// </summary>
-        public static int Intity(string tableName, string tableKey, string sqlWhere)
+        public static int Identity(string tableName, string tableKey, string sqlWhere)
         {
             return ScalarInt(string.Format("SELECT TOP 1 {0} FROM {1} WHERE 1=1 {2} ORDER BY {0} DESC", tableKey, tableName, sqlWhere));
         }
