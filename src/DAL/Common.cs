@@ -92,13 +92,13 @@ namespace peldarel.start.DAL
         }
 
         /// <summary>
-        /// Despite the name, the first argument is a single column name, not a list.
+        /// The language column is compared with the given language.
         /// </summary>
-        public static string WhereLanguage(string columns, string language)
+        public static string WhereLanguage(string column, string language)
         {
             // The language is compared as a string through DBAccess, so any quoting of the value
             // is left to that helper.
-            return DBAccess.WhereStringEquals(columns, language);
+            return DBAccess.WhereStringEquals(column, language);
         }
 
         /// <summary>
@@ -550,7 +550,7 @@ namespace peldarel.start.DAL
         /// <summary>
         /// 订单
         /// </summary>
-        public static string SqlWhereShopIndent(int ids, string key)
+        public static string SqlWhereShopIndent(int state, string key)
         {
             StringBuilder strWhere = new StringBuilder();
 
@@ -558,7 +558,7 @@ namespace peldarel.start.DAL
             // rows stored with UserID 0.
             strWhere.Append(DBAccess.WhereIntEquals("UserID", UserLogin.UserID));
             strWhere.Append(DBAccess.WhereStringEqualsNull("(IndentItem+CSTR(IndentID))", key));
-            strWhere.Append(DBAccess.WhereIntEqualsNull("IndentState", ids));
+            strWhere.Append(DBAccess.WhereIntEqualsNull("IndentState", state));
 
             return strWhere.ToString();
         }
