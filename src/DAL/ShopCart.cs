@@ -125,14 +125,14 @@ namespace peldarel.start.DAL
                 OleDbParameter cartSize = new OleDbParameter("@CartSize", OleDbType.VarChar);
                 // Null is not equal to string.Empty, so it also reaches this point and is stored
                 // as an empty string.
-                cartSize.Value = (object)model.CartSize ?? string.Empty;
+                cartSize.Value = model.CartSize ?? string.Empty;
                 parms.Add(cartSize);
             }
             if (model.CartColor != string.Empty)
             {
                 sqlWhere.Append("CartColor=@CartColor,");
                 OleDbParameter cartColor = new OleDbParameter("@CartColor", OleDbType.VarChar);
-                cartColor.Value = (object)model.CartColor ?? string.Empty;
+                cartColor.Value = model.CartColor ?? string.Empty;
                 parms.Add(cartColor);
             }
             // CartNumber is an int placed straight into the text, so the SET list always ends with

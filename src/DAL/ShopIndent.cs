@@ -56,8 +56,8 @@ namespace peldarel.start.DAL
                                  new OleDbParameter("@IndentIP",OleDbType.VarChar)
                                  };
             parms[0].Value = model.UserID;
-            parms[1].Value = (object)model.IndentItem ?? string.Empty;
-            parms[2].Value = (object)model.IndentIP ?? string.Empty;
+            parms[1].Value = model.IndentItem ?? string.Empty;
+            parms[2].Value = model.IndentIP ?? string.Empty;
             return DBAccess.ScalarInt(sql, parms);
         }
         #endregion
@@ -152,7 +152,7 @@ namespace peldarel.start.DAL
         {
             // The same expression as Common.SqlWhereShopIndent uses for the order number.
             OleDbParameter parm = new OleDbParameter("@OrderItem", OleDbType.VarChar);
-            parm.Value = (object)orderItem ?? string.Empty;
+            parm.Value = orderItem ?? string.Empty;
             return EntityUser("AND (IndentItem+CSTR(IndentID))=@OrderItem", parm);
         }
 
