@@ -241,19 +241,19 @@ namespace peldarel.start.DAL
         public static IList<ModelKey> List(string val)
         {
             IList<ModelKey> keys = new List<ModelKey>();
-            // Languages has the form "keys|values", each part a comma-separated list, with keys
-            // and values paired by position.
+            // Languages has the form "names|keys", each part a comma-separated list, with names
+            // and keys paired by position.
             if (Config.EntityConfigSetting().Languages != string.Empty)
             {
                 string[] items = Config.EntityConfigSetting().Languages.Split('|');
-                string[] keyArr = items[0].Split(',');
-                string[] valArr = items[1].Split(',');
-                // If the counts of keys and values differ, no language is returned. Callers then
+                string[] nameArr = items[0].Split(',');
+                string[] keyArr = items[1].Split(',');
+                // If the counts of names and keys differ, no language is returned. Callers then
                 // see an empty list, so nothing is counted or copied.
-                if (valArr.Length > 0 && valArr.Length == keyArr.Length)
+                if (keyArr.Length > 0 && keyArr.Length == nameArr.Length)
                 {
-                    for (int i = 0; i < valArr.Length; i++)
-                        keys.Add(new ModelKey(valArr[i], keyArr[i], val == valArr[i]));
+                    for (int i = 0; i < keyArr.Length; i++)
+                        keys.Add(new ModelKey(keyArr[i], nameArr[i], val == keyArr[i]));
                 }
             }
             return keys;
