@@ -121,8 +121,8 @@ namespace peldarel.start.DAL
             {
                 sb.Append("<tr>");
                 sb.AppendFormat("<td width='100px' align='center'  >{0}</td>", t);
-                foreach (int item2 in items[t])
-                    sb.AppendFormat("<td width='120px' align='center'  >{0}</td>", item2);
+                foreach (int count in items[t])
+                    sb.AppendFormat("<td width='120px' align='center'  >{0}</td>", count);
                 sb.AppendFormat("<td>{0}</td>", "");
                 sb.Append("</tr>");
             }
@@ -167,24 +167,24 @@ namespace peldarel.start.DAL
             if (items != null && items.Count > 0)
             {
                 IList<int> syncs = new List<int>();
-                int total = 0, sumTotal = 0;
+                int total = 0, maxTotal = 0;
                 foreach (int val in items)
                 {
                     total = val;
                     // This is the largest count over all languages. It starts at 0, so empty
                     // tables give 0.
-                    sumTotal = total > sumTotal ? total : sumTotal;
+                    maxTotal = total > maxTotal ? total : maxTotal;
                 }
                 int indexMax = 0;
                 int index = 0;
                 foreach (int val in items)
                 {
                     total = val;
-                    syncs.Add(sumTotal - total);
+                    syncs.Add(maxTotal - total);
                     // The first language with the largest count becomes the source. Example:
-                    // counts [5,8,8] give sumTotal 8, syncs [3,0,0] and indexMax 1. If the maximum
+                    // counts [5,8,8] give maxTotal 8, syncs [3,0,0] and indexMax 1. If the maximum
                     // is at index 0, indexMax simply stays 0.
-                    if (total == sumTotal && indexMax == 0)
+                    if (total == maxTotal && indexMax == 0)
                         indexMax = index;
                     index++;
                 }
@@ -241,19 +241,19 @@ namespace peldarel.start.DAL
         public static IList<ModelKey> List(string val)
         {
             IList<ModelKey> keys = new List<ModelKey>();
-            // Languages has the form "keys|values", each part a comma-separated list, with keys
-            // and values paired by position.
+            // Languages has the form "names|keys", each part a comma-separated list, with names
+            // and keys paired by position.
             if (Config.EntityConfigSetting().Languages != string.Empty)
             {
                 string[] items = Config.EntityConfigSetting().Languages.Split('|');
-                string[] keyArr = items[0].Split(',');
-                string[] valArr = items[1].Split(',');
-                // If the counts of keys and values differ, no language is returned. Callers then
+                string[] nameArr = items[0].Split(',');
+                string[] keyArr = items[1].Split(',');
+                // If the counts of names and keys differ, no language is returned. Callers then
                 // see an empty list, so nothing is counted or copied.
-                if (valArr.Length > 0 && valArr.Length == keyArr.Length)
+                if (keyArr.Length > 0 && keyArr.Length == nameArr.Length)
                 {
-                    for (int i = 0; i < valArr.Length; i++)
-                        keys.Add(new ModelKey(valArr[i], keyArr[i], val == valArr[i]));
+                    for (int i = 0; i < keyArr.Length; i++)
+                        keys.Add(new ModelKey(keyArr[i], nameArr[i], val == keyArr[i]));
                 }
             }
             return keys;
