@@ -15,9 +15,9 @@ namespace peldarel.start
     public class ConfigSiteMaps
     {
         /// <summary>
-        /// 缓存名称
+        /// 文件名称
         /// </summary>
-        private const string _CacheName = "ConfigSiteMap";
+        private const string _FileName = "ConfigSiteMap";
 
         /// <summary>
         /// 获取所有数据节点
@@ -27,7 +27,7 @@ namespace peldarel.start
         {
             // Read from disk on every call with no cache, so changes saved by Save show up at
             // once.
-            string filePath = Config.FilePath(_CacheName);
+            string filePath = Config.FilePath(_FileName);
             System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
             doc.Load(filePath);
             return doc.SelectSingleNode("//ModelSiteMaps");
@@ -104,7 +104,7 @@ namespace peldarel.start
         /// </summary>
         public static bool Save()
         {
-            string filePath = Config.FilePath(_CacheName);
+            string filePath = Config.FilePath(_FileName);
             System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
             doc.Load(filePath);
             // Every child node must have both an open and a parm attribute; a node without open
