@@ -74,7 +74,7 @@ namespace peldarel.start
         int IPLockedCount()
         {
             int num = 0;
-            if (UtilsCache.Exisits("IPLocked" + UtilsRequest.IP()))
+            if (UtilsCache.Exists("IPLocked" + UtilsRequest.IP()))
             {
                 //读取IP失败次数
                 num = UtilsAs.AsInt(UtilsCache.Value("IPLocked" + UtilsRequest.IP()).ToString());

@@ -46,7 +46,7 @@ public class Tag
    //清空空格标签
    html = ClearSpace(html);
    //首页缓存
-   if (isPc && page == "index.html" && ConfigBase.Entity.IndexCache > 0 && !UtilsCache.Exisits("CacheIndex"))
+   if (isPc && page == "index.html" && ConfigBase.Entity.IndexCache > 0 && !UtilsCache.Exists("CacheIndex"))
    { UtilsCache.Add("CacheIndex", html, ConfigBase.Entity.IndexCache);
    }
   }

@@ -70,7 +70,7 @@ namespace peldarel.start
 		/// </summary>
 		/// <param name="key"></param>
 		/// <returns></returns>
-		public static bool Exisits(string key)
+		public static bool Exists(string key)
 		{
 			// The entry can expire between this check and a later Value call, so callers should
 			// still check Value for null.

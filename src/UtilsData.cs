@@ -702,7 +702,7 @@ namespace peldarel.start
         {
             // A cache hit is cast to T. A miss reads the file, and the result is not stored in the
             // cache.
-            return UtilsCache.Exisits(cachename) ? (T)UtilsCache.Value(cachename) : SerializerT<T>(filename);
+            return UtilsCache.Exists(cachename) ? (T)UtilsCache.Value(cachename) : SerializerT<T>(filename);
         }
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace peldarel.start
                 if (ConfigBase.Entity.IndexCache > 0)
                 {
                     //判断首页缓存是否存在
-                    if (UtilsCache.Exisits("CacheIndex"))
+                    if (UtilsCache.Exists("CacheIndex"))
                     {
                         //存在则输出缓存的HTML代码
                         UtilsRequest.Write(UtilsCache.Value("CacheIndex").ToString());
