@@ -254,7 +254,7 @@ namespace peldarel.start
                 //删除A连接
                 if (UtilsRequest.FormBoolean(content + "EditorA")) val = UtilsRegex.EditorDeleteTagA(val, ConfigBase.Domain);
                 //下载图片
-                if (UtilsRequest.FormBoolean(content + "EditorImageDown")) val = UtilsRegex.EdiotrDownImage(val, ConfigBase.Domain, EditorUploader.ImageSavePath + "/" + EditorUploader.ImageDirRole() + "/", true);
+                if (UtilsRequest.FormBoolean(content + "EditorImageDown")) val = UtilsRegex.EditorDownImage(val, ConfigBase.Domain, EditorUploader.ImageSavePath + "/" + EditorUploader.ImageDirRole() + "/", true);
                 //简单摘要
                 if (UtilsRequest.FormBoolean(content + "EditorRemark") && UtilsRequest.FormString(remark) == string.Empty) UtilsData.SetEntity<T>(model, remark, UtilsString.SubString(UtilsRegex.EditorDeleteTag(val), 200, string.Empty));
                 //编辑器中提取主题图片

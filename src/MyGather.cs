@@ -200,7 +200,7 @@ namespace peldarel.start
                 if (item.GatherInfoConfig.IndexOf("domain") > -1) html = GetUrlHref(url, html);
                 if (item.GatherInfoConfig.IndexOf("downimage") > -1) html = GetGatherImage(html, isDown);
                 if (item.GatherInfoConfig.IndexOf("editor") > -1)
-                    html = UtilsRegex.EdiotrDownImage(html, ConfigBase.Domain, EditorUploader.ImageSavePath + "/" + EditorUploader.ImageDirRole() + "/", isDown);
+                    html = UtilsRegex.EditorDownImage(html, ConfigBase.Domain, EditorUploader.ImageSavePath + "/" + EditorUploader.ImageDirRole() + "/", isDown);
             }
             return html.Trim();
         }

@@ -200,25 +200,25 @@ namespace peldarel.start
         /// <param name="dir"></param>
         /// <param name="isDown"></param>
         /// <returns></returns>
-        public static string EdiotrDownImage(string strHTML, string domain, string dir, bool isDown)
+        public static string EditorDownImage(string strHTML, string domain, string dir, bool isDown)
         {
-            string[] imgSringArray = EditorImages(strHTML);
+            string[] imgStringArray = EditorImages(strHTML);
             string serverPath = UtilsRequest.MapPath();
             string imgName = string.Empty;
 
             try
             {
-                if (imgSringArray.Length > 0)
+                if (imgStringArray.Length > 0)
                 {
                     UtilsFile.CreateDir(serverPath + dir);
-                    for (int i = 0; i < imgSringArray.Length; i++)
+                    for (int i = 0; i < imgStringArray.Length; i++)
                     {
-                        if (imgSringArray[i].IndexOf(domain) == -1 && imgSringArray[i].ToLower().IndexOf("http://") > -1)
+                        if (imgStringArray[i].IndexOf(domain) == -1 && imgStringArray[i].ToLower().IndexOf("http://") > -1)
                         {
-                            imgName = UtilsFile.GetFileName(imgSringArray[i]);
+                            imgName = UtilsFile.GetFileName(imgStringArray[i]);
                             if (isDown && !UtilsFile.ExistsFile(serverPath + dir + imgName))
-                                UtilsFile.HttpWebFileDown(imgSringArray[i], serverPath, dir, imgName); //下载图片
-                            strHTML = strHTML.Replace(imgSringArray[i], @"/" + dir + imgName);
+                                UtilsFile.HttpWebFileDown(imgStringArray[i], serverPath, dir, imgName); //下载图片
+                            strHTML = strHTML.Replace(imgStringArray[i], @"/" + dir + imgName);
                         }
                     }
                 }
