@@ -232,7 +232,7 @@ namespace peldarel.start
             T entity = System.Activator.CreateInstance<T>();
             string html = UtilsFile.ReaderWebHtml(url);
             foreach (ModelToolsGatherInfo item in list)
-                UtilsData.GetColumnValue<T>(entity, typeof(T).GetProperty(item.GatherInfoColumn).PropertyType.ToString(), item.GatherInfoColumn, UrlInfoData(item, html, url, true));
+                UtilsData.SetColumnValue<T>(entity, typeof(T).GetProperty(item.GatherInfoColumn).PropertyType.ToString(), item.GatherInfoColumn, UrlInfoData(item, html, url, true));
             UtilsData.SetEntity<T>(entity, "Language", MyLanguages.Value(""));
             return entity;
         }

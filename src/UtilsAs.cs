@@ -84,7 +84,7 @@ namespace peldarel.start
         }
         #endregion
 
-        #region 数据库/表单值转换(UtilsData.GetColumnValue 赋值用)
+        #region 数据库/表单值转换(UtilsData.SetColumnValue 赋值用)
         /// <summary>
         /// 转换为字符串(null/DBNull为空字符串)
         /// </summary>

@@ -261,7 +261,7 @@ namespace peldarel.start
             System.Collections.Specialized.NameValueCollection form = UtilsRequest.HttpForm();
             //赋值
             foreach (string column in columns.Split(','))
-                GetColumnValue<T>(obj, obj.GetType().GetProperty(column).PropertyType.ToString(), column, UtilsRequest.FormString(column));
+                SetColumnValue<T>(obj, obj.GetType().GetProperty(column).PropertyType.ToString(), column, UtilsRequest.FormString(column));
             return obj;
         }
 
@@ -330,7 +330,7 @@ namespace peldarel.start
         /// <param name="type"></param>
         /// <param name="column"></param>
         /// <param name="value"></param>
-        public static void GetColumnValue<T>(T model, String type, string column, Object value)
+        public static void SetColumnValue<T>(T model, String type, string column, Object value)
         {
             try
             {

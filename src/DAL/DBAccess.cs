@@ -228,7 +228,7 @@ namespace peldarel.start.DAL
                 {
                     for (int i = 0; i < rdr.FieldCount; i++)
                     {
-                        UtilsData.GetColumnValue<T>(model, rdr.GetFieldType(i).ToString(), rdr.GetName(i), rdr[i]);
+                        UtilsData.SetColumnValue<T>(model, rdr.GetFieldType(i).ToString(), rdr.GetName(i), rdr[i]);
                     }
                 }
                 rdr.Close();
@@ -321,7 +321,7 @@ namespace peldarel.start.DAL
                     T model = Activator.CreateInstance<T>();
                     for (int i = 0; i < rdr.FieldCount; i++)
                     {
-                        UtilsData.GetColumnValue<T>(model, rdr.GetFieldType(i).ToString(), rdr.GetName(i), rdr[i]);
+                        UtilsData.SetColumnValue<T>(model, rdr.GetFieldType(i).ToString(), rdr.GetName(i), rdr[i]);
                     }
                     lst.Add(model);
                 }

@@ -172,7 +172,7 @@ namespace peldarel.start.DAL
                 {
                     for (int i = 0; i < rdr.FieldCount; i++)
                     {
-                        UtilsData.GetColumnValue<ModelShopIndent>(model, rdr.GetFieldType(i).ToString(), rdr.GetName(i), rdr[i]);
+                        UtilsData.SetColumnValue<ModelShopIndent>(model, rdr.GetFieldType(i).ToString(), rdr.GetName(i), rdr[i]);
                     }
                 }
                 rdr.Close();
