@@ -168,10 +168,10 @@ namespace peldarel.start
                 list.Add(ob);
                 // The property value must convert to Int32. For example, an item with ID 5 pulls
                 // in dic[5].
-                int inc = Convert.ToInt32(t.GetProperty(columnID).GetValue(ob, null));
-                if (dic.ContainsKey(inc))
+                int id = Convert.ToInt32(t.GetProperty(columnID).GetValue(ob, null));
+                if (dic.ContainsKey(id))
                 {
-                    foreach (T ob2 in dic[inc])
+                    foreach (T ob2 in dic[id])
                         list.Add(ob2);
                 }
             }
