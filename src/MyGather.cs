@@ -200,7 +200,7 @@ namespace peldarel.start
                 if (item.GatherInfoConfig.IndexOf("domain") > -1) html = GetUrlHref(url, html);
                 if (item.GatherInfoConfig.IndexOf("downimage") > -1) html = GetGatherImage(html, isDown);
                 if (item.GatherInfoConfig.IndexOf("editor") > -1)
-                    html = UtilsRegex.EdiotrDownImage(html, ConfigBase.Domain, EditorUploader.ImageSavePath + "/" + EditorUploader.ImageDirRole() + "/", isDown);
+                    html = UtilsRegex.EditorDownImage(html, ConfigBase.Domain, EditorUploader.ImageSavePath + "/" + EditorUploader.ImageDirRole() + "/", isDown);
             }
             return html.Trim();
         }
@@ -232,7 +232,7 @@ namespace peldarel.start
             T entity = System.Activator.CreateInstance<T>();
             string html = UtilsFile.ReaderWebHtml(url);
             foreach (ModelToolsGatherInfo item in list)
-                UtilsData.GetColumnValue<T>(entity, typeof(T).GetProperty(item.GatherInfoColumn).PropertyType.ToString(), item.GatherInfoColumn, UrlInfoData(item, html, url, true));
+                UtilsData.SetColumnValue<T>(entity, typeof(T).GetProperty(item.GatherInfoColumn).PropertyType.ToString(), item.GatherInfoColumn, UrlInfoData(item, html, url, true));
             UtilsData.SetEntity<T>(entity, "Language", MyLanguages.Value(""));
             return entity;
         }

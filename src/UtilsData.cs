@@ -168,10 +168,10 @@ namespace peldarel.start
                 list.Add(ob);
                 // The property value must convert to Int32. For example, an item with ID 5 pulls
                 // in dic[5].
-                int inc = Convert.ToInt32(t.GetProperty(columnID).GetValue(ob, null));
-                if (dic.ContainsKey(inc))
+                int id = Convert.ToInt32(t.GetProperty(columnID).GetValue(ob, null));
+                if (dic.ContainsKey(id))
                 {
-                    foreach (T ob2 in dic[inc])
+                    foreach (T ob2 in dic[id])
                         list.Add(ob2);
                 }
             }
@@ -261,7 +261,7 @@ namespace peldarel.start
             System.Collections.Specialized.NameValueCollection form = UtilsRequest.HttpForm();
             //赋值
             foreach (string column in columns.Split(','))
-                GetColumnValue<T>(obj, obj.GetType().GetProperty(column).PropertyType.ToString(), column, UtilsRequest.FormString(column));
+                SetColumnValue<T>(obj, obj.GetType().GetProperty(column).PropertyType.ToString(), column, UtilsRequest.FormString(column));
             return obj;
         }
 
@@ -330,7 +330,7 @@ namespace peldarel.start
         /// <param name="type"></param>
         /// <param name="column"></param>
         /// <param name="value"></param>
-        public static void GetColumnValue<T>(T model, String type, string column, Object value)
+        public static void SetColumnValue<T>(T model, String type, string column, Object value)
         {
             try
             {
@@ -702,7 +702,7 @@ namespace peldarel.start
         {
             // A cache hit is cast to T. A miss reads the file, and the result is not stored in the
             // cache.
-            return UtilsCache.Exisits(cachename) ? (T)UtilsCache.Value(cachename) : SerializerT<T>(filename);
+            return UtilsCache.Exists(cachename) ? (T)UtilsCache.Value(cachename) : SerializerT<T>(filename);
         }
 
         /// <summary>
