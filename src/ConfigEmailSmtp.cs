@@ -27,7 +27,7 @@ namespace peldarel.start
         {
             // Returns the stored settings object; callers that change it must not assume they hold
             // a private copy.
-            return Config.Entity<ModelConfigEmailSmtp>(_FileName) as ModelConfigEmailSmtp;
+            return Config.Entity<ModelConfigEmailSmtp>(_FileName);
         }
         /// <summary>
         /// 保存配置
