@@ -27,9 +27,7 @@ namespace peldarel.start
             //读取缓存
             get
             {
-                // This new instance is replaced at once by the cache lookup.
-                ModelConfigShopCost entity = new ModelConfigShopCost();
-                entity = UtilsCache.Value(_CacheName) as ModelConfigShopCost;
+                ModelConfigShopCost entity = UtilsCache.Value(_CacheName) as ModelConfigShopCost;
                 if (entity == null)
                 {
                     //获取XML文件
