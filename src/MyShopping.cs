@@ -23,9 +23,9 @@ namespace peldarel.start
         {
             if (dec != 0)
             {
-                string num = string.Empty;
-                if (ConfigShopCost.Entity.ReservedDecimal > 0) num = "#." + new string('0',ConfigShopCost.Entity.ReservedDecimal);
-                return Convert.ToDecimal((dec / CurrencyExchangeRate).ToString(num));
+                string format = string.Empty;
+                if (ConfigShopCost.Entity.ReservedDecimal > 0) format = "#." + new string('0',ConfigShopCost.Entity.ReservedDecimal);
+                return Convert.ToDecimal((dec / CurrencyExchangeRate).ToString(format));
             }
             return 0.00M;
         }
@@ -143,7 +143,7 @@ namespace peldarel.start
                 {
                     if (num >= config.DiscountFree)
                     {
-                        back = (decimal)config.Discount;
+                        back = config.Discount;
                     }
                 }
                 else
@@ -211,8 +211,7 @@ namespace peldarel.start
         public static void CurrencyAdd(ModelShopCurrency currency)
         {
             string cookieval = "{0}|{1}|{2}|{3}";
-            string val;
-            val = string.Format(cookieval, currency.CurrencyID, currency.CurrencyName, currency.CurrencySymbol, currency.CurrencyExchangeRate);
+            string val = string.Format(cookieval, currency.CurrencyID, currency.CurrencyName, currency.CurrencySymbol, currency.CurrencyExchangeRate);
             UtilsCookie.Add(_CookieCurrency, val, 1440);
         }
         /// <summary>
@@ -234,15 +233,15 @@ namespace peldarel.start
         /// <summary>
         /// 货币属性
         /// </summary>
-        /// <param name="num"></param>
+        /// <param name="index"></param>
         /// <returns></returns>
-        private static string CurrencyAttribute(int num)
+        private static string CurrencyAttribute(int index)
         {
             CurrencyInit();
             string str = UtilsCookie.Value(_CookieCurrency);
             string[] arr = str.Split('|');
-            if (num >= arr.Length) return string.Empty;
-            return arr[num];
+            if (index >= arr.Length) return string.Empty;
+            return arr[index];
         }
 
         /// <summary>
