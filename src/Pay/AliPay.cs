@@ -212,7 +212,7 @@ namespace peldarel.start.Pay
         {
             //获取远程服务器ATN结果，验证是否是支付宝服务器发来的请求
 
-            string veryfy_url = "https://mapi.Pay.AliPaypay.com/gateway.do?service=notify_verify&partner=" + _partner + "&notify_id=" + notify_id;
+            string veryfy_url = "https://mapi.alipay.com/gateway.do?service=notify_verify&partner=" + _partner + "&notify_id=" + notify_id;
 
             string responseTxt = Get_Http(veryfy_url, 120000);
             return responseTxt;
