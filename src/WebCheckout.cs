@@ -65,7 +65,7 @@ namespace peldarel.start
         protected string ShippingZip = string.Empty;
         
         protected string Remark = string.Empty;
-        protected string addPrams = string.Empty;
+        protected string addParams = string.Empty;
         protected string JsSrc = string.Empty;
 
         protected string Sate = string.Empty;
@@ -98,7 +98,7 @@ namespace peldarel.start
         {
             onlinepayment = System.Configuration.ConfigurationManager.AppSettings["AlipayGateway"] ?? "https://mapi.alipay.com/gateway.do?";
 
-            string qty = "1";
+            string payment_type = "1";
             string cburl = PaymentSuccess;
             string returnurl = PaymentSuccess;
             string productid = OrderItem;
@@ -109,9 +109,9 @@ namespace peldarel.start
             string show_logo = "";
             string from_email = "";
             string payment_gateway_type = "create_direct_pay_by_user";
-            string partner_id = Account;
+            string seller_email = Account;
             string partner_key = Password;
-            string payment_email = UserName;
+            string partner = UserName;
             string contact_address = "";
             string contact_zip = "";
             string contact_email = "";
@@ -119,8 +119,8 @@ namespace peldarel.start
             string contact_name = "";
             string contact_mobile = "";
 
-            string method = peldarel.start.Pay.AliPay.CreatUrl(payment_gateway_type, payment_email, productid, subject, body, qty, rmb, sendurl, partner_id, partner_key, returnurl, cburl, contact_address, contact_zip, show_logo, from_email, contact_email, contact_tel, contact_name, contact_mobile);
-            Write(method, "get", true);
+            string form = peldarel.start.Pay.AliPay.CreatUrl(payment_gateway_type, partner, productid, subject, body, payment_type, rmb, sendurl, seller_email, partner_key, returnurl, cburl, contact_address, contact_zip, show_logo, from_email, contact_email, contact_tel, contact_name, contact_mobile);
+            Write(form, "get", true);
         }
         #endregion
 
@@ -177,7 +177,7 @@ namespace peldarel.start
             {
                 strForm.AppendFormat("<input type=\"hidden\" name=\"{0}\" value=\"{1}\" />" + "\r\n", key.Key, key.Value);
             }
-            strForm.Append(addPrams);
+            strForm.Append(addParams);
             Write(strForm.ToString(), method, submit);
         }
         protected void Write(string formMain, string method, bool submit)
