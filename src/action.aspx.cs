@@ -138,22 +138,22 @@ namespace peldarel.start
                         }
                         break;
                     case "file":
-                        ModelModuleFile model1 = DAL.ModuleFile.Entity(UtilsRequest.QueryInt("id"));
-                        if (model1.ID > 0)
+                        ModelModuleFile modelFile = DAL.ModuleFile.Entity(UtilsRequest.QueryInt("id"));
+                        if (modelFile.ID > 0)
                         {
                             //内容是不是链接字段
-                            if (model1.Url != string.Empty)
+                            if (modelFile.Url != string.Empty)
                             {
-                                DAL.ModuleFile.UpdateTotal(model1.ID);
+                                DAL.ModuleFile.UpdateTotal(modelFile.ID);
                                 //判断用户是下载文件还是跳转到连接地址
-                                if (UtilsRequest.IsHttp(model1.Url))
+                                if (UtilsRequest.IsHttp(modelFile.Url))
                                 {
-                                    Response.Redirect(model1.Url);
+                                    Response.Redirect(modelFile.Url);
                                 }
                                 else
                                 {
                                     //用户是下载文件
-                                    UtilsFile.FileDown(ConfigBase.UpfilesDir() + model1.Url, model1.Name);
+                                    UtilsFile.FileDown(ConfigBase.UpfilesDir() + modelFile.Url, modelFile.Name);
                                 }
                             }
                             else
@@ -186,8 +186,8 @@ namespace peldarel.start
                         }
                         break;
                     case "login":
-                        bool flag=UserLogin.MemberLogin(UtilsRequest.FormString("UserAccount"), UtilsRequest.FormString("Userpwd"));
-                        if (flag)
+                        bool isLogin=UserLogin.MemberLogin(UtilsRequest.FormString("UserAccount"), UtilsRequest.FormString("Userpwd"));
+                        if (isLogin)
                         {
                             string url = UtilsRequest.FormString("ReturnUrl");
                             if (url != string.Empty)
