@@ -69,12 +69,12 @@ namespace peldarel.start
         /// 登陆成功后的写Cookie
         /// </summary>
         /// <param name="userName">登陆名用作Cookie名称</param>
-        /// <param name="obj">写入Cookie的值</param>
+        /// <param name="val">写入Cookie的值</param>
         /// <param name="keepMinutes">保存分钟数</param>
-        public static void SetFormsCookie(string userName, string obj, int keepMinutes)
+        public static void SetFormsCookie(string userName, string val, int keepMinutes)
         {
             // The cookie is named after the login name, and it holds only the encoded value.
-            Add(userName, UtilsSafe.SetEncode(obj), keepMinutes);
+            Add(userName, UtilsSafe.SetEncode(val), keepMinutes);
             // 登录Cookie不给页面脚本读取
             HttpContext.Current.Response.Cookies[userName].HttpOnly = true;
         }
