@@ -35,10 +35,10 @@ namespace peldarel.start
                 {
                     //如果IP失败次数达到设置，则关存数据为失败次数
                     UtilsCache.Add("IPLocked" + UtilsRequest.IP(), this.IPLockedCount() + 1);
-                    int num = this.IPLockedCount();
-                    if (num > 0)
+                    int count = this.IPLockedCount();
+                    if (count > 0)
                     {
-                        if (ConfigBase.Entity.IPLockedCount > 0 && num >= ConfigBase.Entity.IPLockedCount)
+                        if (ConfigBase.Entity.IPLockedCount > 0 && count >= ConfigBase.Entity.IPLockedCount)
                         {
                             if (Config.SaveConfigBase(3))
                             {
@@ -73,13 +73,13 @@ namespace peldarel.start
         //IP失败多少次
         int IPLockedCount()
         {
-            int num = 0;
+            int count = 0;
             if (UtilsCache.Exisits("IPLocked" + UtilsRequest.IP()))
             {
                 //读取IP失败次数
-                num = UtilsAs.AsInt(UtilsCache.Value("IPLocked" + UtilsRequest.IP()).ToString());
+                count = UtilsAs.AsInt(UtilsCache.Value("IPLocked" + UtilsRequest.IP()).ToString());
             }
-            return num;
+            return count;
         }
     }
 }
