@@ -181,7 +181,7 @@ namespace peldarel.start
         //
         private bool UpdateOpen()
         {
-            bool open = (stype == "show") ? true : false;
+            bool open = stype == "show";
             switch (type)
             {
                 case "menu":

@@ -250,13 +250,13 @@ namespace peldarel.start {
                                     controls = MyControls.CheckBoxLanguage(control._id);
                                     break;
                                 case "GatherConfig":
-                                    controls = MyGather.CheckBoxGatherConfig(control._id, control._val.ToString());
+                                    controls = MyGather.CheckBoxGatherConfig(control._id, control._val);
                                     break;
                                 case "GatherInfoConfig":
-                                    controls = MyGather.CheckBoxGatherInfoConfig(control._id, control._val.ToString());
+                                    controls = MyGather.CheckBoxGatherInfoConfig(control._id, control._val);
                                     break;
                                 case "SendConfig":
-                                    controls = MyControls.CheckBoxSendConfig(control._id, control._val.ToString());
+                                    controls = MyControls.CheckBoxSendConfig(control._id, control._val);
                                     break;
                             }
                             break;

@@ -112,7 +112,7 @@ namespace peldarel.start
             StringBuilder sb = new StringBuilder();
             sb.AppendFormat("<select id=\"Select{0}\" name=\"Select{0}\" onchange=\"$('#{0}').val($(this).val());\" >", id);
             sb.AppendFormat("<option value=\"{0}\">{1}</option>", "", "--请选择--");
-            foreach (ModelSysCategory mod in SysCategory.List(DBAccess.WhereStringEquals("CategoryType", id.ToString()))) { sb.AppendFormat("<option value=\"{1}\">{0}</option>", mod.CategoryName, mod.CategoryValue); }
+            foreach (ModelSysCategory mod in SysCategory.List(DBAccess.WhereStringEquals("CategoryType", id))) { sb.AppendFormat("<option value=\"{1}\">{0}</option>", mod.CategoryName, mod.CategoryValue); }
             sb.Append("</select>");
             return sb.ToString();
         }
@@ -316,7 +316,7 @@ namespace peldarel.start
         /// </summary>
         public static string SelectTextLinkType(int val)
         {
-            return Convert.ToInt32(val) > 0 ? AdminLinkType[Convert.ToInt32(val) - 1] : string.Empty;
+            return val > 0 ? AdminLinkType[val - 1] : string.Empty;
         }
         /// <summary>
         /// 父类,Select
@@ -951,7 +951,7 @@ namespace peldarel.start
             sb.Append("<div class='inputcheckbox' >");
             for (int i = 0; i < text.Length; i++)
             {
-                sb.AppendFormat("<label class='inputcheckbox' for='{0}{1}' ><input type='checkbox' id='{0}{1}' name='{0}' value='{1}' {2} /><span>{3}</span></label>", id, value[i], UtilsControl.Checked(value[i], val.ToString()), text[i]);
+                sb.AppendFormat("<label class='inputcheckbox' for='{0}{1}' ><input type='checkbox' id='{0}{1}' name='{0}' value='{1}' {2} /><span>{3}</span></label>", id, value[i], UtilsControl.Checked(value[i], val), text[i]);
             }
             sb.Append("</div>");
             return sb.ToString();
