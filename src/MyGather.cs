@@ -83,7 +83,6 @@ namespace peldarel.start
         public static string UrlList(string val)
         {
             string[] lineArr = UtilsString.Split(val, "\n");
-            int linecount = lineArr.Length;
             StringBuilder sb = new StringBuilder();
             foreach (string line in lineArr)
             {
@@ -263,7 +262,7 @@ namespace peldarel.start
         public static string GetGatherImage(string str, bool isDown)
         {
             if (str == string.Empty) return string.Empty;
-            int num = 0;
+            int index = 0;
             string fileRoot = ConfigBase.UpfilesDir();
             string dic = "/" + EditorUploader.ImageDirRole() + "/";
             string fileDic = string.Empty;
@@ -274,8 +273,8 @@ namespace peldarel.start
                 {
                     if (item != string.Empty)
                     {
-                        num++;
-                        string fileName = dic + UtilsString.DateYearMonthDayHourMinuteSecondFF() + "-" + num.ToString() + UtilsRequest.UrlType(item);
+                        index++;
+                        string fileName = dic + UtilsString.DateYearMonthDayHourMinuteSecondFF() + "-" + index.ToString() + UtilsRequest.UrlType(item);
                         fileDic = fileDic + fileName + ",";
                         if (isDown) UtilsFile.HttpWebFileDown(item, fileRoot, dic, fileName);
                     }
@@ -293,21 +292,21 @@ namespace peldarel.start
         public static string CheckBoxGatherConfig(string id, string val)
         {
             StringBuilder sb = new StringBuilder();
-            string[] array1 = { "手动定时采集", "列表页面采集" };
+            string[] text = { "手动定时采集", "列表页面采集" };
             for (int i = 0; i < 2; i++)
             {
-                sb.AppendFormat(@"<label for='{0}{1}' ><input type='checkbox' id='{0}{1}' name='{0}' value='{1}' {2} /><span>{3}</span></label>", id, i, UtilsControl.Checked(i.ToString(), val.ToString()), array1[i]);
+                sb.AppendFormat(@"<label for='{0}{1}' ><input type='checkbox' id='{0}{1}' name='{0}' value='{1}' {2} /><span>{3}</span></label>", id, i, UtilsControl.Checked(i.ToString(), val), text[i]);
             }
             return sb.ToString();
         }
         public static string CheckBoxGatherInfoConfig(string id, string val)
         {
             StringBuilder sb = new StringBuilder();
-            string[] value = { "是否下载图片", "是否文本编辑", "是否补全域名" };
-            string[] text = { "downimage", "editor", "domain" };
-            for (int i = 0; i < value.Length; i++)
+            string[] text = { "是否下载图片", "是否文本编辑", "是否补全域名" };
+            string[] value = { "downimage", "editor", "domain" };
+            for (int i = 0; i < text.Length; i++)
             {
-                sb.AppendFormat(@"<label for='{0}{1}' ><input type='checkbox' id='{0}{1}' name='{0}' value='{1}' {2} /><span>{3}</span></label>", id, text[i], UtilsControl.Checked(text[i], val.ToString()), value[i]);
+                sb.AppendFormat(@"<label for='{0}{1}' ><input type='checkbox' id='{0}{1}' name='{0}' value='{1}' {2} /><span>{3}</span></label>", id, value[i], UtilsControl.Checked(value[i], val), text[i]);
             }
             return sb.ToString();
         }
