@@ -87,7 +87,7 @@ namespace peldarel.start {
                 string controls;
                 TagControls control;
                 StringBuilder sb;
-                string key;
+                string link;
                 foreach (Match m in mc) {
                     control = new TagControls(m.Value, dr);
                     controls = string.Empty;
@@ -294,15 +294,15 @@ namespace peldarel.start {
                             break;
                         case "textareaedit":
                             sb = new StringBuilder();
-                            key = "<a href='javascript:void(0)' onclick=\"CmsData.Common.InsertAt('{0}','{1}')\" >{1}</a>";
+                            link = "<a href='javascript:void(0)' onclick=\"CmsData.Common.InsertAt('{0}','{1}')\" >{1}</a>";
                             switch (control._id) {
                                 case "GatherUrl":
-                                    sb.AppendFormat(key, control._id, "{页码}");
+                                    sb.AppendFormat(link, control._id, "{页码}");
                                     break;
                                 case "GatherHtmlRegex":
                                 case "GatherInfoValue":
-                                    sb.AppendFormat(key, control._id, "{值}");
-                                    sb.AppendFormat(key, control._id, "{任意匹配项}");
+                                    sb.AppendFormat(link, control._id, "{值}");
+                                    sb.AppendFormat(link, control._id, "{任意匹配项}");
                                     break;
                             }
                             controls = MyControls.TextAreaEdit(control._id, control._val, control._class, sb.ToString());
@@ -396,9 +396,9 @@ namespace peldarel.start {
                         case "count":
                             switch (column._id) {
                                 case "HrID":
-                                    int num= DAL.ModuleHrBio.Count(DBAccess.WhereIntEquals("ModuleHrBio.HrID", int.Parse(column._val)));
+                                    int bioCount= DAL.ModuleHrBio.Count(DBAccess.WhereIntEquals("ModuleHrBio.HrID", int.Parse(column._val)));
                                     columns = string.Format("<a href=\"datapage.aspx?type={0}&menuid={1}&categoryid={2}\" class='ABlue'>{3}</a>"
-                                        , "hrbio", attr.menuid, column._val, num);
+                                        , "hrbio", attr.menuid, column._val, bioCount);
                                     break;
                             }
                             break;
@@ -416,7 +416,6 @@ namespace peldarel.start {
         /// </summary>
         private DataTable List(TagAttr tag) {
             string where = Common.SqlWhere(tag.type, tag.menuid, tag.categoryid, tag.hot, tag.key);
-            string order = string.Empty;
             ModelConfigPager pager = new ModelConfigPager();
             pager.RecordCount = UtilsRequest.QueryInt("pagesum", 0);
             pager.PageSize = UtilsRequest.QueryInt("pagesize", 20);
