@@ -105,11 +105,11 @@ namespace peldarel.start
             {
                 // The "tool" attribute is a list; only the item "add" produces a button and
                 // unknown items are skipped.
-                string[] _array = UtilsString.Split(UtilsData.XmlAttrText(node, "tool"));
-                for (int i1 = 0; i1 < _array.Length; i1++)
+                string[] items = UtilsString.Split(UtilsData.XmlAttrText(node, "tool"));
+                for (int i = 0; i < items.Length; i++)
                 {
-                    string _item = _array[i1];
-                    switch (_item)
+                    string item = items[i];
+                    switch (item)
                     {
                         case "add":
                             builder.Append(MyControls.Btn("BtnAdd", "添 加", "btnadd", "CmsData.DataEdit('', 0);")); break;
@@ -163,11 +163,11 @@ namespace peldarel.start
                 // default.
                 builder.AppendFormat("<select id=\"{0}\" name=\"{0}\" >", "SelectTools");
                 builder.AppendFormat("<option value=\"{0}\" >{1}</option>", "", "批量操作");
-                string[] _array = UtilsString.Split(UtilsData.XmlAttrText(node, "option"));
-                for (int i1 = 0; i1 < _array.Length; i1++)
+                string[] items = UtilsString.Split(UtilsData.XmlAttrText(node, "option"));
+                for (int i = 0; i < items.Length; i++)
                 {
-                    string _item = _array[i1];
-                    switch (_item)
+                    string item = items[i];
+                    switch (item)
                     {
                         case "sort"://排序
                             builder.Append("<option value=\"sort\" >├─&nbsp;排序选中</option>"); break;
@@ -192,11 +192,11 @@ namespace peldarel.start
             if (UtilsData.XmlAttrText(node, "search") != string.Empty)
             {
                 builder.Append("<span id=\"DataSearch\" >");//搜索框
-                string[] _array = UtilsString.Split(UtilsData.XmlAttrText(node, "search"));
-                for (int i1 = 0; i1 < _array.Length; i1++)
+                string[] items = UtilsString.Split(UtilsData.XmlAttrText(node, "search"));
+                for (int i = 0; i < items.Length; i++)
                 {
-                    string _item = _array[i1];
-                    switch (_item)
+                    string item = items[i];
+                    switch (item)
                     {
                         case "hot":
                             // The hot filter is shown only if the module's column list includes
@@ -281,11 +281,11 @@ namespace peldarel.start
                 string[] StyleArr = UtilsString.Split(UtilsData.XmlAttrText(node, "style"));
                 for (int i = 0; i < StyleArr.Length; i++)
                 {
-                    string _item = StyleArr[i];
+                    string item = StyleArr[i];
                     // Chosen by substring, so a name such as "x.json" contains ".js" and is
                     // emitted as a script tag; entries with neither extension are ignored.
-                    if (_item.IndexOf(".css") > -1) builder.AppendFormat("<link rel=\"Stylesheet\" type=\"text/css\" href=\"{0}\" />\r\n", _item);
-                    else if (_item.IndexOf(".js") > -1) builder.AppendFormat("<script type=\"text/javascript\" src=\"{0}\"></script>\r\n", _item);
+                    if (item.IndexOf(".css") > -1) builder.AppendFormat("<link rel=\"Stylesheet\" type=\"text/css\" href=\"{0}\" />\r\n", item);
+                    else if (item.IndexOf(".js") > -1) builder.AppendFormat("<script type=\"text/javascript\" src=\"{0}\"></script>\r\n", item);
                 }
             }
         }
