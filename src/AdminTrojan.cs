@@ -85,13 +85,13 @@ namespace peldarel.start
         //一键清除，重新建站
         protected string SubmitInit(string type)
         {
-            bool Return = Sys.InitData(type);
-            if (Return)
+            bool isInit = Sys.InitData(type);
+            if (isInit)
             {
                 Sys.InitUpfiles();
                 Sys.InitWebSite();
             }
-            return MyControls.SubmitMessage(Return, @"初始化数据库成功!", @"初始化数据库失败!!");
+            return MyControls.SubmitMessage(isInit, @"初始化数据库成功!", @"初始化数据库失败!!");
         }
 
         //生成XML
