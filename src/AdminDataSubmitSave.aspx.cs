@@ -64,7 +64,7 @@ namespace peldarel.start
                                 ModelModuleBrand brand = UtilsData.GetEntityForm<ModelModuleBrand>("MenuID,BrandTopID,BrandName,BrandImage,BrandImageAdv,BrandRemark,BrandContent,BrandSort,BrandOpen,BrandID");
                                 if (IsTopID("Brand", brand.BrandID))
                                 {
-                                    this.IsContent<ModelModuleCategory>(brand, "Brand");
+                                    this.IsContent<ModelModuleBrand>(brand, "Brand");
                                     submit = DAL.ModuleBrand.Save(brand);
                                 }
                                 break;
