@@ -5,7 +5,7 @@ namespace peldarel.start
     /// <summary>
     /// Model配置设置
     /// </summary>
-    /// <搜索内容意思>Entity,Enum>Model</搜索内容意思>
+    /// <remarks>Entity,Enum>Model</remarks>
     [Serializable]
     public class ModelConfigSetting : IConfig
     {

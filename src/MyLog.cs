@@ -6,7 +6,7 @@ namespace peldarel.start
     /// <summary>
     /// 错误日志处理
     /// </summary>
-    /// <搜索内容意思>写入</搜索内容意思>
+    /// <remarks>写入</remarks>
     public class MyLog
     {
         private static readonly object _LogLock = new object();
