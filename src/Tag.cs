@@ -59,7 +59,6 @@ public class Tag
  #region[方法]
  private static string Global(string temp, bool isPc)
  {//全局地址
-  ModelConfigBase config = ConfigBase.Entity;
   temp = UtilsString.Replace(temp, @"(?i)\{global.base\}", string.Format("<base href=\"{0}\" />", MyTemplates.TemplatesDomain(isPc)));
   temp = UtilsString.Replace(temp, @"(?i)\{global.host\}", ConfigBase.Entity.Host);
   temp = UtilsString.Replace(temp, @"(?i)\{global.domain\}", ConfigBase.Domain);
