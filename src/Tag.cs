@@ -163,18 +163,18 @@ public class Tag
     hashtable = new Hashtable();
     string[] array = UtilsString.Split(Config.EntityConfigSetting().LanguageText, "\n");
     string path = Config.FilePath("ConfigSetting");
-    string[] strArray;
-    string[] strArray2;
+    string[] parts;
+    string[] texts;
     IList<ModelKey> list = SysLanguage.List(string.Empty);
     foreach (string line in array)
     {//切割字符
-     strArray = line.Split(':');
-     if (strArray.Length < 2) continue;
-     strArray2 = strArray[1].Split(',');
-     for (int j = 0; j < list.Count && j < strArray2.Length; j++)
+     parts = line.Split(':');
+     if (parts.Length < 2) continue;
+     texts = parts[1].Split(',');
+     for (int j = 0; j < list.Count && j < texts.Length; j++)
      {//添加文字描述
-      if (!hashtable.ContainsKey(list[j].Key + "-" + strArray[0]))
-       hashtable.Add(list[j].Key + "-" + strArray[0], strArray2[j]);
+      if (!hashtable.ContainsKey(list[j].Key + "-" + parts[0]))
+       hashtable.Add(list[j].Key + "-" + parts[0], texts[j]);
      }
     }
     UtilsCache.Add("MyLanguagesText", hashtable, path, 4);
