@@ -586,7 +586,7 @@ public class Tag
     {//轮换图片
      case "banner":
       IList<ModelSysLink> BannerList = new List<ModelSysLink>();
-      bool isHuanxun = false;
+      bool isFromTag = false;
       if (tag.images != string.Empty)
       {//初始化变量
        string[] bannerhrefs = tag.hrefs.Split(',');
@@ -601,7 +601,7 @@ public class Tag
         BannerEntity.LinkImage = bannerimages[i];
         BannerEntity.LinkHref = i < bannerhrefs.Length ? bannerhrefs[i] : string.Empty;
         BannerList.Add(BannerEntity);
-       } isHuanxun = true;
+       } isFromTag = true;
       }
       else
       {//执行SQL语句
@@ -612,7 +612,7 @@ public class Tag
       {//只有一个时
        if (BannerList.Count == 1)
        {//链接的样式
-        if (!isHuanxun)
+        if (!isFromTag)
          builder.AppendFormat("<a href=\"{0}\" target=\"{1}\" ><img src=\"{2}\" alt=\"{3}\" /></a>"
           , TagUrl.UrlSystem(BannerList[0].LinkHref, tag.pc)
           , BannerList[0].LinkTarget, ConfigBase.Image(BannerList[0].LinkImage), BannerList[0].LinkText);
@@ -635,7 +635,7 @@ public class Tag
         } builder.Append("</ul>");
         builder.Append("</div>"); builder.Append("<div class=\"bd\" >");
         builder.AppendFormat("<ul style=\"height:{0};\" >", tag.height);
-        if (!isHuanxun)
+        if (!isFromTag)
         {//链接的样式
          foreach (ModelSysLink BannerEntity in BannerList)
           builder.AppendFormat("<li ><a href=\"{0}\" target=\"{1}\" title=\"{3}\" ><img src=\"{2}\" alt=\"{3}\" /></a></li>"
