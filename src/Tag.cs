@@ -999,21 +999,21 @@ public class Tag
        break;
       //提交订单
       case "shopindent":
-       ModelShopAddress shopindententity = ShopAddress.EntityUser(UserLogin.UserID);
+       ModelShopAddress indentaddressentity = ShopAddress.EntityUser(UserLogin.UserID);
        html = html.Replace("[form.copy]", "BillingToShopping()");
        html = html.Replace("[form.remark]", "<textarea id=\"IndentRemark\" name=\"IndentRemark\"></textarea>");
-       html = html.Replace("[form.billingcountry]", MyControls.SelectCountry("BillingCountry", shopindententity.BillingCountry));
-       html = html.Replace("[form.billingname]", MyControls.Text("BillingName", shopindententity.BillingName, string.Empty, 20, "{}"));
-       html = html.Replace("[form.billingaddress]", MyControls.Text("BillingAddress", shopindententity.BillingAddress, string.Empty, 200, "{}"));
-       html = html.Replace("[form.billingzip]", MyControls.Text("BillingZip", shopindententity.BillingZip, string.Empty, 20, "{}"));
-       html = html.Replace("[form.billingtel]", MyControls.Text("BillingTel", shopindententity.BillingTel, string.Empty, 20, "{}"));
-       html = html.Replace("[form.billingmobile]", MyControls.Text("BillingMobile", shopindententity.BillingMobile, string.Empty, 11, "{}"));
-       html = html.Replace("[form.shippingcountry]", MyControls.SelectCountry("ShippingCountry", shopindententity.ShippingCountry));
-       html = html.Replace("[form.shippingname]", MyControls.Text("ShippingName", shopindententity.ShippingName, string.Empty, 20, "{}"));
-       html = html.Replace("[form.shippingaddress]", MyControls.Text("ShippingAddress", shopindententity.ShippingAddress, string.Empty, 200, "{}"));
-       html = html.Replace("[form.shippingzip]", MyControls.Text("ShippingZip", shopindententity.ShippingZip, string.Empty, 20, "{}"));
-       html = html.Replace("[form.shippingtel]", MyControls.Text("ShippingTel", shopindententity.ShippingTel, string.Empty, 20, "{}"));
-       html = html.Replace("[form.shippingmobile]", MyControls.Text("ShippingMobile", shopindententity.ShippingMobile, string.Empty, 11, "{}"));
+       html = html.Replace("[form.billingcountry]", MyControls.SelectCountry("BillingCountry", indentaddressentity.BillingCountry));
+       html = html.Replace("[form.billingname]", MyControls.Text("BillingName", indentaddressentity.BillingName, string.Empty, 20, "{}"));
+       html = html.Replace("[form.billingaddress]", MyControls.Text("BillingAddress", indentaddressentity.BillingAddress, string.Empty, 200, "{}"));
+       html = html.Replace("[form.billingzip]", MyControls.Text("BillingZip", indentaddressentity.BillingZip, string.Empty, 20, "{}"));
+       html = html.Replace("[form.billingtel]", MyControls.Text("BillingTel", indentaddressentity.BillingTel, string.Empty, 20, "{}"));
+       html = html.Replace("[form.billingmobile]", MyControls.Text("BillingMobile", indentaddressentity.BillingMobile, string.Empty, 11, "{}"));
+       html = html.Replace("[form.shippingcountry]", MyControls.SelectCountry("ShippingCountry", indentaddressentity.ShippingCountry));
+       html = html.Replace("[form.shippingname]", MyControls.Text("ShippingName", indentaddressentity.ShippingName, string.Empty, 20, "{}"));
+       html = html.Replace("[form.shippingaddress]", MyControls.Text("ShippingAddress", indentaddressentity.ShippingAddress, string.Empty, 200, "{}"));
+       html = html.Replace("[form.shippingzip]", MyControls.Text("ShippingZip", indentaddressentity.ShippingZip, string.Empty, 20, "{}"));
+       html = html.Replace("[form.shippingtel]", MyControls.Text("ShippingTel", indentaddressentity.ShippingTel, string.Empty, 20, "{}"));
+       html = html.Replace("[form.shippingmobile]", MyControls.Text("ShippingMobile", indentaddressentity.ShippingMobile, string.Empty, 11, "{}"));
        builder.AppendFormat("<form id=\"form{1}\" method=\"post\" action=\"{0}\" onsubmit=\"return SubmitShopIndent()\" >\r\n", TagUrl.UrlAction(tag.type), tag.type);
        builder.Append(html); builder.Append("</form>");
        break;
