@@ -274,7 +274,7 @@ public class Tag
   htmlcode = EachHtml(htmlcode, DataList(tag, EachTag(htmlcode)));
   //匹配符合规则
   matches = Regex.Matches(htmlcode, @"(?is)\{cms:with\s+.+?(\{/cms:with\})");
-  TagParm tagFm;
+  TagParm withTag;
   if (matches != null || matches.Count == 0)
   {//初始化循环
    int i = 1; string html;
@@ -283,11 +283,11 @@ public class Tag
     html = UtilsRegex.RegexMatching(match.Value, @"(?is)(?<={cms:with\s[^}]*}).*?(?={/cms:with})");
     if (!string.IsNullOrEmpty(html))
     {//获取标签属性
-     tagFm = new TagParm();
-     tagFm.InitListWith(match.Value);
+     withTag = new TagParm();
+     withTag.InitListWith(match.Value);
      html = dict[html];
      //处理列表
-     htmlcode = htmlcode.Replace(match.Value, DataList(tagFm, html).ToString());
+     htmlcode = htmlcode.Replace(match.Value, DataList(withTag, html).ToString());
     }
     else htmlcode = htmlcode.Replace(match.Value, string.Empty);
     i++;
@@ -823,7 +823,7 @@ public class Tag
  /// <summary>
  /// 循环标签属性
  /// </summary>
- private static string DataAttr(TagParm tagF, string temp)
+ private static string DataAttr(TagParm infoTag, string temp)
  {//匹配符合规则
   MatchCollection matches = Regex.Matches(temp, @"(?is)\[attr+.+?(\[/attr\])");
   if (matches != null || matches.Count == 0)
@@ -850,7 +850,7 @@ public class Tag
      switch (tag.type)
      {//上一篇
       case "prev":
-       switch (tagF.type)
+       switch (infoTag.type)
        {//处理模块
         case "news": html = TagReplace.ReplaceAttr(ModuleNews.EntityPrev(tag.id, Common.WhereMenuID("ModuleNews", tag.menuid) +
          Common.WhereCategoryID(tag.categoryid) + Common.WhereLanguage("Language", MyLanguages.Value(tag.language))), html); break;
@@ -864,7 +864,7 @@ public class Tag
        } break;
       //下一篇
       case "next":
-       switch (tagF.type)
+       switch (infoTag.type)
        {//处理模块
         case "news": html = TagReplace.ReplaceAttr(ModuleNews.EntityNext(tag.id, Common.WhereMenuID("ModuleNews", tag.menuid) +
          Common.WhereCategoryID(tag.categoryid) + Common.WhereLanguage("Language", MyLanguages.Value(tag.language))), html); break;
