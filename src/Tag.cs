@@ -1062,8 +1062,8 @@ public class Tag
        break;
       //更新密码
       case "member.updatepwd":
-       ModelMember memberentity2 = Member.Entity(UserLogin.UserID); 
-       html = html.Replace("[form.useraccount]", MyControls.Div("UserAccount", memberentity2.UserAccount, ""));
+       ModelMember pwdmemberentity = Member.Entity(UserLogin.UserID); 
+       html = html.Replace("[form.useraccount]", MyControls.Div("UserAccount", pwdmemberentity.UserAccount, ""));
        html = html.Replace("[form.oldpwd]", MyControls.TextPwd("Oldpwd", "", 16, "{regex:'[\\\\w]{6,16}',msg:'请输入旧密码,格式为6-16位字符'}"));
        html = html.Replace("[form.newpwd]", MyControls.TextPwd("NewPwd", "", 16, "{regex:'[\\\\w]{6,16}',msg:'请输入新密码,格式为6-16位字符'}"));
        html = html.Replace("[form.surepwd]", MyControls.TextPwd("SurePwd", "", 16, "{regex:'[\\\\w]{6,16}',msg:'两次密码不一致,请重新输入'}"));
