@@ -577,14 +577,14 @@ namespace peldarel.start
                     return UrlMember("shopindent");
 				}
 				if(href.IndexOf("|")>-1){
-					string[] aa=href.ToLower().Split('|');
-					if(aa[0]!=string.Empty){
-						if(aa.Length==2)
-							return UrlMain(aa[0],int.Parse(aa[1]));
-						else if(aa.Length==3)
-							return UrlList(aa[0],int.Parse(aa[1]),int.Parse(aa[2]),1);
-						else if(aa.Length==4)
-                            return UrlInfo(aa[0], int.Parse(aa[3]));
+					string[] parts=href.ToLower().Split('|');
+					if(parts[0]!=string.Empty){
+						if(parts.Length==2)
+							return UrlMain(parts[0],int.Parse(parts[1]));
+						else if(parts.Length==3)
+							return UrlList(parts[0],int.Parse(parts[1]),int.Parse(parts[2]),1);
+						else if(parts.Length==4)
+                            return UrlInfo(parts[0], int.Parse(parts[3]));
 					}
 				}
 			}else{
@@ -607,14 +607,14 @@ namespace peldarel.start
 					return UrlAddFavorite();
 				}
 				if(href.IndexOf("|")>-1){
-					string[] aa=href.ToLower().Split('|');
-					if(aa[0]!=string.Empty){
-						if(aa.Length==2)
-							return UrlMobileMain(aa[0],int.Parse(aa[1]));
-						else if(aa.Length==3)
-							return UrlMobileList(aa[0],int.Parse(aa[1]),int.Parse(aa[2]),1);
-						else if(aa.Length==4)
-							return UrlMobileInfo(aa[0],int.Parse(aa[3]));
+					string[] parts=href.ToLower().Split('|');
+					if(parts[0]!=string.Empty){
+						if(parts.Length==2)
+							return UrlMobileMain(parts[0],int.Parse(parts[1]));
+						else if(parts.Length==3)
+							return UrlMobileList(parts[0],int.Parse(parts[1]),int.Parse(parts[2]),1);
+						else if(parts.Length==4)
+							return UrlMobileInfo(parts[0],int.Parse(parts[3]));
 					}
 				}
 			}
