@@ -146,17 +146,14 @@ namespace peldarel.start
                 }
                 if (list != null && list.Count > 0)
                 {
-                    int id; 
-                    foreach (int item in list)
+                    foreach (int id in list)
                     {
-                        id = item;
                         sb.Append(TagUrl.AspxInfo(modelMenu.MenuHtml, id, language) + "," + TagUrl.HtmlInfo(modelMenu.MenuHtml, id, language) + "|");
                     }
                     if (ConfigBase.Entity.IsMobile)
                     {
-                        foreach (int item in list)
+                        foreach (int id in list)
                         {
-                            id = item;
                             sb.Append(TagUrl.AspxMobileInfo(modelMenu.MenuHtml, id, language) + "," + TagUrl.HtmlMobileInfo(modelMenu.MenuHtml, id, language) + "|");
                         }
                     }
