@@ -9,7 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 namespace peldarel.start
 {
     /// <summary>
-    /// 前台后台数据提交和返回处理118
+    /// 前台后台数据提交和返回处理
     /// </summary>
     public partial class WebAjax : WebBase
     {

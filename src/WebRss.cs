@@ -11,7 +11,7 @@ using System.Web.UI.HtmlControls;
 namespace peldarel.start
 {
     /// <summary>
-    /// 前台rss文件115
+    /// 前台rss文件
     /// </summary>
     public partial class WebRss : WebBase
     {
