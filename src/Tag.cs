@@ -59,7 +59,6 @@ public class Tag
  #region[方法]
  private static string Global(string temp, bool isPc)
  {//全局地址
-  ModelConfigBase config = ConfigBase.Entity;
   temp = UtilsString.Replace(temp, @"(?i)\{global.base\}", string.Format("<base href=\"{0}\" />", MyTemplates.TemplatesDomain(isPc)));
   temp = UtilsString.Replace(temp, @"(?i)\{global.host\}", ConfigBase.Entity.Host);
   temp = UtilsString.Replace(temp, @"(?i)\{global.domain\}", ConfigBase.Domain);
@@ -164,18 +163,18 @@ public class Tag
     hashtable = new Hashtable();
     string[] array = UtilsString.Split(Config.EntityConfigSetting().LanguageText, "\n");
     string path = Config.FilePath("ConfigSetting");
-    string[] strArray;
-    string[] strArray2;
+    string[] parts;
+    string[] texts;
     IList<ModelKey> list = SysLanguage.List(string.Empty);
     foreach (string line in array)
     {//切割字符
-     strArray = line.Split(':');
-     if (strArray.Length < 2) continue;
-     strArray2 = strArray[1].Split(',');
-     for (int j = 0; j < list.Count && j < strArray2.Length; j++)
+     parts = line.Split(':');
+     if (parts.Length < 2) continue;
+     texts = parts[1].Split(',');
+     for (int j = 0; j < list.Count && j < texts.Length; j++)
      {//添加文字描述
-      if (!hashtable.ContainsKey(list[j].Key + "-" + strArray[0]))
-       hashtable.Add(list[j].Key + "-" + strArray[0], strArray2[j]);
+      if (!hashtable.ContainsKey(list[j].Key + "-" + parts[0]))
+       hashtable.Add(list[j].Key + "-" + parts[0], texts[j]);
      }
     }
     UtilsCache.Add("MyLanguagesText", hashtable, path, 4);
@@ -275,7 +274,7 @@ public class Tag
   htmlcode = EachHtml(htmlcode, DataList(tag, EachTag(htmlcode)));
   //匹配符合规则
   matches = Regex.Matches(htmlcode, @"(?is)\{cms:with\s+.+?(\{/cms:with\})");
-  TagParm tagFm;
+  TagParm withTag;
   if (matches != null || matches.Count == 0)
   {//初始化循环
    int i = 1; string html;
@@ -284,11 +283,11 @@ public class Tag
     html = UtilsRegex.RegexMatching(match.Value, @"(?is)(?<={cms:with\s[^}]*}).*?(?={/cms:with})");
     if (!string.IsNullOrEmpty(html))
     {//获取标签属性
-     tagFm = new TagParm();
-     tagFm.InitListWith(match.Value);
+     withTag = new TagParm();
+     withTag.InitListWith(match.Value);
      html = dict[html];
      //处理列表
-     htmlcode = htmlcode.Replace(match.Value, DataList(tagFm, html).ToString());
+     htmlcode = htmlcode.Replace(match.Value, DataList(withTag, html).ToString());
     }
     else htmlcode = htmlcode.Replace(match.Value, string.Empty);
     i++;
@@ -587,7 +586,7 @@ public class Tag
     {//轮换图片
      case "banner":
       IList<ModelSysLink> BannerList = new List<ModelSysLink>();
-      bool isHuanxun = false;
+      bool isFromTag = false;
       if (tag.images != string.Empty)
       {//初始化变量
        string[] bannerhrefs = tag.hrefs.Split(',');
@@ -602,7 +601,7 @@ public class Tag
         BannerEntity.LinkImage = bannerimages[i];
         BannerEntity.LinkHref = i < bannerhrefs.Length ? bannerhrefs[i] : string.Empty;
         BannerList.Add(BannerEntity);
-       } isHuanxun = true;
+       } isFromTag = true;
       }
       else
       {//执行SQL语句
@@ -613,7 +612,7 @@ public class Tag
       {//只有一个时
        if (BannerList.Count == 1)
        {//链接的样式
-        if (!isHuanxun)
+        if (!isFromTag)
          builder.AppendFormat("<a href=\"{0}\" target=\"{1}\" ><img src=\"{2}\" alt=\"{3}\" /></a>"
           , TagUrl.UrlSystem(BannerList[0].LinkHref, tag.pc)
           , BannerList[0].LinkTarget, ConfigBase.Image(BannerList[0].LinkImage), BannerList[0].LinkText);
@@ -636,7 +635,7 @@ public class Tag
         } builder.Append("</ul>");
         builder.Append("</div>"); builder.Append("<div class=\"bd\" >");
         builder.AppendFormat("<ul style=\"height:{0};\" >", tag.height);
-        if (!isHuanxun)
+        if (!isFromTag)
         {//链接的样式
          foreach (ModelSysLink BannerEntity in BannerList)
           builder.AppendFormat("<li ><a href=\"{0}\" target=\"{1}\" title=\"{3}\" ><img src=\"{2}\" alt=\"{3}\" /></a></li>"
@@ -824,7 +823,7 @@ public class Tag
  /// <summary>
  /// 循环标签属性
  /// </summary>
- private static string DataAttr(TagParm tagF, string temp)
+ private static string DataAttr(TagParm infoTag, string temp)
  {//匹配符合规则
   MatchCollection matches = Regex.Matches(temp, @"(?is)\[attr+.+?(\[/attr\])");
   if (matches != null || matches.Count == 0)
@@ -851,7 +850,7 @@ public class Tag
      switch (tag.type)
      {//上一篇
       case "prev":
-       switch (tagF.type)
+       switch (infoTag.type)
        {//处理模块
         case "news": html = TagReplace.ReplaceAttr(ModuleNews.EntityPrev(tag.id, Common.WhereMenuID("ModuleNews", tag.menuid) +
          Common.WhereCategoryID(tag.categoryid) + Common.WhereLanguage("Language", MyLanguages.Value(tag.language))), html); break;
@@ -865,7 +864,7 @@ public class Tag
        } break;
       //下一篇
       case "next":
-       switch (tagF.type)
+       switch (infoTag.type)
        {//处理模块
         case "news": html = TagReplace.ReplaceAttr(ModuleNews.EntityNext(tag.id, Common.WhereMenuID("ModuleNews", tag.menuid) +
          Common.WhereCategoryID(tag.categoryid) + Common.WhereLanguage("Language", MyLanguages.Value(tag.language))), html); break;
@@ -1000,21 +999,21 @@ public class Tag
        break;
       //提交订单
       case "shopindent":
-       ModelShopAddress shopindententity = ShopAddress.EntityUser(UserLogin.UserID);
+       ModelShopAddress indentaddressentity = ShopAddress.EntityUser(UserLogin.UserID);
        html = html.Replace("[form.copy]", "BillingToShopping()");
        html = html.Replace("[form.remark]", "<textarea id=\"IndentRemark\" name=\"IndentRemark\"></textarea>");
-       html = html.Replace("[form.billingcountry]", MyControls.SelectCountry("BillingCountry", shopindententity.BillingCountry));
-       html = html.Replace("[form.billingname]", MyControls.Text("BillingName", shopindententity.BillingName, string.Empty, 20, "{}"));
-       html = html.Replace("[form.billingaddress]", MyControls.Text("BillingAddress", shopindententity.BillingAddress, string.Empty, 200, "{}"));
-       html = html.Replace("[form.billingzip]", MyControls.Text("BillingZip", shopindententity.BillingZip, string.Empty, 20, "{}"));
-       html = html.Replace("[form.billingtel]", MyControls.Text("BillingTel", shopindententity.BillingTel, string.Empty, 20, "{}"));
-       html = html.Replace("[form.billingmobile]", MyControls.Text("BillingMobile", shopindententity.BillingMobile, string.Empty, 11, "{}"));
-       html = html.Replace("[form.shippingcountry]", MyControls.SelectCountry("ShippingCountry", shopindententity.ShippingCountry));
-       html = html.Replace("[form.shippingname]", MyControls.Text("ShippingName", shopindententity.ShippingName, string.Empty, 20, "{}"));
-       html = html.Replace("[form.shippingaddress]", MyControls.Text("ShippingAddress", shopindententity.ShippingAddress, string.Empty, 200, "{}"));
-       html = html.Replace("[form.shippingzip]", MyControls.Text("ShippingZip", shopindententity.ShippingZip, string.Empty, 20, "{}"));
-       html = html.Replace("[form.shippingtel]", MyControls.Text("ShippingTel", shopindententity.ShippingTel, string.Empty, 20, "{}"));
-       html = html.Replace("[form.shippingmobile]", MyControls.Text("ShippingMobile", shopindententity.ShippingMobile, string.Empty, 11, "{}"));
+       html = html.Replace("[form.billingcountry]", MyControls.SelectCountry("BillingCountry", indentaddressentity.BillingCountry));
+       html = html.Replace("[form.billingname]", MyControls.Text("BillingName", indentaddressentity.BillingName, string.Empty, 20, "{}"));
+       html = html.Replace("[form.billingaddress]", MyControls.Text("BillingAddress", indentaddressentity.BillingAddress, string.Empty, 200, "{}"));
+       html = html.Replace("[form.billingzip]", MyControls.Text("BillingZip", indentaddressentity.BillingZip, string.Empty, 20, "{}"));
+       html = html.Replace("[form.billingtel]", MyControls.Text("BillingTel", indentaddressentity.BillingTel, string.Empty, 20, "{}"));
+       html = html.Replace("[form.billingmobile]", MyControls.Text("BillingMobile", indentaddressentity.BillingMobile, string.Empty, 11, "{}"));
+       html = html.Replace("[form.shippingcountry]", MyControls.SelectCountry("ShippingCountry", indentaddressentity.ShippingCountry));
+       html = html.Replace("[form.shippingname]", MyControls.Text("ShippingName", indentaddressentity.ShippingName, string.Empty, 20, "{}"));
+       html = html.Replace("[form.shippingaddress]", MyControls.Text("ShippingAddress", indentaddressentity.ShippingAddress, string.Empty, 200, "{}"));
+       html = html.Replace("[form.shippingzip]", MyControls.Text("ShippingZip", indentaddressentity.ShippingZip, string.Empty, 20, "{}"));
+       html = html.Replace("[form.shippingtel]", MyControls.Text("ShippingTel", indentaddressentity.ShippingTel, string.Empty, 20, "{}"));
+       html = html.Replace("[form.shippingmobile]", MyControls.Text("ShippingMobile", indentaddressentity.ShippingMobile, string.Empty, 11, "{}"));
        builder.AppendFormat("<form id=\"form{1}\" method=\"post\" action=\"{0}\" onsubmit=\"return SubmitShopIndent()\" >\r\n", TagUrl.UrlAction(tag.type), tag.type);
        builder.Append(html); builder.Append("</form>");
        break;
@@ -1063,8 +1062,8 @@ public class Tag
        break;
       //更新密码
       case "member.updatepwd":
-       ModelMember memberentity2 = Member.Entity(UserLogin.UserID); 
-       html = html.Replace("[form.useraccount]", MyControls.Div("UserAccount", memberentity2.UserAccount, ""));
+       ModelMember pwdmemberentity = Member.Entity(UserLogin.UserID); 
+       html = html.Replace("[form.useraccount]", MyControls.Div("UserAccount", pwdmemberentity.UserAccount, ""));
        html = html.Replace("[form.oldpwd]", MyControls.TextPwd("Oldpwd", "", 16, "{regex:'[\\\\w]{6,16}',msg:'请输入旧密码,格式为6-16位字符'}"));
        html = html.Replace("[form.newpwd]", MyControls.TextPwd("NewPwd", "", 16, "{regex:'[\\\\w]{6,16}',msg:'请输入新密码,格式为6-16位字符'}"));
        html = html.Replace("[form.surepwd]", MyControls.TextPwd("SurePwd", "", 16, "{regex:'[\\\\w]{6,16}',msg:'两次密码不一致,请重新输入'}"));
