@@ -238,6 +238,8 @@ namespace peldarel.start.Tests
                     catch (Exception) { return; }
                     using (HttpListenerResponse response = context.Response)
                     {
+                        // 不保持连接: Mono 的客户端会重用本服务器已关闭的连接(ReceiveFailure)
+                        response.KeepAlive = false;
                         string file = Path.Combine(_dir, context.Request.Url.AbsolutePath.TrimStart('/'));
                         if (!File.Exists(file)) { response.StatusCode = 404; continue; }
                         byte[] data = File.ReadAllBytes(file);
