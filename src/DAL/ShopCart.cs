@@ -61,10 +61,10 @@ namespace peldarel.start.DAL
         {
             // Common.SqlWhereShopCart limits the check to the current visitor's cart, so the same
             // product in another cart never counts.
-            StringBuilder sqlWhere = new StringBuilder();
-            sqlWhere.Append("SELECT COUNT(CartID) FROM ShopCart ");
-            sqlWhere.AppendFormat("WHERE 1=1 {0} ", Common.SqlWhereShopCart());
-            sqlWhere.Append("AND ID=@ID AND CartColor=@CartColor AND CartSize=@CartSize ");
+            StringBuilder sbSql = new StringBuilder();
+            sbSql.Append("SELECT COUNT(CartID) FROM ShopCart ");
+            sbSql.AppendFormat("WHERE 1=1 {0} ", Common.SqlWhereShopCart());
+            sbSql.Append("AND ID=@ID AND CartColor=@CartColor AND CartSize=@CartSize ");
             // Positional binding: the order must stay ID, colour, size, as in the SQL.
             OleDbParameter[] parms = {
                                   new OleDbParameter("@ID",OleDbType.Integer),
@@ -75,7 +75,7 @@ namespace peldarel.start.DAL
             parms[1].Value = model.CartColor;
             parms[2].Value = model.CartSize;
 
-            return DBAccess.ScalarBoolean(sqlWhere.ToString(), parms);
+            return DBAccess.ScalarBoolean(sbSql.ToString(), parms);
         }
         #endregion
 
@@ -87,10 +87,10 @@ namespace peldarel.start.DAL
         {
             // Same check as ExistsAdd, but leaves out the line being edited, so editing a line to
             // values it already has is not taken as a clash.
-            StringBuilder sqlWhere = new StringBuilder();
-            sqlWhere.Append("SELECT COUNT(CartID) FROM ShopCart ");
-            sqlWhere.AppendFormat("WHERE 1=1 {0} ", Common.SqlWhereShopCart());
-            sqlWhere.Append("AND ID=@ID AND CartColor=@CartColor AND CartSize=@CartSize AND CartID <> @CartID ");
+            StringBuilder sbSql = new StringBuilder();
+            sbSql.Append("SELECT COUNT(CartID) FROM ShopCart ");
+            sbSql.AppendFormat("WHERE 1=1 {0} ", Common.SqlWhereShopCart());
+            sbSql.Append("AND ID=@ID AND CartColor=@CartColor AND CartSize=@CartSize AND CartID <> @CartID ");
             OleDbParameter[] parms = {
                                   new OleDbParameter("@ID",OleDbType.Integer),
                                   new OleDbParameter("@CartColor",OleDbType.VarChar),
@@ -102,7 +102,7 @@ namespace peldarel.start.DAL
             parms[2].Value = model.CartSize;
             parms[3].Value = model.CartID;
 
-            return DBAccess.ScalarBoolean(sqlWhere.ToString(), parms);
+            return DBAccess.ScalarBoolean(sbSql.ToString(), parms);
         }
         #endregion
 
@@ -114,14 +114,14 @@ namespace peldarel.start.DAL
         /// <returns></returns>
         public static bool Update(ModelShopCart model)
         {
-            StringBuilder sqlWhere = new StringBuilder();
+            StringBuilder sbSql = new StringBuilder();
             List<OleDbParameter> parms = new List<OleDbParameter>();
-            sqlWhere.Append("UPDATE ShopCart SET ");
+            sbSql.Append("UPDATE ShopCart SET ");
             // An empty size or colour leaves that column unchanged; only a non-empty value is
             // written.
             if (model.CartSize != string.Empty)
             {
-                sqlWhere.Append("CartSize=@CartSize,");
+                sbSql.Append("CartSize=@CartSize,");
                 OleDbParameter cartSize = new OleDbParameter("@CartSize", OleDbType.VarChar);
                 // Null is not equal to string.Empty, so it also reaches this point and is stored
                 // as an empty string.
@@ -130,22 +130,22 @@ namespace peldarel.start.DAL
             }
             if (model.CartColor != string.Empty)
             {
-                sqlWhere.Append("CartColor=@CartColor,");
+                sbSql.Append("CartColor=@CartColor,");
                 OleDbParameter cartColor = new OleDbParameter("@CartColor", OleDbType.VarChar);
                 cartColor.Value = model.CartColor ?? string.Empty;
                 parms.Add(cartColor);
             }
             // CartNumber is an int placed straight into the text, so the SET list always ends with
             // it and never has a trailing comma.
-            sqlWhere.AppendFormat("CartNumber={0} ", model.CartNumber);
-            sqlWhere.Append("WHERE CartID=@CartID");
+            sbSql.AppendFormat("CartNumber={0} ", model.CartNumber);
+            sbSql.Append("WHERE CartID=@CartID");
 
             // @CartID is added last because it is the last placeholder; with positional binding
             // the parameter order has to follow the SQL text.
             OleDbParameter cartID = new OleDbParameter("@CartID", OleDbType.Integer);
             cartID.Value = model.CartID;
             parms.Add(cartID);
-            return DBAccess.ExecuteNonQuery(sqlWhere.ToString(), parms.ToArray());
+            return DBAccess.ExecuteNonQuery(sbSql.ToString(), parms.ToArray());
         }
         #endregion
 
@@ -155,11 +155,11 @@ namespace peldarel.start.DAL
         /// </summary>
         public static bool UpdateNumber(ModelShopCart model)
         {
-            StringBuilder sqlWhere = new StringBuilder();
+            StringBuilder sbSql = new StringBuilder();
             // Adds to the stored quantity, so 2 in the cart plus 3 added gives 5.
-            sqlWhere.Append("UPDATE ShopCart SET CartNumber=CartNumber+@CartNumber ");
-            sqlWhere.AppendFormat("WHERE 1=1 {0} ", Common.SqlWhereShopCart());
-            sqlWhere.Append("AND ID=@ID AND CartColor=@CartColor AND CartSize=@CartSize ");
+            sbSql.Append("UPDATE ShopCart SET CartNumber=CartNumber+@CartNumber ");
+            sbSql.AppendFormat("WHERE 1=1 {0} ", Common.SqlWhereShopCart());
+            sbSql.Append("AND ID=@ID AND CartColor=@CartColor AND CartSize=@CartSize ");
             // Parameter order follows the SQL: quantity, then product, colour and size.
             OleDbParameter[] parms = {
                                  new OleDbParameter("@CartNumber",OleDbType.Integer),
@@ -172,7 +172,7 @@ namespace peldarel.start.DAL
             parms[2].Value = model.CartColor;
             parms[3].Value = model.CartSize;
 
-            return DBAccess.ExecuteNonQuery(sqlWhere.ToString(), parms);
+            return DBAccess.ExecuteNonQuery(sbSql.ToString(), parms);
         }
         #endregion
 
@@ -183,9 +183,9 @@ namespace peldarel.start.DAL
         public static bool UpdateNumber(int id, int number)
         {
             // Sets the quantity outright rather than adding, and is limited only by CartID.
-            StringBuilder sqlWhere = new StringBuilder();
-            sqlWhere.Append("UPDATE ShopCart SET CartNumber=@CartNumber ");
-            sqlWhere.Append("WHERE CartID=@CartID ");
+            StringBuilder sbSql = new StringBuilder();
+            sbSql.Append("UPDATE ShopCart SET CartNumber=@CartNumber ");
+            sbSql.Append("WHERE CartID=@CartID ");
             OleDbParameter[] parms = {
                                  new OleDbParameter("@CartNumber",OleDbType.Integer),
                                  new OleDbParameter("@CartID",OleDbType.Integer)
@@ -193,7 +193,7 @@ namespace peldarel.start.DAL
             parms[0].Value = number;
             parms[1].Value = id;
 
-            return DBAccess.ExecuteNonQuery(sqlWhere.ToString(), parms);
+            return DBAccess.ExecuteNonQuery(sbSql.ToString(), parms);
         }
         #endregion
 
@@ -222,12 +222,12 @@ namespace peldarel.start.DAL
         public static bool Delete()
         {
             // Empties the whole current cart, with the scope coming from Common.SqlWhereShopCart.
-            StringBuilder sqlWhere = new StringBuilder();
-            sqlWhere.Append("DELETE FROM ShopCart ");
-            sqlWhere.AppendFormat("WHERE 1=1 {0} ", Common.SqlWhereShopCart());
+            StringBuilder sbSql = new StringBuilder();
+            sbSql.Append("DELETE FROM ShopCart ");
+            sbSql.AppendFormat("WHERE 1=1 {0} ", Common.SqlWhereShopCart());
 
             // An empty parameter array is passed because the statement holds no placeholders.
-            return DBAccess.ExecuteNonQuery(sqlWhere.ToString(), new OleDbParameter[0]);
+            return DBAccess.ExecuteNonQuery(sbSql.ToString(), new OleDbParameter[0]);
         }
         #endregion
 
