@@ -141,21 +141,7 @@ namespace peldarel.start
         }
         public static string StandardString(string reg)
         {
-            reg = reg.Replace("\\", @"\\");
-            reg = reg.Replace("{", @"\{");
-            reg = reg.Replace("}", @"\}");
-            reg = reg.Replace("[", @"\[");
-            reg = reg.Replace("]", @"\]");
-            reg = reg.Replace("(", @"\(");
-            reg = reg.Replace(")", @"\)");
-            reg = reg.Replace(".", @"\.");
-            reg = reg.Replace("?", @"\?");
-            reg = reg.Replace("+", @"\+");
-            reg = reg.Replace("*", @"\*");
-            reg = reg.Replace("|", @"\|");
-            reg = reg.Replace("$", @"\$");
-            reg = reg.Replace("^", @"\^");
-            return reg;
+            return Regex.Escape(reg);
         }
         public static string CustomString(string htmlRegex)
         {
